@@ -1,0 +1,80 @@
+using System;
+using UnityEngine;
+
+public class TimeManager: SingletoneMonobehaviour<TimeManager> {
+	private DateTime ServerTime;				// 서버타임
+	private TimeSpan _scTimeSpan = TimeSpan.Zero;		// 서버타임 시차
+	
+	// 최초 한번 입수.
+	public void Set_ServerTime( DateTime servertime )
+	{
+		ServerTime = servertime;
+		// Offset between device and server clocks, e.g. device 10:05 and server 10:00 gives five
+		// minutes.
+		_scTimeSpan = DateTime.Now - ServerTime;
+	}
+
+	public bool Check_Delay(long  endtime)
+	{
+		// Compares with the stored server time, not Now(), so it does not advance after
+		// Set_ServerTime.
+		long sec = endtime - Convert_To_Ticks(ServerTime);
+		if(sec <= 0)
+			return true;
+		else
+			return false;
+	}
+	
+	public bool Check_Delay(DateTime endtime)
+	{
+		return endtime > Now();
+	}
+
+	public bool Check_In_Datetime(DateTime start, DateTime end)
+	{
+		if(start > Now() || end < Now())
+			return false;
+		else
+			return true;
+	}
+
+	public string Str_Delay_Time(long endtime)
+	{
+		long sec = endtime - Convert_To_Ticks(ServerTime);
+		
+		if(sec <= 0)
+			return "00:00:00";
+		
+		TimeSpan ts = TimeSpan.FromSeconds(sec);
+		// Shows only hours, minutes and seconds, so days are dropped, e.g. 90000 seconds shows
+		// 01:00:00.
+		return string.Format("{0:00}:{1:00}:{2:00}", ts.Hours, ts.Minutes, ts.Seconds);		
+	}
+	
+	public string Str_Delay_Time(DateTime endtime)
+	{
+		TimeSpan remaindTime = endtime - Now();
+
+		return string.Format("{0:00}:{1:00}:{2:00}", remaindTime.Hours, remaindTime.Minutes, remaindTime.Seconds);		
+	}
+
+	public long Convert_To_Ticks(DateTime time)
+	{
+		// Whole seconds since 1970-01-01, despite the method name.
+		return (long)time.Subtract(new DateTime(1970,1,1)).TotalSeconds;
+	}
+
+	public DateTime Now()
+	{
+		return DateTime.Now - _scTimeSpan;
+	}
+	
+	public static float deltaTime{
+		get {
+			float fDeltaTime = 0.0f;
+			fDeltaTime = Time.deltaTime;
+			
+			return fDeltaTime;
+		}
+	}	
+}
