@@ -1,0 +1,214 @@
+// Stand-in for the Unity engine: cameras, renderers, sprites, textures, audio and animation. Nothing is drawn or
+// played; these hold what they are given, and Animator and Animation advance their time with the frames.
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.StandIn;
+
+namespace UnityEngine
+{
+	public class Material : Object
+	{
+		public Color color = Color.white;
+	}
+
+	public class Texture : Object
+	{
+		public int width;
+		public int height;
+	}
+
+	public class Texture2D : Texture
+	{
+		public Texture2D(int width, int height)
+		{
+			this.width = width;
+			this.height = height;
+		}
+	}
+
+	// A blank placeholder named after its path.
+	public class Sprite : Object
+	{
+		public Texture2D texture;
+		public Rect rect;
+
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+		{
+			Sprite s = new Sprite();
+			s.texture = texture;
+			s.rect = rect;
+			s.name = texture != null ? texture.name : string.Empty;
+			return s;
+		}
+	}
+
+	public class TextAsset : Object
+	{
+		public string text;
+		public byte[] bytes;
+	}
+
+	public class AudioClip : Object
+	{
+		public float length;
+	}
+
+	public class Camera : Behaviour
+	{
+		public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
+
+		public Matrix4x4 worldToCameraMatrix
+		{
+			get
+			{
+				Matrix4x4 m = new Matrix4x4();
+				m.offset = -transform.position;
+				return m;
+			}
+		}
+
+		public Vector3 ScreenToWorldPoint(Vector3 position)
+		{
+			return new Vector3(position.x - Screen.width / 2f, position.y - Screen.height / 2f, position.z) + transform.position;
+		}
+	}
+
+	public class Renderer : Component
+	{
+		Material mMaterial;
+		Material[] mMaterials;
+		public bool enabled = true;
+		public string sortingLayerName = "Default";
+		public int sortingOrder;
+
+		public Material material
+		{
+			get { return mMaterial ?? (mMaterial = new Material()); }
+			set { mMaterial = value; }
+		}
+
+		public Material[] materials
+		{
+			get { return mMaterials ?? (mMaterials = new Material[] { material }); }
+			set { mMaterials = value; }
+		}
+	}
+
+	public class MeshRenderer : Renderer { }
+
+	public class SkinnedMeshRenderer : Renderer { }
+
+	public class SpriteRenderer : Renderer
+	{
+		public Sprite sprite;
+		public Color color = Color.white;
+	}
+
+	public class ParticleSystem : Component { }
+
+	public struct AnimatorStateInfo
+	{
+		internal string mName;
+		public float normalizedTime;
+
+		public bool IsName(string name) { return mName == name; }
+	}
+
+	// Holds its state and parameters; a state's normalized time grows by one a second.
+	public class Animator : Behaviour, IEngineTick
+	{
+		public float speed = 1f;
+		readonly Dictionary<string, bool> mBools = new Dictionary<string, bool>();
+		AnimatorStateInfo mState;
+
+		public void SetBool(string name, bool value) { mBools[name] = value; }
+		public bool GetBool(string name) { bool v; return mBools.TryGetValue(name, out v) && v; }
+		public void SetTrigger(string name) { mBools[name] = true; }
+
+		public void Play(string stateName) { Play(stateName, -1, 0f); }
+		public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
+		public void Play(string stateName, int layer, float normalizedTime)
+		{
+			mState.mName = stateName;
+			mState.normalizedTime = normalizedTime;
+		}
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return mState; }
+
+		void IEngineTick.Tick(float dt) { mState.normalizedTime += dt * speed; }
+	}
+
+	public enum AnimationCullingType { AlwaysAnimate, BasedOnRenderers }
+
+	public class AnimationClip : Object
+	{
+		public float length = 1f;
+	}
+
+	public class AnimationState
+	{
+		public string name;
+		public AnimationClip clip;
+		public float speed = 1f;
+		public float time;
+		public float length { get { return clip.length; } }
+	}
+
+	// Legacy animation: clips are added by name and play for their length.
+	public class Animation : Behaviour, IEnumerable, IEngineTick
+	{
+		readonly List<AnimationState> mStates = new List<AnimationState>();
+		AnimationState mPlaying;
+		public AnimationCullingType cullingType;
+
+		public void AddClip(AnimationClip clip, string newName)
+		{
+			AnimationState s = this[newName];
+			if (s == null)
+			{
+				s = new AnimationState();
+				s.name = newName;
+				mStates.Add(s);
+			}
+			s.clip = clip;
+		}
+
+		public AnimationClip GetClip(string name)
+		{
+			AnimationState s = this[name];
+			return s != null ? s.clip : null;
+		}
+
+		public AnimationState this[string name]
+		{
+			get { return mStates.Find(s => s.name == name); }
+		}
+
+		public bool Play(string animation)
+		{
+			mPlaying = this[animation];
+			if (mPlaying == null)
+				return false;
+			mPlaying.time = 0f;
+			return true;
+		}
+
+		public void Rewind()
+		{
+			foreach (AnimationState s in mStates)
+				s.time = 0f;
+		}
+
+		public void Stop() { mPlaying = null; }
+
+		public bool isPlaying { get { return mPlaying != null && mPlaying.time < mPlaying.length; } }
+
+		public IEnumerator GetEnumerator() { return mStates.ToArray().GetEnumerator(); }
+
+		void IEngineTick.Tick(float dt)
+		{
+			if (mPlaying != null)
+				mPlaying.time += dt * mPlaying.speed;
+		}
+	}
+}
