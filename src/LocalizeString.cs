@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// An English and a Japanese text; a cast to string gives the one of the current language.
+/// An English and a Japanese text; a cast to string gives the one of the game's language setting.
 /// </summary>
 public class LocalizeString
 {
@@ -16,6 +16,6 @@ public class LocalizeString
 
 	public static explicit operator string(LocalizeString iString)
 	{
-		return Application.systemLanguage == SystemLanguage.Japanese ? iString.mJapanese : iString.mEnglish;
+		return UserDataManager.GameConfigData.Language == SystemLanguage.Japanese ? iString.mJapanese : iString.mEnglish;
 	}
 }

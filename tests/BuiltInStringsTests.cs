@@ -7,13 +7,13 @@ public class BuiltInStringsTests
 	public void StringsFollowTheLanguageAndMissingIdsAreEmpty()
 	{
 		TemporaryLocalizeStrings strings = Singletone<TemporaryLocalizeStrings>.Instance;
-		Application.systemLanguage = SystemLanguage.English;
+		UserDataManager.GameConfigData.Language = SystemLanguage.English;
 		Assert.Equal("Data Checking...", strings.GetString("AWAKE_SCENE_DATA_CHECK"));
 		Assert.Equal("SCORE:1235 OVER", strings.GetString("INGAME_SCENE_RESULT_ACHIEVEMENT", 1234.6f));
 		Assert.Equal(string.Empty, strings.GetString("NO_SUCH_ID"));
-		Application.systemLanguage = SystemLanguage.Japanese;
+		UserDataManager.GameConfigData.Language = SystemLanguage.Japanese;
 		Assert.Equal("データチェック中...", strings.GetGameString("AWAKE_SCENE_DATA_CHECK"));
-		Application.systemLanguage = SystemLanguage.English;
+		UserDataManager.GameConfigData.Language = SystemLanguage.English;
 	}
 
 	[Fact]
@@ -25,10 +25,10 @@ public class BuiltInStringsTests
 		Assert.Equal("Tip_Title_017", strings.GetTipsData(16, 0).GetTitleLabel());
 		Assert.Equal(2, strings.GetTipsPageNumber(13));
 		Assert.Equal("Tip_Left_013_2_Right", strings.GetTipsData(13, 1).GetLabelRight());
-		Application.systemLanguage = SystemLanguage.Japanese;
+		UserDataManager.GameConfigData.Language = SystemLanguage.Japanese;
 		foreach (TipsData[] pages in strings.GetTips())
 			foreach (TipsData page in pages)
 				Assert.NotEqual(string.Empty, strings.GetGameString(page.GetLabelLeft()));
-		Application.systemLanguage = SystemLanguage.English;
+		UserDataManager.GameConfigData.Language = SystemLanguage.English;
 	}
 }

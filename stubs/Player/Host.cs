@@ -176,21 +176,15 @@ namespace Player
 			return words.ToArray();
 		}
 
+		// A path starts at a root object or at an active object of that name.
 		public static GameObject Find(string path)
 		{
-			foreach (GameObject root in PlayerLoop.Roots())
-			{
-				string[] parts = path.Split(new char[] { '/' }, 2);
-				if (root.name != parts[0])
-					continue;
-				Transform t = parts.Length > 1 ? root.transform.Find(parts[1]) : root.transform;
-				if (t != null)
-					return t.gameObject;
-			}
-			GameObject named = GameObject.Find(path);
-			if (named == null)
+			string[] parts = path.Split(new char[] { '/' }, 2);
+			GameObject start = PlayerLoop.Roots().Find(root => root.name == parts[0]) ?? GameObject.Find(parts[0]);
+			Transform t = start == null ? null : (parts.Length > 1 ? start.transform.Find(parts[1]) : start.transform);
+			if (t == null)
 				throw new ArgumentException("no object '" + path + "'");
-			return named;
+			return t.gameObject;
 		}
 
 		void Tree(Transform t, string path)

@@ -366,6 +366,7 @@ namespace UnityEngine.StandIn
 			Time.realtimeSinceStartup = 0f;
 			Time.timeScale = 1f;
 			SceneManager.Reset();
+			Input.EndFrame();
 		}
 	}
 

@@ -53,6 +53,14 @@ namespace UnityEngine
 		public float length;
 	}
 
+	// Plays nothing: it keeps the clip it was last given.
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+
+		public void PlayOneShot(AudioClip oneShot) { clip = oneShot; }
+	}
+
 	public class Camera : Behaviour
 	{
 		public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }

@@ -1,0 +1,35 @@
+/// <summary>
+/// The sounds; each member is also the name of its clip under Sound/.
+/// </summary>
+public enum SOUND_INDEX
+{
+	none,
+	se_icon_common_touch,
+	se_icon_common_cancel,
+	se_icon_start_touch,
+	se_window_slide,
+	se_popup_creation,
+	se_item_buy,
+	se_ball_attack_ball,
+	se_ball_attack_burst_monster_01,
+	se_ball_attack_critical,
+	se_ball_attack_monster_01,
+	se_ball_attack_through_monster_01,
+	se_ball_attack_wall,
+	se_ball_spin_01,
+	se_ball_spin_02,
+	se_ball_spin_03,
+	se_ball_spin_04,
+	se_boss_destroy_01,
+	se_flipper_contact,
+	se_monster_attack_ball_03,
+	se_monster_destroy,
+	se_skill_cooltime_max,
+	se_common_gacha_crystal_low,
+	se_common_gacha_crystal_middle,
+	se_common_gacha_crystal_high,
+	se_gacha_rare_01_2,
+	se_gacha_rare_03,
+	se_gacha_rare_04,
+	se_gacha_rare_05,
+}
