@@ -9,12 +9,19 @@ using UnityEngine;
 /// </summary>
 public class DataTableManager : Singletone<DataTableManager>
 {
-	private static readonly string[] DATA_TABLES = { };
+	private static readonly string[] DATA_TABLES = { "game_config", "cash_table" };
 
 	public bool Load_Check;
+	public game_config game_config_DataTable = new game_config();
+	public cash_table cash_table_DataTable = new cash_table();
 
+	/// <summary>
+	/// Hands the rows on to the callback; the tables they go to start empty, so a second load replaces the first.
+	/// </summary>
 	public void Load_DataTable(Action<object[]> callback, int n)
 	{
+		game_config_DataTable = new game_config();
+		cash_table_DataTable = new cash_table();
 		Dictionary<string, List<JSONNode>> data = Read("DataTable", DATA_TABLES);
 		Dictionary<string, List<JSONNode>> locale = Read("Locale", Enum.GetNames(typeof(LOCALE_DATA)));
 		Util.Invoke(callback, new object[] { data, locale });
@@ -40,6 +47,12 @@ public class DataTableManager : Singletone<DataTableManager>
 	{
 		switch (name)
 		{
+			case "game_config":
+				game_config_DataTable.Add(row);
+				break;
+			case "cash_table":
+				cash_table_DataTable.Add(row);
+				break;
 			default:
 				JJDebug.LogWarning("Unknown data table " + name);
 				break;

@@ -16,7 +16,7 @@ public class QPacket
         // bridge reply carry no such header.
         if (UserDataManager.sharedSecurityKey != string.Empty)
         {
-            Headers.Add("sharedsecuritykey", UserDataManager.lastLoginUDID);
+            Headers.Add("sharedsecuritykey", UserDataManager.sharedSecurityKey);
         }
 
     }
@@ -87,7 +87,7 @@ public class QBridge_Native : QPacket
 	public QBridge_Native()
 	{
 		this.packet_name = "Bridge_Native";
-		this.url = "https://api.session-host.example/native/session";
+		this.url = SingletoneMonobehaviour<AppInitialize>.Instance.bridge_url;
 	}
 }
 

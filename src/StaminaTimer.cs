@@ -18,7 +18,7 @@ public class StaminaTimer : SingletoneMonobehaviour<StaminaTimer>
     /// chargeTime is in seconds. If either value fails to parse it stays 0, and CalcStamina then
     /// divides by zero.
     /// </summary>
-    public void Init()
+    public override void Init()
     {
         SimpleJSON.JSONNode iStaminaData = Singletone<DataTableManager>.Instance.game_config_DataTable.GetData(CONFIG_TYPE.CONFIG_STAMIA);
 

@@ -141,6 +141,15 @@ public class UIManager : SingletoneMonobehaviour<UIManager>
 	}
 
 	/// <summary>
+	/// Turns the screens' buttons on or off; popups keep theirs.
+	/// </summary>
+	public void SetIsEnable(bool isEnable)
+	{
+		foreach (UnityEngine.UI.Button button in _uiLayer.GetComponentsInChildren<UnityEngine.UI.Button>(true))
+			button.interactable = isEnable;
+	}
+
+	/// <summary>
 	/// The open screen of that view, or null.
 	/// </summary>
 	public BaseUIFrame GetUi(string prefab)

@@ -1,19 +1,67 @@
+using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
-/// What the game knows of the player: settings, counts of new things, and results waiting to be shown.
+/// What the game knows of the player: the session, the account's values (each tells its listeners when it
+/// changes), settings, counts of new things, and results waiting to be shown.
 /// </summary>
 public class UserDataManager : Singletone<UserDataManager>
 {
+	private const string TUTORIAL_DONE_KEY = "TutorialDone";
+
 	public static GameConfig GameConfigData = new GameConfig();
+
+	public static string UUID = string.Empty;
+	public static string nativeSessionId = string.Empty;
+	public static string sharedSecurityKey = string.Empty;
+	public static string NativeTagName = string.Empty;
+
+	public static ObservableValue<string> Name = new ObservableValue<string>(string.Empty);
+	public static ObservableValue<int> Level = new ObservableValue<int>(0);
+	public static ObservableValue<int> Exp = new ObservableValue<int>(0);
+	public static ObservableValue<int> Coin = new ObservableValue<int>(0);
+	public static ObservableValue<int> GoldenBall = new ObservableValue<int>(0);
+	public static ObservableValue<int> GiftGoldenBall = new ObservableValue<int>(0);
+	public static ObservableValue<int> Stemina = new ObservableValue<int>(0);
+	public static ObservableValue<int> MaxStemina = new ObservableValue<int>(0);
+	public static ObservableValue<DateTime> LastChargeTime = new ObservableValue<DateTime>(DateTime.MinValue);
+	public static ObservableValue<string> LeftChargeTime = new ObservableValue<string>(string.Empty);
 
 	private Dictionary<NEWCOUNT_TYPE, int> _newCounts = new Dictionary<NEWCOUNT_TYPE, int>();
 	private Dictionary<ACHIVEMENT_PAGE_TYPE, List<static_achievement_master_item>> _resultAchivements = new Dictionary<ACHIVEMENT_PAGE_TYPE, List<static_achievement_master_item>>();
-	private bool _isTutorialDone;
 
+	public void Set_User_Data(UserBase userbase)
+	{
+		UUID = userbase.uuid;
+		Name.Value = userbase.nickname ?? string.Empty;
+		Level.Value = userbase.level;
+		Exp.Value = userbase.exp;
+		Coin.Value = userbase.coin;
+		GoldenBall.Value = userbase.golden_ball;
+		GiftGoldenBall.Value = userbase.gift_golden_ball;
+		MaxStemina.Value = userbase.max_stamina;
+		Stemina.Value = userbase.stamina;
+		LastChargeTime.Value = DateTimeOffset.FromUnixTimeSeconds(userbase.last_charge_time).LocalDateTime;
+	}
+
+	public void Set_NativeTagName(string nativeTagName)
+	{
+		NativeTagName = nativeTagName;
+	}
+
+	/// <summary>
+	/// Kept on the device, so the title knows it before the login.
+	/// </summary>
 	public bool IsTutorialDone()
 	{
-		return _isTutorialDone;
+		return PlayerPrefs.GetInt(TUTORIAL_DONE_KEY, 0) == 1;
+	}
+
+	public void Set_TutorialDone()
+	{
+		PlayerPrefs.SetInt(TUTORIAL_DONE_KEY, 1);
+		PlayerPrefs.Save();
 	}
 
 	public int Get_NewCount(NEWCOUNT_TYPE type)

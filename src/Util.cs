@@ -6,6 +6,10 @@ using UnityEngine;
 /// </summary>
 public static class Util
 {
+	private const string UUID_KEY = "UUID";
+	private const int NICKNAME_MAX_LENGTH = 10;
+	private const string NG_CHARACTERS = "<>\"'&\\%{}";
+
 	public static void Invoke(Action action)
 	{
 		if (action != null)
@@ -35,5 +39,62 @@ public static class Util
 	public static void LinkTransform(this Transform parent, Transform child)
 	{
 		child.SetParent(parent, false);
+	}
+
+	/// <summary>
+	/// The UUID kept on this device, or an empty string on a first install.
+	/// </summary>
+	public static string Get_UUID()
+	{
+		return PlayerPrefs.GetString(UUID_KEY, string.Empty);
+	}
+
+	/// <summary>
+	/// Keeps the current UUID on this device.
+	/// </summary>
+	public static void Set_UUID()
+	{
+		PlayerPrefs.SetString(UUID_KEY, UserDataManager.UUID);
+		PlayerPrefs.Save();
+	}
+
+	public static void QuitGame()
+	{
+		Application.Quit();
+	}
+
+	/// <summary>
+	/// Stand-in for the device's web view: a popup titled with the given text that shows the url; closing it calls
+	/// onClose with its popup id.
+	/// </summary>
+	public static int Open_WebView(string url, string postData, LOCALE_INDEX title, Action<int, object> onClose)
+	{
+		JJDebug.Log("[WebView] " + url);
+		return SingletoneMonobehaviour<UIManager>.Instance.OpenPopUp("prefab_ui_dlg_confirm", Dial_Locale(title), url, onClose);
+	}
+
+	/// <summary>
+	/// An empty nickname or one longer than the limit.
+	/// </summary>
+	public static bool IsInvalidNickName(string name)
+	{
+		return string.IsNullOrEmpty(name) || name.Length > NICKNAME_MAX_LENGTH;
+	}
+
+	/// <summary>
+	/// A text with a forbidden character or word (Resources ng_words, a word a line), or with white space where
+	/// none is allowed.
+	/// </summary>
+	public static bool IsInvalidString(string text, bool isAllowSpace)
+	{
+		foreach (char c in text)
+			if (char.IsControl(c) || NG_CHARACTERS.IndexOf(c) >= 0 || (!isAllowSpace && char.IsWhiteSpace(c)))
+				return true;
+		TextAsset words = Resources.Load<TextAsset>("ng_words");
+		if (words != null)
+			foreach (string word in words.text.Split('\n'))
+				if (word.Trim().Length > 0 && text.IndexOf(word.Trim(), StringComparison.OrdinalIgnoreCase) >= 0)
+					return true;
+		return false;
 	}
 }

@@ -1,21 +1,69 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
+using GameServer;
 using Player;
 using SimpleJSON;
 using UnityEngine;
 using UnityEngine.StandIn;
 
-// Starts each test from an empty world, with the player's command host writing to a string.
-public class Game
+// Starts each test from an empty world, with the player's command host writing to a string, a device store of
+// its own, and (where asked) the server stand-in on a free loopback port.
+public class Game : IDisposable
 {
 	public readonly StringWriter Output = new StringWriter();
 	public readonly Host Host;
+	public Server Server;
+	public GameServer.Game ServerGame;
+	public bool Quit;
 
 	public Game()
 	{
 		PlayerLoop.Reset();
+		PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "ballrpg-test-" + Guid.NewGuid().ToString("N"), "prefs.txt");
 		UserDataManager.GameConfigData.Language = SystemLanguage.English;
+		UserDataManager.sharedSecurityKey = string.Empty;
+		UserDataManager.Name.Value = string.Empty;
 		Host = new Host(Output, false);
+		Application.OnQuit = delegate { Quit = true; };
+	}
+
+	public void StartServer()
+	{
+		Server = new Server(Server.FreePort());
+		ServerGame = new GameServer.Game(GameServer.Game.FindResources());
+		ServerGame.Register(Server);
+		Server.Start();
+	}
+
+	// The server goes away and comes back on the same port with the same users.
+	public void StopServer()
+	{
+		Server.Stop();
+	}
+
+	public void RestartServer()
+	{
+		Server = new Server(Server.Port);
+		ServerGame.Register(Server);
+		Server.Start();
+	}
+
+	public void Dispose()
+	{
+		if (Server != null)
+			Server.Stop();
+	}
+
+	// Loads AwakeScene as the player does, pointed at the test's server.
+	public void StartGame()
+	{
+		Host.Start("AwakeScene");
+		AppInitialize app = SingletoneMonobehaviour<AppInitialize>.Instance;
+		app.gameServerUrl = Server.Url;
+		app.bridge_url = Server.Url + "native/session";
 	}
 
 	// The locale tables, loaded as the loading panel loads them.
@@ -48,8 +96,38 @@ public class Game
 			Host.Frame(1f / Host.FramesPerSecond);
 	}
 
+	// Runs frames until the condition holds (server replies take real time).
+	public void WaitFor(Func<bool> condition)
+	{
+		Stopwatch clock = Stopwatch.StartNew();
+		while (!condition())
+		{
+			if (clock.Elapsed.TotalSeconds > 10)
+				throw new TimeoutException("condition not met; output: " + Output);
+			Frames(1);
+			Thread.Sleep(2);
+		}
+	}
+
+	public static bool Exists(string path)
+	{
+		try
+		{
+			return Host.Find(path).activeInHierarchy;
+		}
+		catch (ArgumentException)
+		{
+			return false;
+		}
+	}
+
 	public static GameObject Find(string path)
 	{
 		return Host.Find(path);
+	}
+
+	public static string TextOf(string path)
+	{
+		return Find(path).GetComponent<UnityEngine.UI.Text>().text;
 	}
 }

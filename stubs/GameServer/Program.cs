@@ -11,6 +11,7 @@ namespace GameServer
 		{
 			int port = args.Length > 0 ? int.Parse(args[0]) : 8180;
 			Server server = new Server(port);
+			new Game(Game.FindResources()).Register(server);
 			server.Start();
 			Console.WriteLine("game server stand-in listening on " + server.Url);
 			ManualResetEvent stop = new ManualResetEvent(false);

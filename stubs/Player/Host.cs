@@ -32,6 +32,11 @@ namespace Player
 			mOut = output;
 			mRealTime = realTime;
 			PlayerLoop.OnError = delegate(Exception e) { mOut.WriteLine("exception: " + e); };
+			Application.OnQuit = delegate
+			{
+				Quit = true;
+				mOut.WriteLine("the game quit");
+			};
 		}
 
 		public void Start(string scene)

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Application, Screen, Input, Debug, LayerMask, PlayerPrefs and the platform enums.
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 namespace UnityEngine
 {
@@ -24,6 +25,11 @@ namespace UnityEngine
 		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
+
+		// Set by the host: what a quit does (the player stops).
+		public static Action OnQuit = delegate { };
+
+		public static void Quit() { OnQuit(); }
 	}
 
 	public static class Screen
@@ -112,5 +118,66 @@ namespace UnityEngine
 		}
 
 		public static implicit operator int(LayerMask mask) { return mask.value; }
+	}
+
+	// Kept in a file on this machine, as a device keeps its preferences across runs.
+	public static class PlayerPrefs
+	{
+		static Dictionary<string, string> sValues;
+		static string sFilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ball-rpg", "playerprefs.txt");
+
+		// Host hook: where the preferences are kept (the next read comes from there).
+		public static string FilePath
+		{
+			get { return sFilePath; }
+			set
+			{
+				sFilePath = value;
+				sValues = null;
+			}
+		}
+
+		static Dictionary<string, string> Values
+		{
+			get
+			{
+				if (sValues == null)
+				{
+					sValues = new Dictionary<string, string>();
+					if (File.Exists(sFilePath))
+						foreach (string line in File.ReadAllLines(sFilePath))
+						{
+							int eq = line.IndexOf('=');
+							if (eq > 0)
+								sValues[line.Substring(0, eq)] = Uri.UnescapeDataString(line.Substring(eq + 1));
+						}
+				}
+				return sValues;
+			}
+		}
+
+		public static string GetString(string key, string defaultValue)
+		{
+			string value;
+			return Values.TryGetValue(key, out value) ? value : defaultValue;
+		}
+
+		public static int GetInt(string key, int defaultValue)
+		{
+			int value;
+			return int.TryParse(GetString(key, null), out value) ? value : defaultValue;
+		}
+
+		public static void SetString(string key, string value) { Values[key] = value; }
+		public static void SetInt(string key, int value) { Values[key] = value.ToString(); }
+
+		public static void Save()
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(sFilePath));
+			List<string> lines = new List<string>();
+			foreach (KeyValuePair<string, string> pair in Values)
+				lines.Add(pair.Key + "=" + Uri.EscapeDataString(pair.Value));
+			File.WriteAllLines(sFilePath, lines);
+		}
 	}
 }

@@ -1,0 +1,8 @@
+/// <summary>
+/// The kinds of account a user can continue from.
+/// </summary>
+public enum AccountType
+{
+	Guest,
+	EmailPass,
+}

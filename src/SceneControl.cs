@@ -1,0 +1,45 @@
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Loads the scenes: AwakeScene (start-up), GameScene (the lobby and its screens) and InGameScene (play). A scene
+/// state that opens GameScene also tells which screen it shows first.
+/// </summary>
+public class SceneControl : SingletoneMonobehaviour<SceneControl>
+{
+	public enum eSCENE
+	{
+		AWAKE = 0,
+		LOBBY = 1,
+		INGAME = 2,
+		SHOP = 8,
+	}
+
+	private GAME_UI_STATE _homeState = GAME_UI_STATE.prefab_ui_lobby_middle;
+
+	public GAME_UI_STATE HomeState
+	{
+		get { return _homeState; }
+	}
+
+	public void SceneState(int scene)
+	{
+		SceneState((eSCENE)scene);
+	}
+
+	public void SceneState(eSCENE scene)
+	{
+		switch (scene)
+		{
+			case eSCENE.AWAKE:
+				SceneManager.LoadScene("AwakeScene");
+				break;
+			case eSCENE.INGAME:
+				SceneManager.LoadScene("InGameScene");
+				break;
+			default:
+				_homeState = scene == eSCENE.SHOP ? GAME_UI_STATE.prefab_ui_shop : GAME_UI_STATE.prefab_ui_lobby_middle;
+				SceneManager.LoadScene("GameScene");
+				break;
+		}
+	}
+}

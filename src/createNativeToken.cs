@@ -1,0 +1,7 @@
+/// <summary>
+/// Reply of createNativeToken.
+/// </summary>
+public class createNativeToken
+{
+	public string nativeToken;
+}

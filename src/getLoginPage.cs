@@ -1,0 +1,7 @@
+/// <summary>
+/// Reply of getLoginPage.
+/// </summary>
+public class getLoginPage
+{
+	public UserBase userbase;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Reply of getPeoplePage.
+/// </summary>
+public class getPeoplePage
+{
+	public string nativeTagName;
+}

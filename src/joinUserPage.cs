@@ -1,0 +1,7 @@
+/// <summary>
+/// Reply of joinUserPage.
+/// </summary>
+public class joinUserPage
+{
+	public UserBase userbase;
+}

@@ -1,0 +1,197 @@
+// The server stand-in's game: users kept in memory by UUID, and one handler a packet that computes its reply from
+// the request, the users and the game's own data tables (Assets/Resources/DataTable).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	public class User
+	{
+		public string Uuid;
+		public string Nickname = string.Empty;
+		public int Level = 1;
+		public int Exp;
+		public int Coin = 3000;
+		public int GoldenBall;
+		public int GiftGoldenBall;
+		public int Stamina;
+		public long LastChargeTime;
+	}
+
+	public class Game
+	{
+		readonly Dictionary<string, User> mUsers = new Dictionary<string, User>();
+		readonly Dictionary<string, User> mSessions = new Dictionary<string, User>();
+		readonly Dictionary<string, User> mKeys = new Dictionary<string, User>();
+		readonly HashSet<string> mTokens = new HashSet<string>();
+		readonly string mTables;
+		long mTransactionId;
+
+		public Game(string resources)
+		{
+			mTables = Path.Combine(resources, "DataTable");
+		}
+
+		// Assets/Resources beside the program, or the nearest one above the working folder.
+		public static string FindResources()
+		{
+			string candidate = Path.Combine(AppContext.BaseDirectory, "Assets", "Resources");
+			for (string dir = Directory.GetCurrentDirectory(); !Directory.Exists(candidate) && dir != null; dir = Path.GetDirectoryName(dir))
+				candidate = Path.Combine(dir, "Assets", "Resources");
+			return candidate;
+		}
+
+		public void Register(Server server)
+		{
+			server.Handle("createNativeToken", CreateNativeToken);
+			server.Handle("native/session", Bridge);
+			server.Handle("getLoginPage", GetLoginPage);
+			server.Handle("getPeoplePage", GetPeoplePage);
+			server.Handle("joinUserPage", JoinUserPage);
+			server.Handle("addStaminaPage", AddStaminaPage);
+			server.Handle("requestBillingPage", RequestBillingPage);
+			server.Handle("checkBillingPage", CheckBillingPage);
+		}
+
+		public User FindUser(string uuid)
+		{
+			User user;
+			return mUsers.TryGetValue(uuid, out user) ? user : null;
+		}
+
+		public JsonArray Table(string name)
+		{
+			return (JsonArray)JsonNode.Parse(File.ReadAllText(Path.Combine(mTables, name + ".json")));
+		}
+
+		public JsonNode Row(string table, string key, string value)
+		{
+			foreach (JsonNode row in Table(table))
+				if (row[key].ToString() == value)
+					return row;
+			return null;
+		}
+
+		public static long Now()
+		{
+			return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		}
+
+		// The user whose shared key the request carries (or whose session it names).
+		public User Caller(Request request)
+		{
+			User user;
+			string key = request.Headers["sharedsecuritykey"];
+			if (key != null && mKeys.TryGetValue(key, out user))
+				return user;
+			string session = request.Headers["nativesessionid"];
+			if (session != null && mSessions.TryGetValue(session, out user))
+				return user;
+			throw new InvalidOperationException("no session");
+		}
+
+		public int MaxStamina(User user)
+		{
+			return (int)Row("user_exp", "level", user.Level.ToString())["stamina"];
+		}
+
+		public JsonObject UserBase(User user)
+		{
+			return new JsonObject
+			{
+				["uuid"] = user.Uuid,
+				["nickname"] = user.Nickname,
+				["level"] = user.Level,
+				["exp"] = user.Exp,
+				["coin"] = user.Coin,
+				["golden_ball"] = user.GoldenBall,
+				["gift_golden_ball"] = user.GiftGoldenBall,
+				["stamina"] = user.Stamina,
+				["max_stamina"] = MaxStamina(user),
+				["last_charge_time"] = user.LastChargeTime,
+			};
+		}
+
+		string CreateNativeToken(Request request)
+		{
+			string token = Guid.NewGuid().ToString("N");
+			mTokens.Add(token);
+			return new JsonObject { ["nativeToken"] = token }.ToJsonString();
+		}
+
+		// The session bridge: a token it gave out, for a UUID; a UUID it has not seen gets a new user.
+		string Bridge(Request request)
+		{
+			JsonNode body = JsonNode.Parse(request.Body);
+			string token = (string)body["nativeToken"];
+			if (!mTokens.Remove(token))
+				throw new InvalidOperationException("unknown token");
+			string uuid = (string)body["UUID"];
+			User user = FindUser(uuid);
+			if (user == null)
+			{
+				user = new User();
+				user.Uuid = uuid;
+				user.Stamina = MaxStamina(user);
+				user.LastChargeTime = Now();
+				mUsers[uuid] = user;
+			}
+			string session = Guid.NewGuid().ToString("N");
+			string key = Guid.NewGuid().ToString("N");
+			mSessions[session] = user;
+			mKeys[key] = user;
+			return new JsonObject { ["nativeSessionId"] = session, ["sharedSecurityKey"] = key }.ToJsonString();
+		}
+
+		string GetLoginPage(Request request)
+		{
+			return new JsonObject { ["userbase"] = UserBase(Caller(request)) }.ToJsonString();
+		}
+
+		string GetPeoplePage(Request request)
+		{
+			User user = Caller(request);
+			return new JsonObject { ["nativeTagName"] = "user" + Math.Abs(user.Uuid.GetHashCode()) }.ToJsonString();
+		}
+
+		string JoinUserPage(Request request)
+		{
+			User user = Caller(request);
+			user.Nickname = request.Form["nickName"];
+			return new JsonObject { ["userbase"] = UserBase(user) }.ToJsonString();
+		}
+
+		// Stamina comes back one charge amount a charge time since the last charge, up to the maximum.
+		string AddStaminaPage(Request request)
+		{
+			User user = Caller(request);
+			JsonNode config = Row("game_config", "config_type", "CONFIG_STAMIA");
+			int chargeTime = int.Parse((string)config["chargeTime"]);
+			int chargeAmount = int.Parse((string)config["chargeAmount"]);
+			long periods = (Now() - user.LastChargeTime) / chargeTime;
+			if (periods > 0)
+			{
+				user.Stamina = (int)Math.Min(MaxStamina(user), user.Stamina + periods * chargeAmount);
+				user.LastChargeTime += periods * chargeTime;
+			}
+			return new JsonObject { ["stamina"] = user.Stamina }.ToJsonString();
+		}
+
+		string RequestBillingPage(Request request)
+		{
+			Caller(request);
+			JsonNode cash = Row("cash_table", "cash_id", request.Form["cash_id"]);
+			return new JsonObject { ["pid"] = (string)cash["pid_aos"], ["bridgeTransId"] = ++mTransactionId }.ToJsonString();
+		}
+
+		// The store's receipts can't be checked here, so no purchase is ever credited.
+		string CheckBillingPage(Request request)
+		{
+			Caller(request);
+			JsonNode purchase = JsonNode.Parse(request.Form["purchaseData"]);
+			return new JsonObject { ["retcode"] = -1002, ["error_code"] = 1, ["pid"] = (string)purchase["productId"] }.ToJsonString();
+		}
+	}
+}

@@ -1,0 +1,167 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class LoginTests : IDisposable
+{
+	readonly Game game = new Game();
+
+	public LoginTests()
+	{
+		game.StartServer();
+	}
+
+	public void Dispose()
+	{
+		game.Dispose();
+	}
+
+	// From the start to the account choice, skipping the tutorial, as a new player does.
+	void StartToAccountChoice()
+	{
+		game.StartGame();
+		game.WaitFor(() => Game.Exists("prefab_ui_title(Clone)"));
+		game.Run("call prefab_ui_title(Clone) OnClickTitle");
+		Assert.Equal("The tutorial starts.", Game.TextOf("prefab_ui_dlg_confirm(Clone)/_commentLabel"));
+		game.Run("call prefab_ui_dlg_confirm(Clone) OnClickConfirmButton");
+		game.WaitFor(() => Game.Exists("prefab_ui_dlg_yesno(Clone)"));
+		game.Run("call prefab_ui_dlg_yesno(Clone) OnClickYesButton");
+		game.Frames(1);
+	}
+
+	void Join(string name)
+	{
+		game.WaitFor(() => Game.Exists("prefab_ui_popup_nickname(Clone)"));
+		game.Run("text prefab_ui_popup_nickname(Clone)/Input_Nickname " + name);
+		game.Run("call prefab_ui_popup_nickname(Clone) Btn_Join");
+		game.WaitFor(() => Game.Exists("prefab_ui_lobby_middle(Clone)"));
+	}
+
+	[Fact]
+	public void ANewUserGoesThroughThePanelsTitleAccountChoiceAndNicknameToTheLobby()
+	{
+		game.StartGame();
+		game.Frames(2);
+		Assert.True(Game.Exists("AppInitialize/_bundlePanel"));
+		game.WaitFor(() => Game.Exists("prefab_ui_title(Clone)"));
+		Assert.Equal("7 / 7", Game.TextOf("AppInitialize/_bundlePanel/NarrationProgressText"));
+		Assert.Equal("100％", Game.TextOf("AppInitialize/_loadingPanel/ProgressPercentage"));
+		Assert.Equal("Touch to start", Game.TextOf("prefab_ui_title(Clone)/lb_touch_start"));
+		PlayerLoopReset();
+		StartToAccountChoice();
+		game.Run("call prefab_ui_popup_accountchoice(Clone) OnClickYesButton");
+		Join("Alice");
+		Assert.Equal("GameScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.False(SingletoneMonobehaviour<UIManager>.Instance.IsTharePopupUI());
+		Assert.True(SingletoneMonobehaviour<Payment_Module>.Instance.IsCheckPayments());
+		GameServer.User user = game.ServerGame.FindUser(Util.Get_UUID());
+		Assert.Equal("Alice", user.Nickname);
+		Assert.Equal(20, UserDataManager.MaxStemina.Value);
+	}
+
+	void PlayerLoopReset()
+	{
+		UnityEngine.StandIn.PlayerLoop.Reset();
+	}
+
+	[Fact]
+	public void ContinuingAnAccountGoesThroughTheWebViewThenLogsIn()
+	{
+		StartToAccountChoice();
+		game.Run("call prefab_ui_popup_accountchoice(Clone) OnClickNoButton");
+		Assert.Equal("Continue from another device", Game.TextOf("prefab_ui_dlg_confirm(Clone)/_titleLabel"));
+		Assert.Contains("uuid=" + UserDataManager.UUID + "&type=1", Game.TextOf("prefab_ui_dlg_confirm(Clone)/_commentLabel"));
+		game.Run("call prefab_ui_dlg_confirm(Clone) OnClickConfirmButton");
+		Assert.True(SingletoneMonobehaviour<TestServer>.Instance.IsModelChangeLogin);
+		Join("Bob");
+		Assert.Equal("Bob", UserDataManager.Name.Value);
+	}
+
+	[Fact]
+	public void AReturningUserGoesStraightToTheLobbyWithTheNameKept()
+	{
+		StartToAccountChoice();
+		game.Run("call prefab_ui_popup_accountchoice(Clone) OnClickYesButton");
+		Join("Carol");
+		string uuid = Util.Get_UUID();
+
+		PlayerLoopReset();
+		UserDataManager.Name.Value = string.Empty;
+		UserDataManager.sharedSecurityKey = string.Empty;
+		game.StartGame();
+		game.WaitFor(() => Game.Exists("prefab_ui_title(Clone)"));
+		game.Run("call prefab_ui_title(Clone) OnClickTitle");
+		game.WaitFor(() => Game.Exists("prefab_ui_lobby_middle(Clone)"));
+		Assert.Equal("Carol", UserDataManager.Name.Value);
+		Assert.Equal(uuid, UserDataManager.UUID);
+		Assert.False(Game.Exists("prefab_ui_popup_nickname(Clone)"));
+	}
+
+	[Fact]
+	public void AnEmptyLongOrForbiddenNicknameIsRefusedWithItsMessage()
+	{
+		StartToAccountChoice();
+		game.Run("call prefab_ui_popup_accountchoice(Clone) OnClickYesButton");
+		game.WaitFor(() => Game.Exists("prefab_ui_popup_nickname(Clone)"));
+		string[] names = { string.Empty, "ElevenChars", "a<b", "two words", "superAdmin" };
+		string[] messages = { "A nickname has 1 to 10 characters.", "A nickname has 1 to 10 characters.", "That nickname can't be used.", "That nickname can't be used.", "That nickname can't be used." };
+		for (int i = 0; i < names.Length; i++)
+		{
+			game.Run("text prefab_ui_popup_nickname(Clone)/Input_Nickname \"" + names[i] + "\"");
+			game.Run("call prefab_ui_popup_nickname(Clone) Btn_Join");
+			Assert.Equal(messages[i], Game.TextOf("prefab_ui_dlg_confirm(Clone)/_commentLabel"));
+			Assert.Equal("Nickname", Game.TextOf("prefab_ui_dlg_confirm(Clone)/_titleLabel"));
+			game.Run("call prefab_ui_dlg_confirm(Clone) OnClickConfirmButton");
+			game.Frames(1);
+		}
+		Assert.Equal(string.Empty, game.ServerGame.FindUser(UserDataManager.UUID).Nickname);
+	}
+
+	[Fact]
+	public void ARequestWhileTheServerIsDownOffersARetryThatWorksOnceItIsBack()
+	{
+		StartToAccountChoice();
+		game.Run("call prefab_ui_popup_accountchoice(Clone) OnClickYesButton");
+		game.WaitFor(() => Game.Exists("prefab_ui_popup_nickname(Clone)"));
+		game.StopServer();
+		game.Run("text prefab_ui_popup_nickname(Clone)/Input_Nickname Dave");
+		game.Run("call prefab_ui_popup_nickname(Clone) Btn_Join");
+		game.WaitFor(() => Game.Exists("prefab_ui_dlg_confirm(Clone)"));
+		Assert.Equal("Could not reach the server.", Game.TextOf("prefab_ui_dlg_confirm(Clone)/_commentLabel"));
+		Assert.Equal("Retry", Game.TextOf("prefab_ui_dlg_confirm(Clone)/_yeslabel"));
+		game.RestartServer();
+		game.Run("call prefab_ui_dlg_confirm(Clone) OnClickConfirmButton");
+		game.WaitFor(() => Game.Exists("prefab_ui_lobby_middle(Clone)"));
+		Assert.Equal("Dave", game.ServerGame.FindUser(UserDataManager.UUID).Nickname);
+	}
+
+	[Fact]
+	public void AStartUpErrorTellsSoAndClosesTheGame()
+	{
+		game.StopServer();
+		StartToAccountChoice();
+		game.Run("call prefab_ui_popup_accountchoice(Clone) OnClickYesButton");
+		game.WaitFor(() => Game.Exists("prefab_ui_dlg_confirm(Clone)"));
+		Assert.Equal("Unstable connection. Closing game.", Game.TextOf("prefab_ui_dlg_confirm(Clone)/_commentLabel"));
+		game.Run("call prefab_ui_dlg_confirm(Clone) OnClickConfirmButton");
+		Assert.True(game.Quit);
+	}
+
+	[Fact]
+	public void StaminaRefillsByItsTimerAndTheServerKeepsIt()
+	{
+		StartToAccountChoice();
+		game.Run("call prefab_ui_popup_accountchoice(Clone) OnClickYesButton");
+		game.WaitFor(() => Game.Exists("prefab_ui_popup_nickname(Clone)"));
+		GameServer.User user = game.ServerGame.FindUser(UserDataManager.UUID);
+		// Two charge periods and a bit ago, with 5 of 20.
+		user.Stamina = 5;
+		user.LastChargeTime = GameServer.Game.Now() - 650;
+		game.Run("text prefab_ui_popup_nickname(Clone)/Input_Nickname Erin");
+		game.Run("call prefab_ui_popup_nickname(Clone) Btn_Join");
+		game.WaitFor(() => UserDataManager.Stemina.Value == 7);
+		game.WaitFor(() => user.Stamina == 7);
+		// The next second's check shows the time to the next point.
+		game.WaitFor(() => UserDataManager.LeftChargeTime.Value == "4:10" || UserDataManager.LeftChargeTime.Value == "4:09");
+	}
+}
