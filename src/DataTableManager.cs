@@ -9,11 +9,14 @@ using UnityEngine;
 /// </summary>
 public class DataTableManager : Singletone<DataTableManager>
 {
-	private static readonly string[] DATA_TABLES = { "game_config", "cash_table" };
+	private static readonly string[] DATA_TABLES = { "game_config", "cash_table", "user_exp_table", "useitem_table", "ball_master" };
 
 	public bool Load_Check;
 	public game_config game_config_DataTable = new game_config();
 	public cash_table cash_table_DataTable = new cash_table();
+	public user_exp_table user_exp_table_DataTable = new user_exp_table();
+	public useitem_table useitem_table_DataTable = new useitem_table();
+	public ball_master ball_master_DataTable = new ball_master();
 
 	/// <summary>
 	/// Hands the rows on to the callback; the tables they go to start empty, so a second load replaces the first.
@@ -22,6 +25,9 @@ public class DataTableManager : Singletone<DataTableManager>
 	{
 		game_config_DataTable = new game_config();
 		cash_table_DataTable = new cash_table();
+		user_exp_table_DataTable = new user_exp_table();
+		useitem_table_DataTable = new useitem_table();
+		ball_master_DataTable = new ball_master();
 		Dictionary<string, List<JSONNode>> data = Read("DataTable", DATA_TABLES);
 		Dictionary<string, List<JSONNode>> locale = Read("Locale", Enum.GetNames(typeof(LOCALE_DATA)));
 		Util.Invoke(callback, new object[] { data, locale });
@@ -52,6 +58,15 @@ public class DataTableManager : Singletone<DataTableManager>
 				break;
 			case "cash_table":
 				cash_table_DataTable.Add(row);
+				break;
+			case "user_exp_table":
+				user_exp_table_DataTable.Add(row);
+				break;
+			case "useitem_table":
+				useitem_table_DataTable.Add(row);
+				break;
+			case "ball_master":
+				ball_master_DataTable.Add(row);
 				break;
 			default:
 				JJDebug.LogWarning("Unknown data table " + name);

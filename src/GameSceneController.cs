@@ -33,6 +33,16 @@ public class GameSceneController : SingletoneMonobehaviour<GameSceneController>
 		Show(state, param);
 	}
 
+	/// <summary>
+	/// Brings the lobby header's counts of new things up to date.
+	/// </summary>
+	public void Refresh_NewInfo()
+	{
+		Pnl_ProfileBG header = FindObjectOfType<Pnl_ProfileBG>();
+		if (header != null)
+			header.Refresh_NewCount();
+	}
+
 	public void CloseUi(BaseUIFrame ui)
 	{
 		UIManager.Instance.CloseUi(ui);

@@ -23,8 +23,16 @@ public class ObservableValue<T>
 			if (EqualityComparer<T>.Default.Equals(_value, value))
 				return;
 			_value = value;
-			if (OnChangeEvent != null)
-				OnChangeEvent(value);
+			Notify();
 		}
+	}
+
+	/// <summary>
+	/// Tells the listeners the current value again.
+	/// </summary>
+	public void Notify()
+	{
+		if (OnChangeEvent != null)
+			OnChangeEvent(_value);
 	}
 }

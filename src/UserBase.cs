@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// The user's account as the server keeps it.
 /// </summary>
@@ -13,4 +15,5 @@ public class UserBase
 	public int stamina;
 	public int max_stamina;
 	public long last_charge_time;
+	public List<RUseItem> useitem_list = new List<RUseItem>();
 }

@@ -27,6 +27,10 @@ public class UserDataManager : Singletone<UserDataManager>
 	public static ObservableValue<int> MaxStemina = new ObservableValue<int>(0);
 	public static ObservableValue<DateTime> LastChargeTime = new ObservableValue<DateTime>(DateTime.MinValue);
 	public static ObservableValue<string> LeftChargeTime = new ObservableValue<string>(string.Empty);
+	public static UseItemInfos UseItemInfos = new UseItemInfos();
+	public static int Shop_Index;
+
+	private List<RReward> _gachaInfo;
 
 	private Dictionary<NEWCOUNT_TYPE, int> _newCounts = new Dictionary<NEWCOUNT_TYPE, int>();
 	private Dictionary<ACHIVEMENT_PAGE_TYPE, List<static_achievement_master_item>> _resultAchivements = new Dictionary<ACHIVEMENT_PAGE_TYPE, List<static_achievement_master_item>>();
@@ -43,6 +47,50 @@ public class UserDataManager : Singletone<UserDataManager>
 		MaxStemina.Value = userbase.max_stamina;
 		Stemina.Value = userbase.stamina;
 		LastChargeTime.Value = DateTimeOffset.FromUnixTimeSeconds(userbase.last_charge_time).LocalDateTime;
+		UseItemInfos.Clear();
+		UseItemInfos.Add(userbase.useitem_list);
+	}
+
+	/// <summary>
+	/// Tells every listener of the account's values their current value.
+	/// </summary>
+	public void Refresh()
+	{
+		Name.Notify();
+		Level.Notify();
+		Exp.Notify();
+		Coin.Notify();
+		GoldenBall.Notify();
+		GiftGoldenBall.Notify();
+		MaxStemina.Notify();
+		Stemina.Notify();
+		LeftChargeTime.Notify();
+	}
+
+	/// <summary>
+	/// How far the experience has come from this level's start to the next level's, from 0 to 1.
+	/// </summary>
+	public float Next_ExpBar_Vale()
+	{
+		user_exp_table table = Singletone<DataTableManager>.Instance.user_exp_table_DataTable;
+		static_user_exp_item current = table.GetData(Level.Value);
+		static_user_exp_item next = table.GetData(Level.Value + 1);
+		if (current == null || next == null || next.exp <= current.exp)
+			return 1f;
+		return Mathf.Clamp01((float)(Exp.Value - current.exp) / (next.exp - current.exp));
+	}
+
+	/// <summary>
+	/// The rewards of the last draw, to be shown when the shop opens.
+	/// </summary>
+	public List<RReward> Get_Gacha_Info()
+	{
+		return _gachaInfo;
+	}
+
+	public void Set_Gacha_Info(List<RReward> rewards)
+	{
+		_gachaInfo = rewards;
 	}
 
 	public void Set_NativeTagName(string nativeTagName)

@@ -42,6 +42,51 @@ public static class Util
 	}
 
 	/// <summary>
+	/// The Resources folder of a kind of picture, as a format whose {0} is the picture's name.
+	/// </summary>
+	public static string Get_ImgPath(IMG_PATH_TYPE type)
+	{
+		switch (type)
+		{
+			case IMG_PATH_TYPE.BANNER:
+				return "Images/Banner/{0}";
+			default:
+				return "Images/{0}";
+		}
+	}
+
+	/// <summary>
+	/// The picture at a Resources path as a sprite.
+	/// </summary>
+	public static Sprite LoadTextureToSprite(string path)
+	{
+		return Resources.Load<Sprite>(path);
+	}
+
+	/// <summary>
+	/// Whether the user holds a stamina item.
+	/// </summary>
+	public static bool IsStockSteminaItem()
+	{
+		foreach (TypeIdCount item in UserDataManager.UseItemInfos.GetItemList())
+		{
+			static_item_item row = Singletone<DataTableManager>.Instance.useitem_table_DataTable.GetData(item.Id);
+			if (item.Count > 0 && row != null && row.item_type == static_item_item.ITEM_TYPE_STAMINA)
+				return true;
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// A badge: the count on its label, shown only when there is something new.
+	/// </summary>
+	public static void Set_NewCount(UnityEngine.UI.Text label, int count)
+	{
+		label.text = count.ToString();
+		label.gameObject.SetActive(count > 0);
+	}
+
+	/// <summary>
 	/// The UUID kept on this device, or an empty string on a first install.
 	/// </summary>
 	public static string Get_UUID()

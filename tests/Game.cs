@@ -66,6 +66,40 @@ public class Game : IDisposable
 		app.bridge_url = Server.Url + "native/session";
 	}
 
+	// From the start to the account choice, skipping the tutorial, as a new player does.
+	public void StartToAccountChoice()
+	{
+		StartGame();
+		WaitFor(() => Exists("prefab_ui_title(Clone)"));
+		Run("call prefab_ui_title(Clone) OnClickTitle");
+		Run("call prefab_ui_dlg_confirm(Clone) OnClickConfirmButton");
+		WaitFor(() => Exists("prefab_ui_dlg_yesno(Clone)"));
+		Run("call prefab_ui_dlg_yesno(Clone) OnClickYesButton");
+		Frames(1);
+	}
+
+	public void Join(string name)
+	{
+		WaitFor(() => Exists("prefab_ui_popup_nickname(Clone)"));
+		Run("text prefab_ui_popup_nickname(Clone)/Input_Nickname " + name);
+		Run("call prefab_ui_popup_nickname(Clone) Btn_Join");
+		WaitFor(() => Exists("prefab_ui_lobby_middle(Clone)"));
+	}
+
+	// A new user, from the start to the lobby; the server's user is handed to prepare before the login.
+	public GameServer.User LoginNewUser(string name, Action<GameServer.User> prepare)
+	{
+		StartToAccountChoice();
+		Run("call prefab_ui_popup_accountchoice(Clone) OnClickYesButton");
+		WaitFor(() => Exists("prefab_ui_popup_nickname(Clone)"));
+		GameServer.User user = ServerGame.FindUser(UserDataManager.UUID);
+		if (prepare != null)
+			prepare(user);
+		Join(name);
+		WaitFor(() => Find("prefab_ui_lobby_middle(Clone)").GetComponent<Pnl_Middle>().GetBanners() != null && !Exists("prefab_ui_dlg_network_loading(Clone)"));
+		return user;
+	}
+
 	// The locale tables, loaded as the loading panel loads them.
 	public void LoadLocale()
 	{

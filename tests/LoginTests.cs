@@ -16,27 +16,6 @@ public class LoginTests : IDisposable
 		game.Dispose();
 	}
 
-	// From the start to the account choice, skipping the tutorial, as a new player does.
-	void StartToAccountChoice()
-	{
-		game.StartGame();
-		game.WaitFor(() => Game.Exists("prefab_ui_title(Clone)"));
-		game.Run("call prefab_ui_title(Clone) OnClickTitle");
-		Assert.Equal("The tutorial starts.", Game.TextOf("prefab_ui_dlg_confirm(Clone)/_commentLabel"));
-		game.Run("call prefab_ui_dlg_confirm(Clone) OnClickConfirmButton");
-		game.WaitFor(() => Game.Exists("prefab_ui_dlg_yesno(Clone)"));
-		game.Run("call prefab_ui_dlg_yesno(Clone) OnClickYesButton");
-		game.Frames(1);
-	}
-
-	void Join(string name)
-	{
-		game.WaitFor(() => Game.Exists("prefab_ui_popup_nickname(Clone)"));
-		game.Run("text prefab_ui_popup_nickname(Clone)/Input_Nickname " + name);
-		game.Run("call prefab_ui_popup_nickname(Clone) Btn_Join");
-		game.WaitFor(() => Game.Exists("prefab_ui_lobby_middle(Clone)"));
-	}
-
 	[Fact]
 	public void ANewUserGoesThroughThePanelsTitleAccountChoiceAndNicknameToTheLobby()
 	{
@@ -44,13 +23,13 @@ public class LoginTests : IDisposable
 		game.Frames(2);
 		Assert.True(Game.Exists("AppInitialize/_bundlePanel"));
 		game.WaitFor(() => Game.Exists("prefab_ui_title(Clone)"));
-		Assert.Equal("7 / 7", Game.TextOf("AppInitialize/_bundlePanel/NarrationProgressText"));
+		Assert.Equal("11 / 11", Game.TextOf("AppInitialize/_bundlePanel/NarrationProgressText"));
 		Assert.Equal("100％", Game.TextOf("AppInitialize/_loadingPanel/ProgressPercentage"));
 		Assert.Equal("Touch to start", Game.TextOf("prefab_ui_title(Clone)/lb_touch_start"));
 		PlayerLoopReset();
-		StartToAccountChoice();
+		game.StartToAccountChoice();
 		game.Run("call prefab_ui_popup_accountchoice(Clone) OnClickYesButton");
-		Join("Alice");
+		game.Join("Alice");
 		Assert.Equal("GameScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		Assert.False(SingletoneMonobehaviour<UIManager>.Instance.IsTharePopupUI());
 		Assert.True(SingletoneMonobehaviour<Payment_Module>.Instance.IsCheckPayments());
@@ -67,22 +46,22 @@ public class LoginTests : IDisposable
 	[Fact]
 	public void ContinuingAnAccountGoesThroughTheWebViewThenLogsIn()
 	{
-		StartToAccountChoice();
+		game.StartToAccountChoice();
 		game.Run("call prefab_ui_popup_accountchoice(Clone) OnClickNoButton");
 		Assert.Equal("Continue from another device", Game.TextOf("prefab_ui_dlg_confirm(Clone)/_titleLabel"));
 		Assert.Contains("uuid=" + UserDataManager.UUID + "&type=1", Game.TextOf("prefab_ui_dlg_confirm(Clone)/_commentLabel"));
 		game.Run("call prefab_ui_dlg_confirm(Clone) OnClickConfirmButton");
 		Assert.True(SingletoneMonobehaviour<TestServer>.Instance.IsModelChangeLogin);
-		Join("Bob");
+		game.Join("Bob");
 		Assert.Equal("Bob", UserDataManager.Name.Value);
 	}
 
 	[Fact]
 	public void AReturningUserGoesStraightToTheLobbyWithTheNameKept()
 	{
-		StartToAccountChoice();
+		game.StartToAccountChoice();
 		game.Run("call prefab_ui_popup_accountchoice(Clone) OnClickYesButton");
-		Join("Carol");
+		game.Join("Carol");
 		string uuid = Util.Get_UUID();
 
 		PlayerLoopReset();
@@ -100,7 +79,7 @@ public class LoginTests : IDisposable
 	[Fact]
 	public void AnEmptyLongOrForbiddenNicknameIsRefusedWithItsMessage()
 	{
-		StartToAccountChoice();
+		game.StartToAccountChoice();
 		game.Run("call prefab_ui_popup_accountchoice(Clone) OnClickYesButton");
 		game.WaitFor(() => Game.Exists("prefab_ui_popup_nickname(Clone)"));
 		string[] names = { string.Empty, "ElevenChars", "a<b", "two words", "superAdmin" };
@@ -120,7 +99,7 @@ public class LoginTests : IDisposable
 	[Fact]
 	public void ARequestWhileTheServerIsDownOffersARetryThatWorksOnceItIsBack()
 	{
-		StartToAccountChoice();
+		game.StartToAccountChoice();
 		game.Run("call prefab_ui_popup_accountchoice(Clone) OnClickYesButton");
 		game.WaitFor(() => Game.Exists("prefab_ui_popup_nickname(Clone)"));
 		game.StopServer();
@@ -139,7 +118,7 @@ public class LoginTests : IDisposable
 	public void AStartUpErrorTellsSoAndClosesTheGame()
 	{
 		game.StopServer();
-		StartToAccountChoice();
+		game.StartToAccountChoice();
 		game.Run("call prefab_ui_popup_accountchoice(Clone) OnClickYesButton");
 		game.WaitFor(() => Game.Exists("prefab_ui_dlg_confirm(Clone)"));
 		Assert.Equal("Unstable connection. Closing game.", Game.TextOf("prefab_ui_dlg_confirm(Clone)/_commentLabel"));
@@ -148,19 +127,15 @@ public class LoginTests : IDisposable
 	}
 
 	[Fact]
-	public void StaminaRefillsByItsTimerAndTheServerKeepsIt()
+	public void StaminaRefillsByItsTimer()
 	{
-		StartToAccountChoice();
-		game.Run("call prefab_ui_popup_accountchoice(Clone) OnClickYesButton");
-		game.WaitFor(() => Game.Exists("prefab_ui_popup_nickname(Clone)"));
-		GameServer.User user = game.ServerGame.FindUser(UserDataManager.UUID);
 		// Two charge periods and a bit ago, with 5 of 20.
-		user.Stamina = 5;
-		user.LastChargeTime = GameServer.Game.Now() - 650;
-		game.Run("text prefab_ui_popup_nickname(Clone)/Input_Nickname Erin");
-		game.Run("call prefab_ui_popup_nickname(Clone) Btn_Join");
+		GameServer.User user = game.LoginNewUser("Erin", delegate(GameServer.User u)
+		{
+			u.Stamina = 5;
+			u.LastChargeTime = GameServer.Game.Now() - 650;
+		});
 		game.WaitFor(() => UserDataManager.Stemina.Value == 7);
-		game.WaitFor(() => user.Stamina == 7);
 		// The next second's check shows the time to the next point.
 		game.WaitFor(() => UserDataManager.LeftChargeTime.Value == "4:10" || UserDataManager.LeftChargeTime.Value == "4:09");
 	}

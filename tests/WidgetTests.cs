@@ -100,4 +100,26 @@ public class WidgetTests
 		effects.AddEffect(new GameObject("fourth").AddComponent<EffectController>());
 		Assert.Equal("_poses[0]", second.transform.parent.parent.name);
 	}
+
+	[Fact]
+	public void TheStatusPanelShowsABallsValuesAndTheDifferenceToAnother()
+	{
+		game.LoadLocale();
+		Singletone<DataTableManager>.Instance.Load_DataTable(delegate(object[] tables)
+		{
+			foreach (KeyValuePair<string, List<SimpleJSON.JSONNode>> pair in (Dictionary<string, List<SimpleJSON.JSONNode>>)tables[0])
+				foreach (SimpleJSON.JSONNode row in pair.Value)
+					Singletone<DataTableManager>.Instance.Set_DataTable(pair.Key, row);
+		}, 0);
+		GameObject go = Create("test_status: Status_UI; Status_title=6");
+		Status_UI status = go.GetComponent<Status_UI>();
+		ball_master balls = Singletone<DataTableManager>.Instance.ball_master_DataTable;
+		status.Set_Value(new MonsterInfo(balls.GetData(7199), 3));
+		Assert.Equal("132", go.transform.Find("lb_Att").GetComponent<Text>().text);
+		Assert.Equal("880", go.transform.Find("lb_Hp").GetComponent<Text>().text);
+		status.Set_Diff_Values(new MonsterInfo(balls.GetData(7299), 3));
+		Assert.Equal("<color=#ff0000>-22</color>", go.transform.Find("lb_Att").GetComponent<Text>().text);
+		Assert.Equal("<color=#00ff00>+110</color>", go.transform.Find("lb_Hp").GetComponent<Text>().text);
+		Assert.Equal("<color=#00ff00>+12</color>", go.transform.Find("lb_Def").GetComponent<Text>().text);
+	}
 }

@@ -18,6 +18,7 @@ namespace GameServer
 		public int GiftGoldenBall;
 		public int Stamina;
 		public long LastChargeTime;
+		public Dictionary<int, int> Items = new Dictionary<int, int>();
 	}
 
 	public class Game
@@ -28,6 +29,20 @@ namespace GameServer
 		readonly HashSet<string> mTokens = new HashSet<string>();
 		readonly string mTables;
 		long mTransactionId;
+
+		// The notices and banners the server shows, newest last.
+		public readonly JsonArray Notices = new JsonArray
+		{
+			new JsonObject { ["title"] = "Welcome!", ["body"] = "Thank you for playing.", ["createAt"] = "2026-11-01T10:00:00" },
+			new JsonObject { ["title"] = "Maintenance", ["body"] = "The servers were updated.", ["createAt"] = "2026-12-05T09:30:00" },
+			new JsonObject { ["title"] = "New monsters", ["body"] = "Three new balls joined the gacha.", ["createAt"] = "2026-11-20T12:00:00" },
+		};
+		public readonly JsonArray Banners = new JsonArray
+		{
+			new JsonObject { ["thumbnail_name"] = "banner_event_stage", ["event_type"] = 2 },
+			new JsonObject { ["thumbnail_name"] = "banner_gacha", ["event_type"] = 3 },
+			new JsonObject { ["thumbnail_name"] = "banner_notice", ["event_type"] = 1 },
+		};
 
 		public Game(string resources)
 		{
@@ -53,6 +68,7 @@ namespace GameServer
 			server.Handle("addStaminaPage", AddStaminaPage);
 			server.Handle("requestBillingPage", RequestBillingPage);
 			server.Handle("checkBillingPage", CheckBillingPage);
+			server.Handle("requestInformationPage", RequestInformationPage);
 		}
 
 		public User FindUser(string uuid)
@@ -79,22 +95,38 @@ namespace GameServer
 			return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 		}
 
-		// The user whose shared key the request carries (or whose session it names).
+		// The user whose shared key the request carries (or whose session it names), with the stamina that has
+		// come back since.
 		public User Caller(Request request)
 		{
 			User user;
 			string key = request.Headers["sharedsecuritykey"];
-			if (key != null && mKeys.TryGetValue(key, out user))
-				return user;
 			string session = request.Headers["nativesessionid"];
-			if (session != null && mSessions.TryGetValue(session, out user))
-				return user;
-			throw new InvalidOperationException("no session");
+			if (!(key != null && mKeys.TryGetValue(key, out user)) && !(session != null && mSessions.TryGetValue(session, out user)))
+				throw new InvalidOperationException("no session");
+			Regen(user);
+			return user;
+		}
+
+		// Stamina comes back one charge amount a charge time since the last charge, up to the maximum.
+		void Regen(User user)
+		{
+			JsonNode config = Row("game_config", "config_type", "CONFIG_STAMIA");
+			int chargeTime = int.Parse((string)config["chargeTime"]);
+			int chargeAmount = int.Parse((string)config["chargeAmount"]);
+			long periods = (Now() - user.LastChargeTime) / chargeTime;
+			if (user.Stamina >= MaxStamina(user))
+				user.LastChargeTime = Now();
+			else if (periods > 0)
+			{
+				user.Stamina = (int)Math.Min(MaxStamina(user), user.Stamina + periods * chargeAmount);
+				user.LastChargeTime += periods * chargeTime;
+			}
 		}
 
 		public int MaxStamina(User user)
 		{
-			return (int)Row("user_exp", "level", user.Level.ToString())["stamina"];
+			return (int)Row("user_exp_table", "level", user.Level.ToString())["stamina"];
 		}
 
 		public JsonObject UserBase(User user)
@@ -111,7 +143,21 @@ namespace GameServer
 				["stamina"] = user.Stamina,
 				["max_stamina"] = MaxStamina(user),
 				["last_charge_time"] = user.LastChargeTime,
+				["useitem_list"] = UseItems(user),
 			};
+		}
+
+		static JsonArray UseItems(User user)
+		{
+			JsonArray items = new JsonArray();
+			foreach (KeyValuePair<int, int> item in user.Items)
+				items.Add(new JsonObject { ["item_id"] = item.Key, ["amount"] = item.Value });
+			return items;
+		}
+
+		string RequestInformationPage(Request request)
+		{
+			return new JsonObject { ["entry"] = Notices.DeepClone(), ["banner"] = Banners.DeepClone() }.ToJsonString();
 		}
 
 		string CreateNativeToken(Request request)
@@ -163,20 +209,10 @@ namespace GameServer
 			return new JsonObject { ["userbase"] = UserBase(user) }.ToJsonString();
 		}
 
-		// Stamina comes back one charge amount a charge time since the last charge, up to the maximum.
+		// The stamina comes back by itself (see Regen); the client only tells that it counted some.
 		string AddStaminaPage(Request request)
 		{
-			User user = Caller(request);
-			JsonNode config = Row("game_config", "config_type", "CONFIG_STAMIA");
-			int chargeTime = int.Parse((string)config["chargeTime"]);
-			int chargeAmount = int.Parse((string)config["chargeAmount"]);
-			long periods = (Now() - user.LastChargeTime) / chargeTime;
-			if (periods > 0)
-			{
-				user.Stamina = (int)Math.Min(MaxStamina(user), user.Stamina + periods * chargeAmount);
-				user.LastChargeTime += periods * chargeTime;
-			}
-			return new JsonObject { ["stamina"] = user.Stamina }.ToJsonString();
+			return new JsonObject { ["stamina"] = Caller(request).Stamina }.ToJsonString();
 		}
 
 		string RequestBillingPage(Request request)

@@ -112,8 +112,15 @@ namespace GameServer
 			}
 			catch (Exception e)
 			{
-				Console.Error.WriteLine(e);
-				Reply(response, 500, "{\"error\":\"server error\"}");
+				Console.Error.WriteLine(e.Message);
+				try
+				{
+					Reply(response, 500, "{\"error\":\"server error\"}");
+				}
+				catch (Exception)
+				{
+					// The listener has stopped: nobody is left to answer.
+				}
 			}
 		}
 

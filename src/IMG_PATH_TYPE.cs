@@ -1,0 +1,7 @@
+/// <summary>
+/// The folders of the game's pictures under Resources.
+/// </summary>
+public enum IMG_PATH_TYPE
+{
+	BANNER,
+}
