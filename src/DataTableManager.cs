@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public class DataTableManager : Singletone<DataTableManager>
 {
-	private static readonly string[] DATA_TABLES = { "game_config", "cash_table", "user_exp_table", "useitem_table", "ball_master" };
+	private static readonly string[] DATA_TABLES = { "game_config", "cash_table", "user_exp_table", "useitem_table", "ball_master", "shop_item", "get_gacha", "equip_master", "achivement_master" };
 
 	public bool Load_Check;
 	public game_config game_config_DataTable = new game_config();
@@ -17,6 +17,10 @@ public class DataTableManager : Singletone<DataTableManager>
 	public user_exp_table user_exp_table_DataTable = new user_exp_table();
 	public useitem_table useitem_table_DataTable = new useitem_table();
 	public ball_master ball_master_DataTable = new ball_master();
+	public shop_item shop_item_DataTable = new shop_item();
+	public get_gacha get_gacha_DataTable = new get_gacha();
+	public equip_master equip_master_DataTable = new equip_master();
+	public achivement_master achivement_master_DataTable = new achivement_master();
 
 	/// <summary>
 	/// Hands the rows on to the callback; the tables they go to start empty, so a second load replaces the first.
@@ -28,6 +32,10 @@ public class DataTableManager : Singletone<DataTableManager>
 		user_exp_table_DataTable = new user_exp_table();
 		useitem_table_DataTable = new useitem_table();
 		ball_master_DataTable = new ball_master();
+		shop_item_DataTable = new shop_item();
+		get_gacha_DataTable = new get_gacha();
+		equip_master_DataTable = new equip_master();
+		achivement_master_DataTable = new achivement_master();
 		Dictionary<string, List<JSONNode>> data = Read("DataTable", DATA_TABLES);
 		Dictionary<string, List<JSONNode>> locale = Read("Locale", Enum.GetNames(typeof(LOCALE_DATA)));
 		Util.Invoke(callback, new object[] { data, locale });
@@ -67,6 +75,18 @@ public class DataTableManager : Singletone<DataTableManager>
 				break;
 			case "ball_master":
 				ball_master_DataTable.Add(row);
+				break;
+			case "shop_item":
+				shop_item_DataTable.Add(row);
+				break;
+			case "get_gacha":
+				get_gacha_DataTable.Add(row);
+				break;
+			case "equip_master":
+				equip_master_DataTable.Add(row);
+				break;
+			case "achivement_master":
+				achivement_master_DataTable.Add(row);
 				break;
 			default:
 				JJDebug.LogWarning("Unknown data table " + name);

@@ -14,4 +14,5 @@ public enum GAME_UI_STATE
 	prefab_ui_quest_select_party,
 	prefab_ui_serialcode,
 	prefab_ui_ingame,
+	prefab_ui_achievement,
 }

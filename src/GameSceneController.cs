@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Switches the screens. SetState pushes the open screen, keeping what its Push returns, and opens the screen of
-/// the new state with its param; CloseUi closes a screen and reopens the one before it with what it kept.
+/// the new state with its param (the open screen's own state opens it again); CloseUi closes a screen and reopens
+/// the one before it with what it kept.
 /// </summary>
 public class GameSceneController : SingletoneMonobehaviour<GameSceneController>
 {
@@ -28,7 +29,7 @@ public class GameSceneController : SingletoneMonobehaviour<GameSceneController>
 
 	public void SetState(GAME_UI_STATE state, object param)
 	{
-		if (_currentUI != null)
+		if (_currentUI != null && state != _currentState)
 			_history.Push(new KeyValuePair<GAME_UI_STATE, object>(_currentState, _currentUI.Push()));
 		Show(state, param);
 	}

@@ -4,4 +4,6 @@
 public enum IMG_PATH_TYPE
 {
 	BANNER,
+	IMG_FONT,
+	MATERIAL,
 }

@@ -1,12 +1,26 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Raises OnClickBackButtonEvent when the device's back key is pressed, while the back button is enabled.
+/// Hands the device's back key, while the back button is enabled, to the newest listener of OnClickBackButtonEvent
+/// and uses the key up, so that nothing else takes the same press. While a popup is open only a popup's listener
+/// takes it; a popup that does not listen reads the key itself.
 /// </summary>
 public class InputManager : SingletoneMonobehaviour<InputManager>
 {
-	public static event Action OnClickBackButtonEvent;
+	private static List<Action> _listeners = new List<Action>();
+
+	public static event Action OnClickBackButtonEvent
+	{
+		add { _listeners.Add(value); }
+		remove
+		{
+			int index = _listeners.LastIndexOf(value);
+			if (index >= 0)
+				_listeners.RemoveAt(index);
+		}
+	}
 
 	private bool _isEnableBackButton = true;
 
@@ -17,7 +31,12 @@ public class InputManager : SingletoneMonobehaviour<InputManager>
 
 	void Update()
 	{
-		if (_isEnableBackButton && Input.GetKeyDown(KeyCode.Escape) && OnClickBackButtonEvent != null)
-			OnClickBackButtonEvent();
+		if (!_isEnableBackButton || !Input.GetKeyDown(KeyCode.Escape) || _listeners.Count == 0)
+			return;
+		Action newest = _listeners[_listeners.Count - 1];
+		if (SingletoneMonobehaviour<UIManager>.Instance.IsTharePopupUI() && !(newest.Target is BasePopUpFrame))
+			return;
+		newest();
+		Input.ResetInputAxes();
 	}
 }

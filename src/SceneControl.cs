@@ -15,6 +15,7 @@ public class SceneControl : SingletoneMonobehaviour<SceneControl>
 	}
 
 	private GAME_UI_STATE _homeState = GAME_UI_STATE.prefab_ui_lobby_middle;
+	private int _homeSceneState;
 
 	public GAME_UI_STATE HomeState
 	{
@@ -41,5 +42,18 @@ public class SceneControl : SingletoneMonobehaviour<SceneControl>
 				SceneManager.LoadScene("GameScene");
 				break;
 		}
+	}
+
+	/// <summary>
+	/// The home scene's object that a tutorial points at.
+	/// </summary>
+	public void SetHomeSceneState(int state)
+	{
+		_homeSceneState = state;
+	}
+
+	public void SetHomeSceneState(HOME_SCENE_STATE state)
+	{
+		SetHomeSceneState((int)state);
 	}
 }

@@ -90,11 +90,12 @@ public class Shop_Gacha_List : Shop_Base
 	}
 	
 	/// <summary>
-	/// Only Gacha_parent is emptied here, so entries under Equip_Gacha_parent remain after a reset.
+	/// Empties both lists, so the next Create_List builds them anew.
 	/// </summary>
 	public override void Reset_Data()
 	{
 		Util.RemoveChildren(Gacha_parent);
+		Util.RemoveChildren(Equip_Gacha_parent);
 		
 		Select_GachaID = 0;
 		initialize = false;

@@ -15,5 +15,6 @@ public class UserBase
 	public int stamina;
 	public int max_stamina;
 	public long last_charge_time;
+	public int equip_count;
 	public List<RUseItem> useitem_list = new List<RUseItem>();
 }

@@ -29,6 +29,8 @@ public class UserDataManager : Singletone<UserDataManager>
 	public static ObservableValue<string> LeftChargeTime = new ObservableValue<string>(string.Empty);
 	public static UseItemInfos UseItemInfos = new UseItemInfos();
 	public static int Shop_Index;
+	public static int EquipCount;
+	public static bool User_Regist_Birth;
 
 	private List<RReward> _gachaInfo;
 
@@ -47,8 +49,37 @@ public class UserDataManager : Singletone<UserDataManager>
 		MaxStemina.Value = userbase.max_stamina;
 		Stemina.Value = userbase.stamina;
 		LastChargeTime.Value = DateTimeOffset.FromUnixTimeSeconds(userbase.last_charge_time).LocalDateTime;
+		EquipCount = userbase.equip_count;
 		UseItemInfos.Clear();
 		UseItemInfos.Add(userbase.useitem_list);
+	}
+
+	/// <summary>
+	/// Adds a reward the server granted to what the user has.
+	/// </summary>
+	public void Get_Reward(RReward reward)
+	{
+		switch ((COST_TYPE)reward.type)
+		{
+			case COST_TYPE.COIN:
+				Coin.Value += reward.amount;
+				break;
+			case COST_TYPE.GOLDEN_BALL:
+				GiftGoldenBall.Value += reward.amount;
+				break;
+			case COST_TYPE.USE_ITEM:
+				UseItemInfos.Add(new TypeIdCount(reward.type, reward.id, UseItemInfos.GetData(reward.type, reward.id) + reward.amount));
+				break;
+			case COST_TYPE.EQUIP:
+				EquipCount += reward.amount;
+				break;
+		}
+	}
+
+	public void Set_NewCount(getTotalLobbyCallPage counts)
+	{
+		Set_NewCount(NEWCOUNT_TYPE.ACHIEVEMENT, counts.achievement);
+		Set_NewCount(NEWCOUNT_TYPE.WEEKACHIEVEMENT, counts.week_achievement);
 	}
 
 	/// <summary>

@@ -9,6 +9,8 @@ public static class Util
 	private const string UUID_KEY = "UUID";
 	private const int NICKNAME_MAX_LENGTH = 10;
 	private const string NG_CHARACTERS = "<>\"'&\\%{}";
+	private const int ERROR_NOT_ENOUGH = 4;
+	private const int ERROR_INVENTORY_FULL = 5;
 
 	public static void Invoke(Action action)
 	{
@@ -50,6 +52,10 @@ public static class Util
 		{
 			case IMG_PATH_TYPE.BANNER:
 				return "Images/Banner/{0}";
+			case IMG_PATH_TYPE.IMG_FONT:
+				return "Images/Font/{0}";
+			case IMG_PATH_TYPE.MATERIAL:
+				return "Images/Material/{0}";
 			default:
 				return "Images/{0}";
 		}
@@ -84,6 +90,89 @@ public static class Util
 	{
 		label.text = count.ToString();
 		label.gameObject.SetActive(count > 0);
+	}
+
+	/// <summary>
+	/// The numbers of a JSON array in a table row.
+	/// </summary>
+	public static System.Collections.Generic.List<int> IntList(SimpleJSON.JSONNode node)
+	{
+		System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>();
+		foreach (SimpleJSON.JSONNode value in node.Childs)
+			list.Add(value.AsInt);
+		return list;
+	}
+
+	/// <summary>
+	/// Whether the user has the amount of coins or golden balls (bought and free together); if not, says so.
+	/// </summary>
+	public static bool Cost_Check(COST_TYPE type, int amount)
+	{
+		int have = 0;
+		if (type == COST_TYPE.COIN)
+			have = UserDataManager.Coin.Value;
+		else if (type == COST_TYPE.GOLDEN_BALL)
+			have = UserDataManager.GoldenBall.Value + UserDataManager.GiftGoldenBall.Value;
+		if (have >= amount)
+			return true;
+		LocaleDataManager locale = Singletone<LocaleDataManager>.Instance;
+		SingletoneMonobehaviour<UIManager>.Instance.OpenConfirmPopUp(Dial_Locale(LOCALE_INDEX.notice), string.Format(locale.GetFirstString(LOCALE_DATA.error_locale, ERROR_NOT_ENOUGH), locale.GetFirstString(LOCALE_DATA.cost_type_locale, (int)type)));
+		return false;
+	}
+
+	/// <summary>
+	/// Whether the equipment storage has room for count more; if not, says so.
+	/// </summary>
+	public static bool Check_Inven(int count)
+	{
+		int max = int.Parse((string)Singletone<DataTableManager>.Instance.game_config_DataTable.GetData(CONFIG_TYPE.CONFIG_INGAME)["max_equip"]);
+		if (UserDataManager.EquipCount + count <= max)
+			return true;
+		SingletoneMonobehaviour<UIManager>.Instance.OpenConfirmPopUp(Dial_Locale(LOCALE_INDEX.notice), Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.error_locale, ERROR_INVENTORY_FULL));
+		return false;
+	}
+
+	/// <summary>
+	/// A thing and its count as the player reads it, e.g. "Stamina drink x2".
+	/// </summary>
+	public static string TypeIdCountToLocale(TypeIdCount thing)
+	{
+		LocaleDataManager locale = Singletone<LocaleDataManager>.Instance;
+		string name;
+		switch ((COST_TYPE)thing.Type)
+		{
+			case COST_TYPE.USE_ITEM:
+				name = UseItem_Desc_Locale(Singletone<DataTableManager>.Instance.useitem_table_DataTable.GetData(thing.Id))[0];
+				break;
+			case COST_TYPE.BALL:
+				name = locale.GetFirstString(LOCALE_DATA.ball_name_locale, thing.Id);
+				break;
+			case COST_TYPE.EQUIP:
+				name = locale.GetFirstString(LOCALE_DATA.equip_name_locale, thing.Id);
+				break;
+			case COST_TYPE.MATERIAL:
+				name = locale.GetFirstString(LOCALE_DATA.materials_name_locale, thing.Id);
+				break;
+			default:
+				name = locale.GetFirstString(LOCALE_DATA.cost_type_locale, thing.Type);
+				break;
+		}
+		return string.Format("{0} x{1}", name, thing.Count);
+	}
+
+	/// <summary>
+	/// A use item's name and description.
+	/// </summary>
+	public static string[] UseItem_Desc_Locale(static_item_item item)
+	{
+		LocaleDataManager locale = Singletone<LocaleDataManager>.Instance;
+		return new string[] { locale.GetFirstString(LOCALE_DATA.dial_locale, item.name_id), locale.GetFirstString(LOCALE_DATA.dial_locale, item.desc_id) };
+	}
+
+	public static void RemoveChildren(Transform parent)
+	{
+		foreach (Transform child in parent)
+			UnityEngine.Object.DestroyImmediate(child.gameObject);
 	}
 
 	/// <summary>

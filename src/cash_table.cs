@@ -12,4 +12,9 @@ public class cash_table
 	{
 		List.Add(new static_cash_item(row));
 	}
+
+	public static_cash_item GetData(int cash_id)
+	{
+		return List.Find(item => item.cash_id == cash_id);
+	}
 }

@@ -82,6 +82,9 @@ public class LobbyTests : IDisposable
 		game.Run("call prefab_ui_dlg_notice_list(Clone) OnClickBanner");
 		Transform layer = Game.Find("UIManager/PopUp Layer").transform;
 		game.WaitFor(() => layer.GetChild(layer.childCount - 1).name == "prefab_ui_dlg_notice_list(Clone)" && layer.childCount == 3);
+		// The back key closes the list on top, then the one under it.
+		game.Run("key escape");
+		Assert.True(SingletoneMonobehaviour<UIManager>.Instance.IsTharePopupUI());
 		game.Run("key escape");
 		game.Frames(1);
 		Assert.False(SingletoneMonobehaviour<UIManager>.Instance.IsTharePopupUI());

@@ -17,13 +17,13 @@ public class ScreenTests
 		GameSceneController scenes = SingletoneMonobehaviour<GameSceneController>.Instance;
 		scenes.SetState(GAME_UI_STATE.prefab_ui_lobby_mailbox);
 		BaseUIFrame mailbox = scenes.CurrentUI();
-		scenes.SetState(GAME_UI_STATE.prefab_ui_Itemlist, 7);
+		Assert.Contains("prefab_ui_Itemlist(Clone) UI Open : 7", LastLog(() => scenes.SetState(GAME_UI_STATE.prefab_ui_Itemlist, 7)));
 		Assert.Equal(GAME_UI_STATE.prefab_ui_Itemlist, scenes.CurrentState);
 		Assert.True(scenes.CurrentUI().IsOpen);
 		Assert.False(mailbox.gameObject.activeSelf);
-		Assert.Contains("prefab_ui_Itemlist(Clone) UI Open : 7", LastLog(() => scenes.SetState(GAME_UI_STATE.prefab_ui_Itemlist, 7)));
+		// The open screen's own state opens it again, with nothing pushed.
+		scenes.SetState(GAME_UI_STATE.prefab_ui_Itemlist, 8);
 
-		scenes.CloseUi(scenes.CurrentUI());
 		scenes.CloseUi(scenes.CurrentUI());
 		Assert.Equal(GAME_UI_STATE.prefab_ui_lobby_mailbox, scenes.CurrentState);
 		Assert.True(mailbox.gameObject.activeInHierarchy);

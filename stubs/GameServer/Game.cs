@@ -19,9 +19,21 @@ namespace GameServer
 		public int Stamina;
 		public long LastChargeTime;
 		public Dictionary<int, int> Items = new Dictionary<int, int>();
+		public List<Ball> Balls = new List<Ball>();
+		public int EquipCount;
+		public Dictionary<int, int> Materials = new Dictionary<int, int>();
+		public Dictionary<string, int> Counters = new Dictionary<string, int>();
+		public HashSet<string> Claimed = new HashSet<string>();
 	}
 
-	public class Game
+	public class Ball
+	{
+		public ulong Key;
+		public int BallId;
+		public int Level = 1;
+	}
+
+	public partial class Game
 	{
 		readonly Dictionary<string, User> mUsers = new Dictionary<string, User>();
 		readonly Dictionary<string, User> mSessions = new Dictionary<string, User>();
@@ -69,6 +81,7 @@ namespace GameServer
 			server.Handle("requestBillingPage", RequestBillingPage);
 			server.Handle("checkBillingPage", CheckBillingPage);
 			server.Handle("requestInformationPage", RequestInformationPage);
+			RegisterShop(server);
 		}
 
 		public User FindUser(string uuid)
@@ -144,6 +157,7 @@ namespace GameServer
 				["max_stamina"] = MaxStamina(user),
 				["last_charge_time"] = user.LastChargeTime,
 				["useitem_list"] = UseItems(user),
+				["equip_count"] = user.EquipCount,
 			};
 		}
 
@@ -193,7 +207,9 @@ namespace GameServer
 
 		string GetLoginPage(Request request)
 		{
-			return new JsonObject { ["userbase"] = UserBase(Caller(request)) }.ToJsonString();
+			User user = Caller(request);
+			Count(user, "login");
+			return new JsonObject { ["userbase"] = UserBase(user) }.ToJsonString();
 		}
 
 		string GetPeoplePage(Request request)

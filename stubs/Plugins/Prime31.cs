@@ -1,7 +1,10 @@
 // Billing stand-in for Prime31's Google in-app billing plug-in. Billing is there and the store lists the products it
-// is asked for, but no purchase is ever paid: every purchase answers with the store's failure.
+// is asked for, priced as the game's cash table (Assets/Resources/DataTable/cash_table.json) prices them, in yen;
+// but no purchase is ever paid: every purchase answers with the store's failure.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using SimpleJSON;
 
 namespace Prime31
 {
@@ -18,7 +21,6 @@ namespace Prime31
 	public class GoogleSkuInfo
 	{
 		public string productId;
-		public string title;
 		public string price;
 		public string priceCurrencyCode;
 		public long priceAmountMicros;
@@ -66,13 +68,19 @@ namespace Prime31
 
 		public static void queryInventory(string[] skus)
 		{
+			JSONNode cash = JSON.Parse(File.ReadAllText(Path.Combine(UnityEngine.StandIn.Views.Root, "DataTable", "cash_table.json")));
 			List<GoogleSkuInfo> found = new List<GoogleSkuInfo>();
 			foreach (string sku in skus)
-			{
-				GoogleSkuInfo info = new GoogleSkuInfo();
-				info.productId = sku;
-				found.Add(info);
-			}
+				foreach (JSONNode row in cash.Childs)
+					if (row["pid_aos"].Value == sku)
+					{
+						GoogleSkuInfo info = new GoogleSkuInfo();
+						info.productId = sku;
+						info.priceCurrencyCode = "JPY";
+						info.priceAmountMicros = row["price"].AsLong * 1000000L;
+						info.price = "¥" + row["price"].AsInt;
+						found.Add(info);
+					}
 			GoogleIABManager.InventoryListed(found);
 		}
 

@@ -73,6 +73,8 @@ namespace UnityEngine
 			sMouse = position;
 		}
 
+		public static void ResetInputAxes() { EndFrame(); }
+
 		internal static void EndFrame()
 		{
 			sDown.Clear();

@@ -1,0 +1,8 @@
+/// <summary>
+/// What the lobby's home scene shows.
+/// </summary>
+public enum HOME_SCENE_STATE
+{
+	LOBBY,
+	QUEST,
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Reply of getEndAchievementPage.
+/// </summary>
+public class getEndAchievementPage
+{
+}
