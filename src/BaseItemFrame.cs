@@ -7,11 +7,33 @@ public class BaseItemFrame : MonoBehaviour
 {
 	public delegate void Item_Event(BaseItemFrame item_obj);
 
+	public Item_Event Click_Event;
+	public Item_Event Press_Event;
+
 	protected virtual void Awake()
 	{
 	}
 
 	public virtual void Set_Data(object[] item_data)
 	{
+	}
+
+	public void Set_Event_CallBack(Item_Event click, Item_Event press)
+	{
+		Click_Event = click;
+		Press_Event = press;
+	}
+
+	public virtual void Default_ClickEvent(BaseItemFrame item_obj)
+	{
+	}
+
+	/// <summary>
+	/// A tap on the item.
+	/// </summary>
+	public void OnClickItem()
+	{
+		if (Click_Event != null)
+			Click_Event(this);
 	}
 }

@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public class DataTableManager : Singletone<DataTableManager>
 {
-	private static readonly string[] DATA_TABLES = { "game_config", "cash_table", "user_exp_table", "useitem_table", "ball_master", "shop_item", "get_gacha", "equip_master", "achivement_master" };
+	private static readonly string[] DATA_TABLES = { "game_config", "cash_table", "user_exp_table", "useitem_table", "ball_master", "shop_item", "get_gacha", "equip_master", "achivement_master", "stage_master", "zone_table", "synthesis_table", "Material_Up", "skill_element" };
 
 	public bool Load_Check;
 	public game_config game_config_DataTable = new game_config();
@@ -21,6 +21,11 @@ public class DataTableManager : Singletone<DataTableManager>
 	public get_gacha get_gacha_DataTable = new get_gacha();
 	public equip_master equip_master_DataTable = new equip_master();
 	public achivement_master achivement_master_DataTable = new achivement_master();
+	public stage_master stage_master_DataTable = new stage_master();
+	public zone_table zone_table_DataTable = new zone_table();
+	public synthesis_table synthesis_table_DataTable = new synthesis_table();
+	public Material_Up Material_Up_DataTable = new Material_Up();
+	public skill_element skill_element_DataTable = new skill_element();
 
 	/// <summary>
 	/// Hands the rows on to the callback; the tables they go to start empty, so a second load replaces the first.
@@ -36,6 +41,11 @@ public class DataTableManager : Singletone<DataTableManager>
 		get_gacha_DataTable = new get_gacha();
 		equip_master_DataTable = new equip_master();
 		achivement_master_DataTable = new achivement_master();
+		stage_master_DataTable = new stage_master();
+		zone_table_DataTable = new zone_table();
+		synthesis_table_DataTable = new synthesis_table();
+		Material_Up_DataTable = new Material_Up();
+		skill_element_DataTable = new skill_element();
 		Dictionary<string, List<JSONNode>> data = Read("DataTable", DATA_TABLES);
 		Dictionary<string, List<JSONNode>> locale = Read("Locale", Enum.GetNames(typeof(LOCALE_DATA)));
 		Util.Invoke(callback, new object[] { data, locale });
@@ -87,6 +97,21 @@ public class DataTableManager : Singletone<DataTableManager>
 				break;
 			case "achivement_master":
 				achivement_master_DataTable.Add(row);
+				break;
+			case "stage_master":
+				stage_master_DataTable.Add(row);
+				break;
+			case "zone_table":
+				zone_table_DataTable.Add(row);
+				break;
+			case "synthesis_table":
+				synthesis_table_DataTable.Add(row);
+				break;
+			case "Material_Up":
+				Material_Up_DataTable.Add(row);
+				break;
+			case "skill_element":
+				skill_element_DataTable.Add(row);
 				break;
 			default:
 				JJDebug.LogWarning("Unknown data table " + name);

@@ -15,4 +15,6 @@ public enum GAME_UI_STATE
 	prefab_ui_serialcode,
 	prefab_ui_ingame,
 	prefab_ui_achievement,
+	prefab_ui_quest,
+	prefab_ui_explore,
 }

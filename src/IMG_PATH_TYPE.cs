@@ -6,4 +6,7 @@ public enum IMG_PATH_TYPE
 	BANNER,
 	IMG_FONT,
 	MATERIAL,
+	ZONE,
+	MONSTER,
+	ICON,
 }

@@ -1,16 +1,23 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
-/// The lobby's middle screen. On opening it fetches the notices, whose banners it keeps for the notice list, and
-/// its notice button opens that list.
+/// The lobby's middle screen: the portraits of the party in use, and the notices, fetched on opening, whose
+/// banners it keeps for the notice list; its notice button opens that list.
 /// </summary>
 public class Pnl_Middle : BaseUIFrame
 {
+	[SerializeField]
+	private BallPortraitController _ballPortrait;
+
 	private informationData _information;
 
 	public override void Open(object param)
 	{
 		base.Open(param);
+		List<ulong> party = new List<ulong>(UserDataManager.PartyData.Get_Party_Slot(UserDataManager.PartyData.CurrentPartyIndex));
+		party.RemoveAll(key => key == 0);
+		_ballPortrait.SetBalls(party);
 		QPacket packet = new QPacket("requestInformationPage", PACKET_TYPE.POST);
 		packet.InsertParam("country_code", BumperSettings.GetInstance().CountryCode);
 		SingletoneMonobehaviour<TestServer>.Instance.Send(packet, RequestInfomation_CallBack, false);

@@ -297,9 +297,9 @@ public class Quest_Select_Party : BaseUIFrame
     }
 
     private void SetLastUser_CallBack(object[] obj) {
-        // Only random multi quests request gameStartPage here. The other types store the helper
+        // Only single quests request gameStartPage here. The other types store the helper
         // and set the quest type on the in-game manager.
-        if (this._questInfo.Type == QuestType.Multi_Random) {
+        if (this._questInfo.Type == QuestType.Single) {
             QPacket qPacket = new QPacket("gameStartPage", PACKET_TYPE.POST);
             qPacket.Params.Add("stage_id", this._questInfo.StageId.ToString());
             qPacket.Params.Add("friend_idx", this._questInfo.HelperUid.ToString());

@@ -22,6 +22,14 @@ public class ResourceManager : SingletoneMonobehaviour<ResourceManager>
 		return obj;
 	}
 
+	/// <summary>
+	/// A copy of the resource at a path.
+	/// </summary>
+	public object Create(string path, bool isKeep)
+	{
+		return Prefab_Create(path, isKeep);
+	}
+
 	public void Release(GameObject obj)
 	{
 		Destroy(obj);

@@ -22,6 +22,14 @@ public class SceneControl : SingletoneMonobehaviour<SceneControl>
 		get { return _homeState; }
 	}
 
+	/// <summary>
+	/// The stage of the play set up last.
+	/// </summary>
+	public int GetCurrentStageID()
+	{
+		return SingletoneMonobehaviour<InGameDataManager>.Instance.StageId;
+	}
+
 	public void SceneState(int scene)
 	{
 		SceneState((eSCENE)scene);

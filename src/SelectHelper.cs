@@ -13,7 +13,7 @@ public class SelectHelper : BaseUIFrame
 	[SerializeField]
 	private ScrollViewHelper _scrollViewHelper;
 
-	int _selectStageId;
+	UiQuestInfo _questInfo;
 
 	public void OnClickBackButton()
 	{
@@ -31,14 +31,14 @@ public class SelectHelper : BaseUIFrame
 	{
 		base.Open(param);
 
-		// A null param stores -1 as "no stage".
-		_selectStageId = param == null ? -1 : (int)param;
+		// The quest chosen on the zone list, handed on with the helper.
+		_questInfo = param as UiQuestInfo;
 	}
 
 	public override object Push()
 	{
-		// Returns the stage id so it can be restored when this screen comes back.
-		return _selectStageId;
+		// Returns the quest so it can be restored when this screen comes back.
+		return _questInfo;
 	}
 
 	private void OnRefreshFriendInfo(int popUpId, object value)
@@ -97,10 +97,8 @@ public class SelectHelper : BaseUIFrame
 	{
 		JJDebug.Log("Click Friend : " + friendUid);
 
-		// A negative stage id cast to ulong wraps to a very large value, so -1 does not arrive as
-		// -1.
-		List<ulong> list = new List<ulong>{(ulong)_selectStageId, friendUid};
-		GameSceneController.Instance.SetState(GAME_UI_STATE.prefab_ui_quest_select_party, list);
+		_questInfo.HelperUid = friendUid;
+		GameSceneController.Instance.SetState(GAME_UI_STATE.prefab_ui_quest_select_party, _questInfo);
 	}
 
 	protected override void OnEnable()

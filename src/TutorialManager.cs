@@ -34,4 +34,30 @@ public class TutorialManager : SingletoneMonobehaviour<TutorialManager>
 	{
 		_isBoot = false;
 	}
+
+	public void FeedbackFromMenu(string step)
+	{
+		FeedbackFromMenu();
+	}
+
+	/// <summary>
+	/// The tutorial's three parties, of the tutorial's own balls (keys 1 to 3).
+	/// </summary>
+	public System.Collections.Generic.List<ulong>[] CreateDummyPartySlots()
+	{
+		System.Collections.Generic.List<ulong>[] parties = new System.Collections.Generic.List<ulong>[3];
+		for (int i = 0; i < parties.Length; i++)
+			parties[i] = new System.Collections.Generic.List<ulong> { 1, 2, 3 };
+		return parties;
+	}
+
+	/// <summary>
+	/// The tutorial's quest: the stage chosen, with the helper, and no drops.
+	/// </summary>
+	public void QuestStart(RBallInfo helper)
+	{
+		InGameDataManager game = SingletoneMonobehaviour<InGameDataManager>.Instance;
+		game.InitGameData(QuestType.Single, game.StageId, 1, helper, new System.Collections.Generic.List<RReward>());
+		SingletoneMonobehaviour<SceneControl>.Instance.SceneState(SceneControl.eSCENE.INGAME);
+	}
 }

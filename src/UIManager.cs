@@ -104,6 +104,22 @@ public class UIManager : SingletoneMonobehaviour<UIManager>
 		return OpenPopUp(YESNO_POPUP, title, comment, onSelectEvent);
 	}
 
+	public int OpenStageMissionPopUp(int stageId, Action<int, object> onSelectEvent)
+	{
+		int popupId;
+		StageMissionPopUp popup = CreatePopUp("prefab_ui_dlg_stage_mission", out popupId) as StageMissionPopUp;
+		popup.Open(popupId, stageId, onSelectEvent);
+		return popupId;
+	}
+
+	public int OpenZoneMissionPopUp(int clearedMissionCount, int totalMissionCount, Action<int, object> onSelectEvent)
+	{
+		int popupId;
+		ZoneMissionPopUp popup = CreatePopUp("prefab_ui_dlg_zone_mission", out popupId) as ZoneMissionPopUp;
+		popup.Open(popupId, clearedMissionCount, totalMissionCount, onSelectEvent);
+		return popupId;
+	}
+
 	public bool IsTharePopupID(int popupId)
 	{
 		return _popups.FindIndex(pair => pair.Key == popupId) >= 0;

@@ -30,6 +30,14 @@ public class UserDataManager : Singletone<UserDataManager>
 	public static UseItemInfos UseItemInfos = new UseItemInfos();
 	public static int Shop_Index;
 	public static int EquipCount;
+	public static MonsterInfos MonsterInfos = new MonsterInfos();
+	public static MaterialInfos MaterialInfos = new MaterialInfos();
+	public static PartyData PartyData = new PartyData();
+	public static FriendInfos FriendInfos = new FriendInfos();
+	public static Dictionary<int, StageClearInfo> stage_clearinfo = new Dictionary<int, StageClearInfo>();
+	public static ObservableValue<int> FieldLevelID = new ObservableValue<int>(0);
+	public static ObservableValue<string> GameKey = new ObservableValue<string>(string.Empty);
+	public static ObservableValue<int> IngameBallSlot = new ObservableValue<int>(1);
 	public static bool User_Regist_Birth;
 
 	private List<RReward> _gachaInfo;
@@ -52,6 +60,66 @@ public class UserDataManager : Singletone<UserDataManager>
 		EquipCount = userbase.equip_count;
 		UseItemInfos.Clear();
 		UseItemInfos.Add(userbase.useitem_list);
+		List<TypeIdCount> materials = new List<TypeIdCount>();
+		foreach (RUseItem material in userbase.material_list)
+			materials.Add(new TypeIdCount((int)COST_TYPE.MATERIAL, material.item_id, material.amount));
+		MaterialInfos.Set(materials);
+		MonsterInfos.Set(userbase.ball_list);
+		PartyData.Set(userbase.party_list, userbase.current_party);
+		FriendInfos.List.Clear();
+		foreach (RFriendInfo friend in userbase.friend_list)
+		{
+			FriendInfo info = new FriendInfo();
+			info.UId = friend.uid;
+			info.UserName = friend.name;
+			info.UserLevel.Value = friend.level;
+			info.LeaderCharacter = new MonsterInfo(Singletone<DataTableManager>.Instance.ball_master_DataTable.GetData(friend.leader.ball_id), friend.leader.level);
+			FriendInfos.List.Add(info);
+		}
+		stage_clearinfo.Clear();
+		foreach (StageClearInfo clear in userbase.stage_clear_list)
+			stage_clearinfo[clear.stage_id] = clear;
+	}
+
+	/// <summary>
+	/// Whether a zone is open at a difficulty: the first zone is; another opens once the zone before it is
+	/// cleared at that difficulty (its last stage); a harder difficulty also needs the one below cleared.
+	/// </summary>
+	public bool Check_Last_Zone_Clear(int zoneId, int difficulty)
+	{
+		stage_master stages = Singletone<DataTableManager>.Instance.stage_master_DataTable;
+		if (difficulty > 1 && !IsZoneCleared(zoneId, difficulty - 1))
+			return false;
+		int previous = stages.GetPreviousZone(zoneId);
+		return previous == 0 || IsZoneCleared(previous, difficulty);
+	}
+
+	private bool IsZoneCleared(int zoneId, int difficulty)
+	{
+		Dictionary<int, static_stage_item> stages = Singletone<DataTableManager>.Instance.stage_master_DataTable.GetStages(zoneId, difficulty);
+		if (stages == null)
+			return false;
+		foreach (static_stage_item stage in stages.Values)
+			if (!stage_clearinfo.ContainsKey(stage.stage_id))
+				return false;
+		return true;
+	}
+
+	/// <summary>
+	/// Whether a stage can be played: the first of its zone at its difficulty can, any other once the one before
+	/// it is cleared.
+	/// </summary>
+	public bool Check_Last_Stage_Clear(int stageId, int difficulty)
+	{
+		static_stage_item stage = Singletone<DataTableManager>.Instance.stage_master_DataTable.GetData(stageId);
+		int previous = 0;
+		foreach (static_stage_item other in Singletone<DataTableManager>.Instance.stage_master_DataTable.GetStages(stage.zone_id, difficulty).Values)
+		{
+			if (other.stage_id == stageId)
+				break;
+			previous = other.stage_id;
+		}
+		return previous == 0 || stage_clearinfo.ContainsKey(previous);
 	}
 
 	/// <summary>

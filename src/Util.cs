@@ -56,6 +56,12 @@ public static class Util
 				return "Images/Font/{0}";
 			case IMG_PATH_TYPE.MATERIAL:
 				return "Images/Material/{0}";
+			case IMG_PATH_TYPE.ZONE:
+				return "Images/Zone/{0}";
+			case IMG_PATH_TYPE.MONSTER:
+				return "Images/Monster/{0}";
+			case IMG_PATH_TYPE.ICON:
+				return "Images/icon/{0}";
 			default:
 				return "Images/{0}";
 		}
@@ -158,6 +164,69 @@ public static class Util
 				break;
 		}
 		return string.Format("{0} x{1}", name, thing.Count);
+	}
+
+	/// <summary>
+	/// Whether the user has the thing (a material or use item, or coins or golden balls); if not, says so.
+	/// </summary>
+	public static bool Cost_Check(COST_TYPE type, TypeIdCount thing)
+	{
+		int have;
+		if (type == COST_TYPE.MATERIAL)
+			have = UserDataManager.MaterialInfos.GetData(thing.Id).Victim_Count.Value;
+		else if (type == COST_TYPE.USE_ITEM)
+			have = UserDataManager.UseItemInfos.GetData(thing.Type, thing.Id);
+		else
+			return Cost_Check(type, thing.Count);
+		if (have >= thing.Count)
+			return true;
+		SingletoneMonobehaviour<UIManager>.Instance.OpenConfirmPopUp(Dial_Locale(LOCALE_INDEX.notice), string.Format(Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.error_locale, ERROR_NOT_ENOUGH), TypeIdCountToLocale(thing)));
+		return false;
+	}
+
+	/// <summary>
+	/// The picture of a thing's icon.
+	/// </summary>
+	public static string TypeIdCountToThumbnail(TypeIdCount thing)
+	{
+		return string.Format(Get_ImgPath(IMG_PATH_TYPE.ICON), string.Format("reward_{0}_{1}", thing.Type, thing.Id));
+	}
+
+	public static int GetClearMissionCount(int stageId)
+	{
+		return UserDataManager.stage_clearinfo.ContainsKey(stageId) ? UserDataManager.stage_clearinfo[stageId].clear_mission.Count : 0;
+	}
+
+	public static ulong GetStageHighScore(int stageId)
+	{
+		return UserDataManager.stage_clearinfo.ContainsKey(stageId) ? UserDataManager.stage_clearinfo[stageId].high_score : 0;
+	}
+
+	/// <summary>
+	/// A zone's name splits at its line break into its number and its name.
+	/// </summary>
+	public static void SplitZoneName(int zoneId, ref string label, ref string name)
+	{
+		SplitName(Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.zone_master_locale, zoneId), ref label, ref name);
+	}
+
+	public static void SplitStageName(int stageId, ref string label, ref string name)
+	{
+		SplitName(Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.stage_name_locale, stageId), ref label, ref name);
+	}
+
+	private static void SplitName(string text, ref string label, ref string name)
+	{
+		int cut = text.IndexOf('\n');
+		label = cut < 0 ? string.Empty : text.Substring(0, cut);
+		name = cut < 0 ? text : text.Substring(cut + 1);
+	}
+
+	public static void SwapSiblingIndex(Transform a, Transform b)
+	{
+		int index = a.GetSiblingIndex();
+		a.SetSiblingIndex(b.GetSiblingIndex());
+		b.SetSiblingIndex(index);
 	}
 
 	/// <summary>

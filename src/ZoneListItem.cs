@@ -142,7 +142,7 @@ public class ZoneListItem : BaseListItem
 
             iBasePosY -= iPrefabsHeight * 0.75F;
             ++i;
-            mIsEnable = true;
+            stageListItem.SetEnable(true);
         }
     }
 

@@ -23,7 +23,8 @@ public class LoginTests : IDisposable
 		game.Frames(2);
 		Assert.True(Game.Exists("AppInitialize/_bundlePanel"));
 		game.WaitFor(() => Game.Exists("prefab_ui_title(Clone)"));
-		Assert.Equal("22 / 22", Game.TextOf("AppInitialize/_bundlePanel/NarrationProgressText"));
+		int bundles = System.IO.File.ReadAllLines(System.IO.Path.Combine(UnityEngine.StandIn.Views.Root, "bundles.txt")).Length;
+		Assert.Equal(bundles + " / " + bundles, Game.TextOf("AppInitialize/_bundlePanel/NarrationProgressText"));
 		Assert.Equal("100％", Game.TextOf("AppInitialize/_loadingPanel/ProgressPercentage"));
 		Assert.Equal("Touch to start", Game.TextOf("prefab_ui_title(Clone)/lb_touch_start"));
 		PlayerLoopReset();

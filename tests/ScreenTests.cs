@@ -67,7 +67,7 @@ public class ScreenTests
 		Assert.Equal("Yes", Util.Dial_Locale(LOCALE_INDEX.yes));
 		Assert.Equal(string.Empty, locale.GetFirstString(LOCALE_DATA.ui_locale, "lb_nothing"));
 		Assert.Equal(string.Empty, locale.GetFirstString(LOCALE_DATA.dial_locale, -5));
-		Assert.False(locale.IsContain(LOCALE_DATA.zone_master_locale, "1"));
+		Assert.False(locale.IsContain(LOCALE_DATA.zone_master_locale, "99"));
 		Assert.False(locale.IsContain(LOCALE_DATA.ui_locale, null));
 	}
 }

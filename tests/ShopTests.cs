@@ -93,7 +93,7 @@ public class ShopTests : IDisposable
 	[Fact]
 	public void ADrawShowsEachResultChargesAndTooFewIsRefused()
 	{
-		Login(u => { u.GoldenBall = 40; u.GiftGoldenBall = 15; });
+		Login(u => { u.GoldenBall = 40; u.GiftGoldenBall = 15; u.Balls.Clear(); u.Parties[0] = new List<ulong> { 0, 0, 0 }; });
 		game.Run("call prefab_ui_shop(Clone) Btn_Menu 0");
 		game.Run("call GameScene/Header OnClickGoldenBallButton");
 		game.Run("call prefab_ui_shop(Clone) Btn_Menu 0");

@@ -23,7 +23,19 @@ namespace GameServer
 		public int EquipCount;
 		public Dictionary<int, int> Materials = new Dictionary<int, int>();
 		public Dictionary<string, int> Counters = new Dictionary<string, int>();
+		public List<List<ulong>> Parties = new List<List<ulong>>();
+		public int CurrentParty = 1;
+		public Dictionary<int, StageClear> Clears = new Dictionary<int, StageClear>();
+		public string GameKey;
+		public int GameStage;
+		public JsonArray GameDrops;
 		public HashSet<string> Claimed = new HashSet<string>();
+	}
+
+	public class StageClear
+	{
+		public ulong HighScore;
+		public List<int> Missions = new List<int>();
 	}
 
 	public class Ball
@@ -82,6 +94,7 @@ namespace GameServer
 			server.Handle("checkBillingPage", CheckBillingPage);
 			server.Handle("requestInformationPage", RequestInformationPage);
 			RegisterShop(server);
+			RegisterQuest(server);
 		}
 
 		public User FindUser(string uuid)
@@ -158,13 +171,24 @@ namespace GameServer
 				["last_charge_time"] = user.LastChargeTime,
 				["useitem_list"] = UseItems(user),
 				["equip_count"] = user.EquipCount,
+				["material_list"] = Counts(user.Materials),
+				["ball_list"] = BallList(user.Balls),
+				["party_list"] = JsonNode.Parse(System.Text.Json.JsonSerializer.Serialize(user.Parties)),
+				["current_party"] = user.CurrentParty,
+				["friend_list"] = FriendList(),
+				["stage_clear_list"] = ClearList(user),
 			};
 		}
 
 		static JsonArray UseItems(User user)
 		{
+			return Counts(user.Items);
+		}
+
+		static JsonArray Counts(Dictionary<int, int> things)
+		{
 			JsonArray items = new JsonArray();
-			foreach (KeyValuePair<int, int> item in user.Items)
+			foreach (KeyValuePair<int, int> item in things)
 				items.Add(new JsonObject { ["item_id"] = item.Key, ["amount"] = item.Value });
 			return items;
 		}
@@ -196,6 +220,7 @@ namespace GameServer
 				user.Uuid = uuid;
 				user.Stamina = MaxStamina(user);
 				user.LastChargeTime = Now();
+				StarterParty(user);
 				mUsers[uuid] = user;
 			}
 			string session = Guid.NewGuid().ToString("N");

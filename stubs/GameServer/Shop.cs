@@ -227,6 +227,12 @@ namespace GameServer
 			return (int)achievement["achievement_id"] + "/" + (week ?? "0");
 		}
 
+		// Base and weekly achievements; the rest of the table are stage missions.
+		static bool IsAchievement(JsonNode achievement)
+		{
+			return (int)achievement["achievement_type"] == 1 || IsWeekly(achievement);
+		}
+
 		static bool IsWeekly(JsonNode achievement)
 		{
 			return (int)achievement["achievement_type"] == 3;
@@ -239,6 +245,8 @@ namespace GameServer
 			JsonArray clear = new JsonArray(), notClearWeek = new JsonArray(), clearWeek = new JsonArray();
 			foreach (JsonNode achievement in Table("achivement_master"))
 			{
+				if (!IsAchievement(achievement))
+					continue;
 				int id = (int)achievement["achievement_id"];
 				if (!IsWeekly(achievement))
 				{
@@ -273,6 +281,8 @@ namespace GameServer
 			int achievements = 0, weekly = 0;
 			foreach (JsonNode achievement in Table("achivement_master"))
 			{
+				if (!IsAchievement(achievement))
+					continue;
 				string w = IsWeekly(achievement) ? week : null;
 				if (Cleared(user, achievement, w) && !user.Claimed.Contains(ClaimKey(achievement, w)))
 				{

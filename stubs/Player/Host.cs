@@ -1,5 +1,6 @@
 // The player's typed commands, run against the engine stand-in between frames:
-//   tree | click PATH | call PATH METHOD [ARG...] | text PATH VALUE | key escape | touch | drag PATH DX DY
+//   tree | click PATH | call PATH METHOD [ARG...] | text PATH VALUE | key escape | touch | drag PATH DX DY (begin-drag,
+//   drag, end-drag, pointer-up)
 //   collide PATH PATH | wait SECONDS | quit
 // PATH is a hierarchy path (a/b/c) or the name of an active object.
 using System;
@@ -248,6 +249,8 @@ namespace Player
 				h.OnDrag(data);
 			foreach (IEndDragHandler h in go.GetComponents<IEndDragHandler>())
 				h.OnEndDrag(data);
+			foreach (IPointerUpHandler h in go.GetComponents<IPointerUpHandler>())
+				h.OnPointerUp(data);
 		}
 
 		static void Collide(GameObject a, GameObject b)

@@ -1,0 +1,6 @@
+/// <summary>
+/// Reply of setLastUserPage.
+/// </summary>
+public class setLastUserPage
+{
+}
