@@ -2,7 +2,7 @@
 //   tree | click PATH | call PATH METHOD [ARG...] | text PATH VALUE | key escape | touch | drag PATH DX DY (begin-drag,
 //   drag, end-drag, pointer-up)
 //   collide PATH PATH | wait SECONDS | quit
-// PATH is a hierarchy path (a/b/c) or the name of an active object.
+// PATH is a hierarchy path (a/b/c) or the name of an active object; "name#k" picks the k-th of same-named siblings.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -182,15 +182,41 @@ namespace Player
 			return words.ToArray();
 		}
 
-		// A path starts at a root object or at an active object of that name.
+		// A path starts at a root object or at an active object of that name; "name#k" is the k-th (from 0) of
+		// siblings sharing a name, as tree shows them.
 		public static GameObject Find(string path)
 		{
-			string[] parts = path.Split(new char[] { '/' }, 2);
-			GameObject start = PlayerLoop.Roots().Find(root => root.name == parts[0]) ?? GameObject.Find(parts[0]);
-			Transform t = start == null ? null : (parts.Length > 1 ? start.transform.Find(parts[1]) : start.transform);
+			string[] parts = path.Split('/');
+			string first = parts[0].Split('#')[0];
+			GameObject start = PlayerLoop.Roots().Find(root => root.name == first) ?? GameObject.Find(first);
+			Transform t = start == null ? null : start.transform;
+			for (int i = 1; i < parts.Length && t != null; i++)
+				t = Child(t, parts[i]);
 			if (t == null)
 				throw new ArgumentException("no object '" + path + "'");
 			return t.gameObject;
+		}
+
+		static Transform Child(Transform parent, string part)
+		{
+			int mark = part.LastIndexOf('#');
+			int wanted = 0;
+			if (mark > 0 && int.TryParse(part.Substring(mark + 1), out wanted))
+				part = part.Substring(0, mark);
+			foreach (Transform child in parent)
+				if (child.name == part && wanted-- == 0)
+					return child;
+			return null;
+		}
+
+		static string Name(Transform t)
+		{
+			int same = 0;
+			if (t.parent != null)
+				for (int i = 0; i < t.GetSiblingIndex(); i++)
+					if (t.parent.GetChild(i).name == t.name)
+						same++;
+			return same == 0 ? t.name : t.name + "#" + same;
 		}
 
 		void Tree(Transform t, string path)
@@ -204,7 +230,7 @@ namespace Player
 			Text label = t.GetComponent<Text>();
 			mOut.WriteLine(path + " [" + string.Join(", ", names) + "]" + (label != null ? " \"" + label.text.Replace("\n", "\\n") + "\"" : string.Empty));
 			foreach (Transform child in t)
-				Tree(child, path + "/" + child.name);
+				Tree(child, path + "/" + Name(child));
 		}
 
 		void Call(GameObject go, string method, string[] w, int first)

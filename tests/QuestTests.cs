@@ -1,0 +1,202 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class QuestTests : IDisposable
+{
+	readonly Game game = new Game();
+	GameServer.User user;
+
+	public QuestTests()
+	{
+		game.StartServer();
+	}
+
+	public void Dispose()
+	{
+		game.Dispose();
+	}
+
+	void Login(Action<GameServer.User> prepare)
+	{
+		user = game.LoginNewUser("Quester", prepare);
+	}
+
+	static void Clear(GameServer.User u, params int[] stages)
+	{
+		foreach (int stage in stages)
+			u.Clears[stage] = new GameServer.StageClear { HighScore = 12345, Missions = new List<int> { 1001 } };
+	}
+
+	const string Single = "prefab_ui_singlequest(Clone)";
+
+	static Transform Content()
+	{
+		return Game.Find(Single + "/_scrollViewHelper/_content").transform;
+	}
+
+	static Transform Zone(int index)
+	{
+		return Content().GetChild(index);
+	}
+
+	void OpenSingleQuests()
+	{
+		game.Run("call GameSceneController SetState prefab_ui_quest");
+		game.Run("call prefab_ui_quest(Clone) OnClickSingleQuestButton");
+	}
+
+	// Through a zone's first stage, the helper and the party screen, to the start.
+	void ToParty(Transform zone)
+	{
+		game.Run("call " + Path(zone) + " OnClickZoneItem");
+		Transform stage = zone.Find("_substage").GetChild(0);
+		game.Run("call " + Path(stage) + " OnClickStageItem");
+		game.Frames(1);
+		game.Run("call prefab_ui_quest_helper(Clone)/_scrollViewHelper/_content/HelperLIstItem(Clone) OnClickItem");
+		game.Frames(1);
+		game.WaitFor(() => !Game.Exists("prefab_ui_dlg_network_loading(Clone)"));
+	}
+
+	// The object's path as tree shows it.
+	static string Path(Transform t)
+	{
+		string path = null;
+		for (; t != null; t = t.parent)
+		{
+			int same = 0;
+			for (int i = 0; t.parent != null && i < t.GetSiblingIndex(); i++)
+				if (t.parent.GetChild(i).name == t.name)
+					same++;
+			string name = same == 0 ? t.name : t.name + "#" + same;
+			path = path == null ? name : name + "/" + path;
+		}
+		return "\"" + path + "\"";
+	}
+
+	[Fact]
+	public void ZonesOpenByClearsAndAZoneShowsItsOpenStages()
+	{
+		Login(u => Clear(u, 101, 102, 103, 201));
+		OpenSingleQuests();
+		// Zone 1 is cleared, so zone 2 is open; zone 3 waits for zone 2; the event zone is not listed.
+		Assert.Equal(2, Content().childCount);
+		Assert.Equal("Green Field", Zone(0).Find("_zoneNameLabel").GetComponent<Text>().text);
+		Assert.Equal("Zone 2", Zone(1).Find("_zoneIdLabel").GetComponent<Text>().text);
+		Assert.Equal("3/9", Zone(0).Find("_clearCountLabel").GetComponent<Text>().text);
+		game.Run("call " + Path(Zone(1)) + " OnClickZoneItem");
+		// Stage 201 is cleared, so 202 can be played; no stage comes after it.
+		Transform stages = Zone(1).Find("_substage");
+		Assert.Equal(2, stages.childCount);
+		Assert.Equal("Score:12345", stages.GetChild(0).Find("HighScore").GetComponent<Text>().text);
+		Assert.Equal("-5", stages.GetChild(1).Find("_useSteminaLabel").GetComponent<Text>().text);
+
+		// The difficulty of zone 1 goes round: normal, hard, very hard, normal.
+		game.Run("call " + Path(Zone(0)) + " OnClickDifficultButton");
+		Assert.Equal("Hard", Zone(0).Find("_difficultIcon/Text").GetComponent<Text>().text);
+		game.Run("call " + Path(Zone(0)) + " OnClickDifficultButton");
+		game.Run("call " + Path(Zone(0)) + " OnClickDifficultButton");
+		Assert.Equal("Normal", Zone(0).Find("_difficultIcon/Text").GetComponent<Text>().text);
+	}
+
+	[Fact]
+	public void TheMissionPopupsShowTargetsAndStars()
+	{
+		Login(u => Clear(u, 101));
+		OpenSingleQuests();
+		game.Run("call " + Path(Zone(0)) + " OnClickZoneItem");
+		game.Run("call " + Path(Zone(0).Find("_substage").GetChild(0)) + " OnClickStageDetailButton");
+		Assert.Equal("30,000", Game.TextOf("prefab_ui_dlg_stage_mission(Clone)/Mission_Titles[1]/Mission_Titles"));
+		Assert.True(Game.Exists("prefab_ui_dlg_stage_mission(Clone)/ClearStars[0]"));
+		Assert.False(Game.Exists("prefab_ui_dlg_stage_mission(Clone)/ClearStars[1]"));
+		Assert.Equal("0012345", Game.TextOf("prefab_ui_dlg_stage_mission(Clone)/ScoreString"));
+		game.Run("key escape");
+		game.Frames(1);
+		Assert.False(SingletoneMonobehaviour<UIManager>.Instance.IsTharePopupUI());
+		game.Run("call " + Path(Zone(0)) + " OnClickZoneDetailButton");
+		Assert.Equal("1/2", Game.TextOf("prefab_ui_dlg_zone_mission(Clone)/_missionClearLabel"));
+		game.Run("call prefab_ui_dlg_zone_mission(Clone) OnClickConfirmButton");
+		Assert.Equal(GAME_UI_STATE.prefab_ui_singlequest, GameSceneController.Instance.CurrentState);
+	}
+
+	[Fact]
+	public void AQuestStartsWithTheChosenHelperAndPartyAndSpendsItsStamina()
+	{
+		Login(null);
+		OpenSingleQuests();
+		ToParty(Zone(0));
+		Assert.Equal(GAME_UI_STATE.prefab_ui_quest_select_party, GameSceneController.Instance.CurrentState);
+		Assert.Equal("1-1", Game.TextOf("prefab_ui_quest_select_party(Clone)/StageInfo/_stageLabel"));
+		Transform deck = Game.Find("prefab_ui_quest_select_party(Clone)/Position_Drag").transform.GetChild(0);
+		Assert.Equal("Happy Bomb", deck.Find("_slotLabels[0]/_slotLabels").GetComponent<Text>().text);
+		Assert.Equal("Iron Giant", deck.Find("_slotLabels[3]/_slotLabels").GetComponent<Text>().text);
+		game.Run("call prefab_ui_quest_select_party(Clone) Btn_Start");
+		game.WaitFor(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "InGameScene");
+		Assert.Equal(17, user.Stamina);
+		Assert.Equal(17, UserDataManager.Stemina.Value);
+		InGameDataManager play = SingletoneMonobehaviour<InGameDataManager>.Instance;
+		Assert.Equal(101, play.StageId);
+		Assert.Equal(1, play.PartyIndex);
+		Assert.Equal(7599, play.Friend.ball_id);
+		Assert.Equal(3, play.DropItems.Count);
+		Assert.Equal(user.GameKey, UserDataManager.GameKey.Value);
+	}
+
+	[Fact]
+	public void AnEmptyPartyIsRefused()
+	{
+		Login(null);
+		OpenSingleQuests();
+		ToParty(Zone(0));
+		game.Run("drag prefab_ui_quest_select_party(Clone)/Position_Drag -300 0");
+		game.Frames(60);
+		game.Run("call prefab_ui_quest_select_party(Clone) Btn_Start");
+		Assert.Equal("This party has no leader.", Game.TextOf("prefab_ui_dlg_confirm(Clone)/_commentLabel"));
+		Assert.Equal(20, user.Stamina);
+	}
+
+	[Fact]
+	public void AnEventStageOutOfDateIsRefusedAndGoesBackToTheLobby()
+	{
+		Login(null);
+		game.Run("call GameSceneController SetState prefab_ui_eventquest");
+		game.Run("call prefab_ui_eventquest(Clone) OnClickEventStage 9002");
+		game.Frames(1);
+		game.Run("call prefab_ui_quest_helper(Clone)/_scrollViewHelper/_content/HelperLIstItem(Clone) OnClickItem");
+		game.Frames(1);
+		game.WaitFor(() => !Game.Exists("prefab_ui_dlg_network_loading(Clone)"));
+		game.Run("call prefab_ui_quest_select_party(Clone) Btn_Start");
+		game.WaitFor(() => Game.Exists("prefab_ui_dlg_confirm(Clone)"));
+		Assert.Equal("This event stage is over.", Game.TextOf("prefab_ui_dlg_confirm(Clone)/_commentLabel"));
+		game.Run("call prefab_ui_dlg_confirm(Clone) OnClickConfirmButton");
+		Assert.Equal(GAME_UI_STATE.prefab_ui_lobby_middle, GameSceneController.Instance.CurrentState);
+		Assert.Equal(20, user.Stamina);
+	}
+
+	[Fact]
+	public void TheExplorationListShowsTheExplorations()
+	{
+		Login(null);
+		game.Run("call GameSceneController SetState prefab_ui_explore");
+		game.WaitFor(() => Game.Find("prefab_ui_explore(Clone)/ExploreList_Parent").transform.childCount == 4);
+		Transform first = Game.Find("prefab_ui_explore(Clone)/ExploreList_Parent").transform.GetChild(0);
+		Assert.Equal("Green Field", first.Find("_zoneLabel").GetComponent<Text>().text);
+		Assert.Equal("0:30", first.Find("_timeLabel").GetComponent<Text>().text);
+	}
+
+	[Fact]
+	public void TheLobbyPortraitsTurnWithADragAndSnapToABall()
+	{
+		Login(null);
+		BallPortraitController portraits = Game.Find("prefab_ui_lobby_middle(Clone)/_ballPortrait").GetComponent<BallPortraitController>();
+		List<ulong> shown = new List<ulong>();
+		portraits.OnChangePortraitEvent += shown.Add;
+		game.Run("drag prefab_ui_lobby_middle(Clone)/_ballPortrait -400 0");
+		game.Frames(120);
+		List<ulong> party = UserDataManager.PartyData.Get_Party_Slot(1);
+		// 400 pixels at 0.3 degrees each turn the ring 120 degrees, one ball along.
+		Assert.Equal(new List<ulong> { party[1] }, shown);
+	}
+}
