@@ -27,7 +27,14 @@ public enum BallState
     wait,   // 대기 중인 상태
 	hold,   // 위치에 잡혀 있지만 아직 발사되지 않은 상태
 	guest,  // 남이 넣어주는 볼
-	acquire   // 활 발사 상태
+	acquire,   // 활 발사 상태
+	BallReady,
+	BallPendulum,
+	BallCharge,
+	BallAction,
+	BallGravity,
+	BallDrift,
+	BallPause,
 }
 
 /// <summary>

@@ -8,6 +8,8 @@ public enum enumBumperType
 	WallGround,
 	Flipper,
     PortForwarding,
+	WallOutside,
+	Gimmick,
 }
 
 /// <summary>

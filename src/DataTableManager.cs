@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public class DataTableManager : Singletone<DataTableManager>
 {
-	private static readonly string[] DATA_TABLES = { "game_config", "cash_table", "user_exp_table", "useitem_table", "ball_master", "shop_item", "get_gacha", "equip_master", "achivement_master", "stage_master", "zone_table", "synthesis_table", "Material_Up", "skill_element" };
+	private static readonly string[] DATA_TABLES = { "game_config", "cash_table", "user_exp_table", "useitem_table", "ball_master", "shop_item", "get_gacha", "equip_master", "achivement_master", "stage_master", "zone_table", "synthesis_table", "Material_Up", "skill_element", "monster_master", "gimmick_table", "damage_critical_avoid", "damage_factor" };
 
 	public bool Load_Check;
 	public game_config game_config_DataTable = new game_config();
@@ -26,6 +26,10 @@ public class DataTableManager : Singletone<DataTableManager>
 	public synthesis_table synthesis_table_DataTable = new synthesis_table();
 	public Material_Up Material_Up_DataTable = new Material_Up();
 	public skill_element skill_element_DataTable = new skill_element();
+	public monster_master monster_master_DataTable = new monster_master();
+	public gimmick_table gimmick_table_DataTable = new gimmick_table();
+	public damage_critical_avoid damage_critical_avoid_DataTable = new damage_critical_avoid();
+	public damage_factor_DataTable damage_factor_Datatable = new damage_factor_DataTable();
 
 	/// <summary>
 	/// Hands the rows on to the callback; the tables they go to start empty, so a second load replaces the first.
@@ -46,6 +50,10 @@ public class DataTableManager : Singletone<DataTableManager>
 		synthesis_table_DataTable = new synthesis_table();
 		Material_Up_DataTable = new Material_Up();
 		skill_element_DataTable = new skill_element();
+		monster_master_DataTable = new monster_master();
+		gimmick_table_DataTable = new gimmick_table();
+		damage_critical_avoid_DataTable = new damage_critical_avoid();
+		damage_factor_Datatable = new damage_factor_DataTable();
 		Dictionary<string, List<JSONNode>> data = Read("DataTable", DATA_TABLES);
 		Dictionary<string, List<JSONNode>> locale = Read("Locale", Enum.GetNames(typeof(LOCALE_DATA)));
 		Util.Invoke(callback, new object[] { data, locale });
@@ -112,6 +120,18 @@ public class DataTableManager : Singletone<DataTableManager>
 				break;
 			case "skill_element":
 				skill_element_DataTable.Add(row);
+				break;
+			case "monster_master":
+				monster_master_DataTable.Add(row);
+				break;
+			case "gimmick_table":
+				gimmick_table_DataTable.Add(row);
+				break;
+			case "damage_critical_avoid":
+				damage_critical_avoid_DataTable.Add(row);
+				break;
+			case "damage_factor":
+				damage_factor_Datatable.Add(row);
 				break;
 			default:
 				JJDebug.LogWarning("Unknown data table " + name);

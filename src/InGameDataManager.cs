@@ -25,13 +25,18 @@ public class InGameDataManager : SingletoneMonobehaviour<InGameDataManager>
 	}
 
 	/// <summary>
-	/// A room member by place (or user index); null when there is none.
+	/// A room member by place (0 to 3); null when the place is empty.
 	/// </summary>
-	public RoomUserInfo GetRoomUserInfo(ulong index)
+	public RoomUserInfo GetRoomUserInfo(int slot)
 	{
-		RoomUserInfo byIndex = RoomUsers.Find(user => user.UserIndex == index);
-		if (byIndex != null)
-			return byIndex;
-		return index < (ulong)RoomUsers.Count ? RoomUsers[(int)index] : null;
+		return slot < RoomUsers.Count ? RoomUsers[slot] : null;
+	}
+
+	/// <summary>
+	/// A room member by user index; null when there is none.
+	/// </summary>
+	public RoomUserInfo GetRoomUserInfo(ulong userIndex)
+	{
+		return RoomUsers.Find(user => user.UserIndex == userIndex);
 	}
 }

@@ -15,6 +15,7 @@ public class MonsterInfo
 	public ObservableValue<int> speed = new ObservableValue<int>(0);
 	public ObservableValue<int> luck = new ObservableValue<int>(0);
 	public ObservableValue<int> sp = new ObservableValue<int>(0);
+	public EquipSlot equip_slot = new EquipSlot();
 
 	public MonsterInfo(static_ball_item ball, int ballLevel)
 	{

@@ -30,6 +30,11 @@ public class ResourceManager : SingletoneMonobehaviour<ResourceManager>
 		return Prefab_Create(path, isKeep);
 	}
 
+	public object Create(string path)
+	{
+		return Prefab_Create(path, false);
+	}
+
 	public void Release(GameObject obj)
 	{
 		Destroy(obj);

@@ -37,6 +37,12 @@ public class SceneControl : SingletoneMonobehaviour<SceneControl>
 
 	public void SceneState(eSCENE scene)
 	{
+		// The screens of the scene left behind close with it; the next scene opens its own.
+		foreach (BaseUIFrame ui in SingletoneMonobehaviour<UIManager>.Instance.UILayer.GetComponentsInChildren<BaseUIFrame>(true))
+			Destroy(ui.gameObject);
+		GameSceneController screens = FindObjectOfType<GameSceneController>();
+		if (screens != null)
+			Destroy(screens.gameObject);
 		switch (scene)
 		{
 			case eSCENE.AWAKE:

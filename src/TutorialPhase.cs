@@ -6,4 +6,6 @@ public enum TutorialPhase
 	GACHA,
 	GB_SHOP,
 	MISSION,
+	STAGE_3_QUEST_SELECT,
+	STAGE_3_WAVE_1,
 }

@@ -16,6 +16,7 @@ public class UserDataManager : Singletone<UserDataManager>
 	public static string nativeSessionId = string.Empty;
 	public static string sharedSecurityKey = string.Empty;
 	public static string NativeTagName = string.Empty;
+	public static ulong UserIndex;
 
 	public static ObservableValue<string> Name = new ObservableValue<string>(string.Empty);
 	public static ObservableValue<int> Level = new ObservableValue<int>(0);

@@ -6,6 +6,16 @@ using UnityEngine;
 /// </summary>
 public static class Util
 {
+	/// <summary>
+	/// How an attack's element fares against the target's.
+	/// </summary>
+	public enum ElementFightResult
+	{
+		DOWN,
+		EQUAL,
+		UP,
+	}
+
 	private const string UUID_KEY = "UUID";
 	private const int NICKNAME_MAX_LENGTH = 10;
 	private const string NG_CHARACTERS = "<>\"'&\\%{}";
@@ -62,9 +72,29 @@ public static class Util
 				return "Images/Monster/{0}";
 			case IMG_PATH_TYPE.ICON:
 				return "Images/icon/{0}";
+			case IMG_PATH_TYPE.BALL:
+				return "Images/Ball/{0}";
+			case IMG_PATH_TYPE.BALL_TYPE:
+				return "Images/BallType/{0}";
+			case IMG_PATH_TYPE.BOX_IMAGE:
+				return "Images/Box/{0}";
+			case IMG_PATH_TYPE.ELEMENTAL:
+				return "Images/Element/{0}";
+			case IMG_PATH_TYPE.FIELDLEVEL_IMG:
+				return "Images/FieldLevel/{0}";
+			case IMG_PATH_TYPE.PREFAB_BOSS:
+				return "{0}";
 			default:
 				return "Images/{0}";
 		}
+	}
+
+	/// <summary>
+	/// The path of a named picture of a kind.
+	/// </summary>
+	public static string Get_ImgPath(IMG_PATH_TYPE type, string name)
+	{
+		return string.Format(Get_ImgPath(type), name);
 	}
 
 	/// <summary>
@@ -220,6 +250,65 @@ public static class Util
 		int cut = text.IndexOf('\n');
 		label = cut < 0 ? string.Empty : text.Substring(0, cut);
 		name = cut < 0 ? text : text.Substring(cut + 1);
+	}
+
+	/// <summary>
+	/// Elements 1 fire, 2 water, 3 wood go round (fire beats wood, wood beats water, water beats fire); 4 light and
+	/// 5 dark beat each other.
+	/// </summary>
+	public static ElementFightResult getElementFightResult(int attackElement, int defenceElement)
+	{
+		if (GetWeakElementIndex(defenceElement) == attackElement)
+			return ElementFightResult.UP;
+		if (GetWeakElementIndex(attackElement) == defenceElement)
+			return ElementFightResult.DOWN;
+		return ElementFightResult.EQUAL;
+	}
+
+	/// <summary>
+	/// The element that beats this one (0 for none).
+	/// </summary>
+	public static int GetWeakElementIndex(int element)
+	{
+		switch (element)
+		{
+			case 1: return 2;
+			case 2: return 3;
+			case 3: return 1;
+			case 4: return 5;
+			case 5: return 4;
+			default: return 0;
+		}
+	}
+
+	public static bool IsDigitsOnly(string text)
+	{
+		foreach (char c in text)
+			if (c < '0' || c > '9')
+				return false;
+		return text.Length > 0;
+	}
+
+	/// <summary>
+	/// A copy of the prefab at a path, placed under root (null if there is none).
+	/// </summary>
+	public static GameObject SettingGameObject(Transform root, string path)
+	{
+		GameObject obj = ResourceManager.Instance.Create(path, false) as GameObject;
+		if (obj != null)
+			LinkTransform(root, obj.transform);
+		return obj;
+	}
+
+	public static void ReleaseGameObject(GameObject obj)
+	{
+		ResourceManager.Instance.Release(obj);
+	}
+
+	public static void NullCheckSetActive(GameObject obj, bool isActive)
+	{
+		if (obj != null)
+			obj.SetActive(isActive);
 	}
 
 	public static void SwapSiblingIndex(Transform a, Transform b)

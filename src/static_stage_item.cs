@@ -4,7 +4,7 @@ using SimpleJSON;
 
 /// <summary>
 /// A row of the stage table: a stage of a zone at a difficulty, what it costs in stamina, its missions
-/// (achievement ids) and score targets; an event stage (stage_type 2) also has its dates.
+/// (achievement ids), score targets and monsters; an event stage (stage_type 2) also has its dates.
 /// </summary>
 public class static_stage_item
 {
@@ -14,6 +14,7 @@ public class static_stage_item
 	public int difficulty_id;
 	public int use_stamina;
 	public List<int> stage_mission;
+	public List<int> monster_list;
 	public int score_target_low;
 	public int score_target_mid;
 	public int score_target_high;
@@ -28,6 +29,7 @@ public class static_stage_item
 		difficulty_id = row["difficulty_id"].AsInt;
 		use_stamina = row["use_stamina"].AsInt;
 		stage_mission = Util.IntList(row["stage_mission"]);
+		monster_list = Util.IntList(row["monster_list"]);
 		score_target_low = row["score_target_low"].AsInt;
 		score_target_mid = row["score_target_mid"].AsInt;
 		score_target_high = row["score_target_high"].AsInt;

@@ -22,7 +22,7 @@ public class Game : IDisposable
 	public Game()
 	{
 		PlayerLoop.Reset();
-		PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "ballrpg-test-" + Guid.NewGuid().ToString("N"), "prefs.txt");
+		PlayerPrefs.FilePath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ballrpg-test-" + Guid.NewGuid().ToString("N"), "prefs.txt");
 		UserDataManager.GameConfigData.Language = SystemLanguage.English;
 		UserDataManager.sharedSecurityKey = string.Empty;
 		UserDataManager.Name.Value = string.Empty;
@@ -163,5 +163,58 @@ public class Game : IDisposable
 	public static string TextOf(string path)
 	{
 		return Find(path).GetComponent<UnityEngine.UI.Text>().text;
+	}
+
+	// The object's path as tree shows it.
+	public static string Path(Transform t)
+	{
+		string path = null;
+		for (; t != null; t = t.parent)
+		{
+			int same = 0;
+			for (int i = 0; t.parent != null && i < t.GetSiblingIndex(); i++)
+				if (t.parent.GetChild(i).name == t.name)
+					same++;
+			string name = same == 0 ? t.name : t.name + "#" + same;
+			path = path == null ? name : name + "/" + path;
+		}
+		return "\"" + path + "\"";
+	}
+
+	public static Transform Content()
+	{
+		return Find("prefab_ui_singlequest(Clone)/_scrollViewHelper/_content").transform;
+	}
+
+	public static Transform Zone(int index)
+	{
+		return Content().GetChild(index);
+	}
+
+	public void OpenSingleQuests()
+	{
+		Run("call GameSceneController SetState prefab_ui_quest");
+		Run("call prefab_ui_quest(Clone) OnClickSingleQuestButton");
+	}
+
+	// Through a zone's first stage, the helper and the party screen, to the start.
+	public void ToParty(Transform zone)
+	{
+		Run("call " + Path(zone) + " OnClickZoneItem");
+		Transform stage = zone.Find("_substage").GetChild(0);
+		Run("call " + Path(stage) + " OnClickStageItem");
+		Frames(1);
+		Run("call prefab_ui_quest_helper(Clone)/_scrollViewHelper/_content/HelperLIstItem(Clone) OnClickItem");
+		Frames(1);
+		WaitFor(() => !Exists("prefab_ui_dlg_network_loading(Clone)"));
+	}
+
+	// From the lobby through the first zone's first stage to the start of play.
+	public void StartQuest()
+	{
+		OpenSingleQuests();
+		ToParty(Zone(0));
+		Run("call prefab_ui_quest_select_party(Clone) Btn_Start");
+		WaitFor(() => InGameScene.Instance != null && InGameManager.Instance.BallControllers.Count > 0);
 	}
 }

@@ -30,84 +30,38 @@ public class QuestTests : IDisposable
 			u.Clears[stage] = new GameServer.StageClear { HighScore = 12345, Missions = new List<int> { 1001 } };
 	}
 
-	const string Single = "prefab_ui_singlequest(Clone)";
-
-	static Transform Content()
-	{
-		return Game.Find(Single + "/_scrollViewHelper/_content").transform;
-	}
-
-	static Transform Zone(int index)
-	{
-		return Content().GetChild(index);
-	}
-
-	void OpenSingleQuests()
-	{
-		game.Run("call GameSceneController SetState prefab_ui_quest");
-		game.Run("call prefab_ui_quest(Clone) OnClickSingleQuestButton");
-	}
-
-	// Through a zone's first stage, the helper and the party screen, to the start.
-	void ToParty(Transform zone)
-	{
-		game.Run("call " + Path(zone) + " OnClickZoneItem");
-		Transform stage = zone.Find("_substage").GetChild(0);
-		game.Run("call " + Path(stage) + " OnClickStageItem");
-		game.Frames(1);
-		game.Run("call prefab_ui_quest_helper(Clone)/_scrollViewHelper/_content/HelperLIstItem(Clone) OnClickItem");
-		game.Frames(1);
-		game.WaitFor(() => !Game.Exists("prefab_ui_dlg_network_loading(Clone)"));
-	}
-
-	// The object's path as tree shows it.
-	static string Path(Transform t)
-	{
-		string path = null;
-		for (; t != null; t = t.parent)
-		{
-			int same = 0;
-			for (int i = 0; t.parent != null && i < t.GetSiblingIndex(); i++)
-				if (t.parent.GetChild(i).name == t.name)
-					same++;
-			string name = same == 0 ? t.name : t.name + "#" + same;
-			path = path == null ? name : name + "/" + path;
-		}
-		return "\"" + path + "\"";
-	}
-
 	[Fact]
 	public void ZonesOpenByClearsAndAZoneShowsItsOpenStages()
 	{
 		Login(u => Clear(u, 101, 102, 103, 201));
-		OpenSingleQuests();
+		game.OpenSingleQuests();
 		// Zone 1 is cleared, so zone 2 is open; zone 3 waits for zone 2; the event zone is not listed.
-		Assert.Equal(2, Content().childCount);
-		Assert.Equal("Green Field", Zone(0).Find("_zoneNameLabel").GetComponent<Text>().text);
-		Assert.Equal("Zone 2", Zone(1).Find("_zoneIdLabel").GetComponent<Text>().text);
-		Assert.Equal("3/9", Zone(0).Find("_clearCountLabel").GetComponent<Text>().text);
-		game.Run("call " + Path(Zone(1)) + " OnClickZoneItem");
+		Assert.Equal(2, Game.Content().childCount);
+		Assert.Equal("Green Field", Game.Zone(0).Find("_zoneNameLabel").GetComponent<Text>().text);
+		Assert.Equal("Zone 2", Game.Zone(1).Find("_zoneIdLabel").GetComponent<Text>().text);
+		Assert.Equal("3/9", Game.Zone(0).Find("_clearCountLabel").GetComponent<Text>().text);
+		game.Run("call " + Game.Path(Game.Zone(1)) + " OnClickZoneItem");
 		// Stage 201 is cleared, so 202 can be played; no stage comes after it.
-		Transform stages = Zone(1).Find("_substage");
+		Transform stages = Game.Zone(1).Find("_substage");
 		Assert.Equal(2, stages.childCount);
 		Assert.Equal("Score:12345", stages.GetChild(0).Find("HighScore").GetComponent<Text>().text);
 		Assert.Equal("-5", stages.GetChild(1).Find("_useSteminaLabel").GetComponent<Text>().text);
 
 		// The difficulty of zone 1 goes round: normal, hard, very hard, normal.
-		game.Run("call " + Path(Zone(0)) + " OnClickDifficultButton");
-		Assert.Equal("Hard", Zone(0).Find("_difficultIcon/Text").GetComponent<Text>().text);
-		game.Run("call " + Path(Zone(0)) + " OnClickDifficultButton");
-		game.Run("call " + Path(Zone(0)) + " OnClickDifficultButton");
-		Assert.Equal("Normal", Zone(0).Find("_difficultIcon/Text").GetComponent<Text>().text);
+		game.Run("call " + Game.Path(Game.Zone(0)) + " OnClickDifficultButton");
+		Assert.Equal("Hard", Game.Zone(0).Find("_difficultIcon/Text").GetComponent<Text>().text);
+		game.Run("call " + Game.Path(Game.Zone(0)) + " OnClickDifficultButton");
+		game.Run("call " + Game.Path(Game.Zone(0)) + " OnClickDifficultButton");
+		Assert.Equal("Normal", Game.Zone(0).Find("_difficultIcon/Text").GetComponent<Text>().text);
 	}
 
 	[Fact]
 	public void TheMissionPopupsShowTargetsAndStars()
 	{
 		Login(u => Clear(u, 101));
-		OpenSingleQuests();
-		game.Run("call " + Path(Zone(0)) + " OnClickZoneItem");
-		game.Run("call " + Path(Zone(0).Find("_substage").GetChild(0)) + " OnClickStageDetailButton");
+		game.OpenSingleQuests();
+		game.Run("call " + Game.Path(Game.Zone(0)) + " OnClickZoneItem");
+		game.Run("call " + Game.Path(Game.Zone(0).Find("_substage").GetChild(0)) + " OnClickStageDetailButton");
 		Assert.Equal("30,000", Game.TextOf("prefab_ui_dlg_stage_mission(Clone)/Mission_Titles[1]/Mission_Titles"));
 		Assert.True(Game.Exists("prefab_ui_dlg_stage_mission(Clone)/ClearStars[0]"));
 		Assert.False(Game.Exists("prefab_ui_dlg_stage_mission(Clone)/ClearStars[1]"));
@@ -115,7 +69,7 @@ public class QuestTests : IDisposable
 		game.Run("key escape");
 		game.Frames(1);
 		Assert.False(SingletoneMonobehaviour<UIManager>.Instance.IsTharePopupUI());
-		game.Run("call " + Path(Zone(0)) + " OnClickZoneDetailButton");
+		game.Run("call " + Game.Path(Game.Zone(0)) + " OnClickZoneDetailButton");
 		Assert.Equal("1/2", Game.TextOf("prefab_ui_dlg_zone_mission(Clone)/_missionClearLabel"));
 		game.Run("call prefab_ui_dlg_zone_mission(Clone) OnClickConfirmButton");
 		Assert.Equal(GAME_UI_STATE.prefab_ui_singlequest, GameSceneController.Instance.CurrentState);
@@ -125,8 +79,8 @@ public class QuestTests : IDisposable
 	public void AQuestStartsWithTheChosenHelperAndPartyAndSpendsItsStamina()
 	{
 		Login(null);
-		OpenSingleQuests();
-		ToParty(Zone(0));
+		game.OpenSingleQuests();
+		game.ToParty(Game.Zone(0));
 		Assert.Equal(GAME_UI_STATE.prefab_ui_quest_select_party, GameSceneController.Instance.CurrentState);
 		Assert.Equal("1-1", Game.TextOf("prefab_ui_quest_select_party(Clone)/StageInfo/_stageLabel"));
 		Transform deck = Game.Find("prefab_ui_quest_select_party(Clone)/Position_Drag").transform.GetChild(0);
@@ -148,8 +102,8 @@ public class QuestTests : IDisposable
 	public void AnEmptyPartyIsRefused()
 	{
 		Login(null);
-		OpenSingleQuests();
-		ToParty(Zone(0));
+		game.OpenSingleQuests();
+		game.ToParty(Game.Zone(0));
 		game.Run("drag prefab_ui_quest_select_party(Clone)/Position_Drag -300 0");
 		game.Frames(60);
 		game.Run("call prefab_ui_quest_select_party(Clone) Btn_Start");

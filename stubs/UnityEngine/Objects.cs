@@ -147,7 +147,8 @@ namespace UnityEngine
 		public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return mGameObject.GetComponentInChildren<T>(); }
+		public T GetComponentInChildren<T>() { return mGameObject.GetComponentInChildren<T>(false); }
+		public T GetComponentInChildren<T>(bool includeInactive) { return mGameObject.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return mGameObject.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return mGameObject.GetComponentInParent<T>(); }
@@ -196,19 +197,23 @@ namespace UnityEngine
 		public bool isActiveAndEnabled { get { return mOn; } }
 
 		// Brings the Awake/OnEnable/OnDisable state in line with the object's activity.
+		internal void Wake()
+		{
+			if (mAwoken || mDestroyed)
+				return;
+			mAwoken = true;
+			Messages.Send(this, "Awake");
+		}
+
 		internal void Refresh()
 		{
 			if (mDestroyed || mGameObject == null)
 				return;
+			if (mGameObject.activeInHierarchy)
+				Wake();
+			if (mDestroyed)
+				return;
 			bool active = mGameObject.activeInHierarchy;
-			if (active && !mAwoken)
-			{
-				mAwoken = true;
-				Messages.Send(this, "Awake");
-				if (mDestroyed)
-					return;
-				active = mGameObject.activeInHierarchy;
-			}
 			bool on = active && mEnabled;
 			if (on == mOn)
 				return;
@@ -332,8 +337,31 @@ namespace UnityEngine
 			RefreshTree();
 		}
 
-		// Runs Awake/OnEnable/OnDisable through this object and its children after a change of activity.
+		// Runs Awake/OnEnable/OnDisable through this object and its children after a change of activity. Every
+		// behaviour active when the change came is awoken, even if an earlier Awake of the batch deactivates it.
 		internal void RefreshTree()
+		{
+			if (mDestroyed)
+				return;
+			List<Behaviour> waking = new List<Behaviour>();
+			CollectWaking(waking);
+			foreach (Behaviour b in waking)
+				b.Wake();
+			Enable();
+		}
+
+		void CollectWaking(List<Behaviour> waking)
+		{
+			if (!activeInHierarchy)
+				return;
+			foreach (Component c in mComponents)
+				if (c is Behaviour && !((Behaviour)c).mAwoken)
+					waking.Add((Behaviour)c);
+			foreach (Transform child in mTransform.mChildren)
+				child.mGameObject.CollectWaking(waking);
+		}
+
+		void Enable()
 		{
 			if (mDestroyed)
 				return;
@@ -344,7 +372,7 @@ namespace UnityEngine
 					b.Refresh();
 			}
 			foreach (Transform child in mTransform.mChildren.ToArray())
-				child.mGameObject.RefreshTree();
+				child.mGameObject.Enable();
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -403,9 +431,11 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public T GetComponentInChildren<T>()
+		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+
+		public T GetComponentInChildren<T>(bool includeInactive)
 		{
-			T[] all = GetComponentsInChildren<T>(false);
+			T[] all = GetComponentsInChildren<T>(includeInactive);
 			return all.Length > 0 ? all[0] : default(T);
 		}
 

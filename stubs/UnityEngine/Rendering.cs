@@ -148,9 +148,16 @@ namespace UnityEngine
 
 	public enum AnimationCullingType { AlwaysAnimate, BasedOnRenderers }
 
+	public class AnimationEvent
+	{
+		public string functionName;
+		public float time;
+	}
+
 	public class AnimationClip : Object
 	{
 		public float length = 1f;
+		public AnimationEvent[] events = new AnimationEvent[0];
 	}
 
 	public class AnimationState
@@ -162,7 +169,8 @@ namespace UnityEngine
 		public float length { get { return clip.length; } }
 	}
 
-	// Legacy animation: clips are added by name and play for their length.
+	// Legacy animation: clips are added by name and play for their length; a clip's events send their message to
+	// the object when its time passes. A view gives clips as "Animation.clips=name length [Function@time], ...".
 	public class Animation : Behaviour, IEnumerable, IEngineTick
 	{
 		readonly List<AnimationState> mStates = new List<AnimationState>();
@@ -179,6 +187,27 @@ namespace UnityEngine
 				mStates.Add(s);
 			}
 			s.clip = clip;
+		}
+
+		internal void AddClips(string spec)
+		{
+			foreach (string item in spec.Split(','))
+			{
+				string[] w = item.Split(new char[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
+				AnimationClip clip = new AnimationClip();
+				clip.name = w[0];
+				clip.length = float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture);
+				List<AnimationEvent> events = new List<AnimationEvent>();
+				for (int i = 2; i < w.Length; i++)
+				{
+					AnimationEvent e = new AnimationEvent();
+					e.functionName = w[i].Split('@')[0];
+					e.time = float.Parse(w[i].Split('@')[1], System.Globalization.CultureInfo.InvariantCulture);
+					events.Add(e);
+				}
+				clip.events = events.ToArray();
+				AddClip(clip, w[0]);
+			}
 		}
 
 		public AnimationClip GetClip(string name)
@@ -215,8 +244,13 @@ namespace UnityEngine
 
 		void IEngineTick.Tick(float dt)
 		{
-			if (mPlaying != null)
-				mPlaying.time += dt * mPlaying.speed;
+			if (mPlaying == null)
+				return;
+			float before = mPlaying.time;
+			mPlaying.time += dt * mPlaying.speed;
+			foreach (AnimationEvent e in mPlaying.clip.events)
+				if (before < e.time && e.time <= mPlaying.time)
+					gameObject.SendMessage(e.functionName, null, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }

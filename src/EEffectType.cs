@@ -1,0 +1,7 @@
+/// <summary>
+/// The effects a unit shows.
+/// </summary>
+public enum EEffectType
+{
+	HIT,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// How a unit grows, as the tables number it (develop_type).
+/// </summary>
+public enum UnitClassType
+{
+	None,
+	Balance,
+	Attack,
+	Defense,
+}

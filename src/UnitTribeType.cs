@@ -1,0 +1,10 @@
+/// <summary>
+/// A unit's tribe, as the tables number it (tribe_type).
+/// </summary>
+public enum UnitTribeType
+{
+	None,
+	Beast,
+	Machine,
+	Spirit,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Whether a unit is a ball or a monster.
+/// </summary>
+public enum UnitType
+{
+	BALL,
+	MONSTER,
+}
