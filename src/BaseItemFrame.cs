@@ -10,12 +10,20 @@ public class BaseItemFrame : MonoBehaviour
 	public Item_Event Click_Event;
 	public Item_Event Press_Event;
 
+	// The view the item is built from.
+	protected string str_prefab_name;
+
 	protected virtual void Awake()
 	{
 	}
 
 	public virtual void Set_Data(object[] item_data)
 	{
+	}
+
+	public virtual object[] Get_Data()
+	{
+		return null;
 	}
 
 	public void Set_Event_CallBack(Item_Event click, Item_Event press)
@@ -25,6 +33,10 @@ public class BaseItemFrame : MonoBehaviour
 	}
 
 	public virtual void Default_ClickEvent(BaseItemFrame item_obj)
+	{
+	}
+
+	public virtual void Default_PressEvent(BaseItemFrame item_obj)
 	{
 	}
 

@@ -37,7 +37,7 @@ public class ContinueUi : BaseUIFrame
         if(_useGoldenBall > UserDataManager.GoldenBall.Value + UserDataManager.GiftGoldenBall.Value)
         {
             SingletoneMonobehaviour<UIManager>.Instance.OpenYesNoPopUp(Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.dial_title_locale, (int)LOCALE_INDEX.popup_default_title), 
-                                                                        string.Format(Util.Dial_Locale(LOCALE_INDEX.lick_gotoshop_msg), Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.cost_type_locale, (int)COST_TYPE.GOLDENBALL)),
+                                                                        string.Format(Util.Dial_Locale(LOCALE_INDEX.lick_gotoshop_msg), Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.cost_type_locale, (int)COST_TYPE.GOLDEN_BALL)),
                                                                         OnSelectVisitShop);
         }
         else

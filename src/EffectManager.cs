@@ -5,13 +5,14 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Plays the effects of play. An effect is a view with an EffectController: it ends after its time and calls back
-/// (one with no view calls back at once). Also the damage numbers, the hit messages and the score pop-up, whose
-/// score counts when ScoreEnd has flown it to the score.
+/// (one with no view calls back at once). Also the damage numbers, the hit messages, the score pop-up, whose
+/// score counts when ScoreEnd has flown it to the score, and the game over screen.
 /// </summary>
 public class EffectManager : SingletoneMonobehaviour<EffectManager>
 {
 	private const string DAMAGE_NUM = "prefab_eff_damage_num";
 	private const string SCORE = "prefab_eff_ui_Score";
+	private const string GAME_OVER = "prefab_eff_ui_GameOver";
 
 	private List<GameObject> _effects = new List<GameObject>();
 	private ScoreEffectController _scoreEffect;
@@ -116,6 +117,14 @@ public class EffectManager : SingletoneMonobehaviour<EffectManager>
 		if (_scoreEffect != null)
 			_scoreEffect.End();
 		_scoreEffect = null;
+	}
+
+	/// <summary>
+	/// The game over screen over the HUD; a touch on it leaves the stage.
+	/// </summary>
+	public void CreateGameOver()
+	{
+		ActiveEffectByObject(GAME_OVER, InGameScene.Instance.InGameUi.transform, null);
 	}
 
 	public void DeactiveAllEffect()

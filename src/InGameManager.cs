@@ -6,11 +6,17 @@ using UnityEngine;
 /// Runs a stage of play: builds it from InGameDataManager's quest (the field's monsters and the party's balls, the
 /// current one waiting on the path), keeps game time (none while paused), the field gauge that allows a charged
 /// shot, combo and score (a shot's score counts when the ball is back), the skill orbs that fill the skill gauges,
-/// ball swaps, stage missions and the boxes the monsters drop. A monster out of HP dies.
+/// ball swaps, stage missions and the boxes the monsters drop. A monster out of HP dies; a ball out of HP leaves
+/// its place to the next live one, and with none left the continue is offered. With every monster gone the stage is
+/// cleared: the user keeps the drops, the clear with its high score and missions, and the stage's experience (ten a
+/// point of its stamina), and the result shows.
 /// </summary>
 public class InGameManager : MonoBehaviour
 {
 	private const string BALL_PREFAB = "prefab_ball";
+	private const string CONTINUE_PREFAB = "prefab_ui_continue";
+	private const string RESULT_PREFAB = "prefab_ui_result";
+	private const int EXP_PER_STAMINA = 10;
 	private const string MONSTER_SPAWN_EFFECT = "prefab_eff_monster_spawn";
 	private const int FIELD_GAUGE_MAX = 100;
 	private const float RESET_TIME = 10f;
@@ -37,6 +43,7 @@ public class InGameManager : MonoBehaviour
 	private ulong _oneShotScore;
 	private float _resetTime;
 	private int _boxCount;
+	private bool _isEnd;
 
 	public FlipperController flipperController { get { return _flipperController; } }
 	public StageMapController StageMapController { get { return _stageMapController; } }
@@ -91,6 +98,10 @@ public class InGameManager : MonoBehaviour
 		foreach (MonsterController monster in _monsters.ToArray())
 			if (monster.Hp <= 0)
 				monster.Die(null);
+		if (!_isEnd && _ballControllers.Count > 0 && _ballControllers[CurrentBallIndex].IsLive && _ballControllers[CurrentBallIndex].Ball.Hp <= 0)
+			OnBallDead(_ballControllers[CurrentBallIndex]);
+		if (!_isEnd && _monsters.Count > 0 && _monsters.TrueForAll(monster => !monster.IsLive))
+			StageClear();
 		if (_resetTime <= 0f)
 			return;
 		_resetTime -= DeltaTime;
@@ -274,8 +285,30 @@ public class InGameManager : MonoBehaviour
 		InGameScene.Instance.InGameUi.SetTreasureBoxCount(_boxCount);
 	}
 
+	private void OnBallDead(BallController controller)
+	{
+		controller.Ball.Die(null);
+		controller.Stop();
+		InGameScene.Instance.InGameUi.ClearSkillGauge(controller.Index);
+		int next = _ballControllers.FindIndex(ball => ball.IsLive);
+		if (next >= 0)
+		{
+			CurrentBallIndex = next;
+			SpawnBall(_ballControllers[next], null);
+			return;
+		}
+		pauseGame = true;
+		GameObject continueUi = ResourceManager.Instance.Prefab_Create(CONTINUE_PREFAB, false) as GameObject;
+		Util.LinkTransform(SingletoneMonobehaviour<UIManager>.Instance.UILayer, continueUi.transform);
+		continueUi.GetComponent<BaseUIFrame>().Open(null);
+	}
+
+	/// <summary>
+	/// Every ball comes back with full HP and play goes on with the current one.
+	/// </summary>
 	public void ReviveAllBall(bool isSpawn)
 	{
+		pauseGame = false;
 		foreach (BallController controller in _ballControllers)
 		{
 			controller.Ball.Revive();
@@ -283,6 +316,78 @@ public class InGameManager : MonoBehaviour
 		}
 		if (isSpawn && _ballControllers.Count > 0)
 			SpawnBall(_ballControllers[CurrentBallIndex], null);
+	}
+
+	private void StageClear()
+	{
+		_isEnd = true;
+		RemoveAllBall();
+		AddOneShotScore();
+		InGameDataManager data = SingletoneMonobehaviour<InGameDataManager>.Instance;
+		static_stage_item stage = Singletone<DataTableManager>.Instance.stage_master_DataTable.GetData(data.StageId);
+
+		StageClearInfo clear;
+		if (!UserDataManager.stage_clearinfo.TryGetValue(data.StageId, out clear))
+			UserDataManager.stage_clearinfo[data.StageId] = clear = new StageClearInfo { stage_id = data.StageId };
+		clear.high_score = Math.Max(clear.high_score, _score);
+		string[] names = new string[stage.stage_mission.Count];
+		bool[] had = new bool[names.Length];
+		bool[] cleared = new bool[names.Length];
+		for (int i = 0; i < names.Length; i++)
+		{
+			static_achievement_master_item mission = Singletone<DataTableManager>.Instance.achivement_master_DataTable.GetData(stage.stage_mission[i]);
+			names[i] = string.Format(Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.achivement_locale, mission.achievement_list_id), mission.achievement_value);
+			had[i] = clear.clear_mission.Contains(mission.achievement_id);
+			cleared[i] = IsMissionCleared(mission);
+			if (cleared[i] && !had[i])
+				clear.clear_mission.Add(mission.achievement_id);
+		}
+
+		foreach (RReward reward in data.DropItems)
+			KeepReward(reward);
+		int oldLevel = UserDataManager.Level.Value;
+		UserDataManager.Exp.Value += stage.use_stamina * EXP_PER_STAMINA;
+		static_user_exp_item next;
+		while ((next = Singletone<DataTableManager>.Instance.user_exp_table_DataTable.GetData(UserDataManager.Level.Value + 1)) != null && UserDataManager.Exp.Value >= next.exp)
+			UserDataManager.Level.Value = next.level;
+
+		GameObject result = ResourceManager.Instance.Prefab_Create(RESULT_PREFAB, false) as GameObject;
+		Util.LinkTransform(SingletoneMonobehaviour<UIManager>.Instance.UILayer, result.transform);
+		result.GetComponent<BaseUIFrame>().Open(new object[] { oldLevel, names, had, cleared });
+	}
+
+	private bool IsMissionCleared(static_achievement_master_item mission)
+	{
+		int continues;
+		switch (mission.condition)
+		{
+			case "score":
+				return _score >= (ulong)mission.achievement_value;
+			case "no_continue":
+				return !_missionValues.TryGetValue(StageMissionType.Continue, out continues) || continues == 0;
+			case "all_alive":
+				return _ballControllers.TrueForAll(ball => ball.IsLive);
+		}
+		return false;
+	}
+
+	private void KeepReward(RReward reward)
+	{
+		switch ((COST_TYPE)reward.type)
+		{
+			case COST_TYPE.GOLDEN_BALL:
+				UserDataManager.GoldenBall.Value += reward.amount;
+				break;
+			case COST_TYPE.COIN:
+				UserDataManager.Coin.Value += reward.amount;
+				break;
+			case COST_TYPE.MATERIAL:
+				UserDataManager.MaterialInfos.Add(reward.id, reward.amount);
+				break;
+			case COST_TYPE.USE_ITEM:
+				UserDataManager.UseItemInfos.Add(new TypeIdCount(reward.type, reward.id, UserDataManager.UseItemInfos.GetData(reward.type, reward.id) + reward.amount));
+				break;
+		}
 	}
 
 	public void RemoveAllBall()

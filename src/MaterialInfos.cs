@@ -14,6 +14,13 @@ public class MaterialInfos
 			_materials[material.Id] = new MyMaterial(material.Id, material.Count);
 	}
 
+	public void Add(int id, int count)
+	{
+		if (!_materials.ContainsKey(id))
+			_materials[id] = new MyMaterial(id, 0);
+		_materials[id].Victim_Count.Value += count;
+	}
+
 	/// <summary>
 	/// One the user has none of reads as a count of 0.
 	/// </summary>

@@ -66,6 +66,11 @@ public class SceneControl : SingletoneMonobehaviour<SceneControl>
 		_homeSceneState = state;
 	}
 
+	public void SetHomeSceneState(HOME_UI_SEQUENCE state)
+	{
+		SetHomeSceneState((int)state);
+	}
+
 	public void SetHomeSceneState(HOME_SCENE_STATE state)
 	{
 		SetHomeSceneState((int)state);

@@ -8,4 +8,5 @@ public enum TutorialPhase
 	MISSION,
 	STAGE_3_QUEST_SELECT,
 	STAGE_3_WAVE_1,
+	STAGE_1_RESULT_RANK_UP,
 }

@@ -217,6 +217,29 @@ public static class Util
 	/// <summary>
 	/// The picture of a thing's icon.
 	/// </summary>
+	/// <summary>
+	/// The picture of what a reward gives; BaseRewardToThumbnail the one of what it was before it was converted.
+	/// </summary>
+	public static string RewardToThumbnail(RReward reward)
+	{
+		return TypeIdCountToThumbnail(new TypeIdCount(reward.type, reward.id, reward.amount));
+	}
+
+	public static string BaseRewardToThumbnail(RReward reward)
+	{
+		return TypeIdCountToThumbnail(new TypeIdCount(reward.base_type, reward.base_id, reward.amount));
+	}
+
+	/// <summary>
+	/// The background music of a screen: Sound/bgm_STATE.
+	/// </summary>
+	public static void PlayBgm(GAME_UI_STATE state)
+	{
+		AudioSource source = SingletoneMonobehaviour<SoundManager>.Instance.GetComponent<AudioSource>();
+		source.clip = Resources.Load<AudioClip>("Sound/bgm_" + state);
+		source.Play();
+	}
+
 	public static string TypeIdCountToThumbnail(TypeIdCount thing)
 	{
 		return string.Format(Get_ImgPath(IMG_PATH_TYPE.ICON), string.Format("reward_{0}_{1}", thing.Type, thing.Id));

@@ -12,6 +12,7 @@ public class static_achievement_master_item
 	public int achievement_type;
 	public int play_type;
 	public int achievement_value;
+	public string condition;
 	public List<int> pre_clear;
 	public List<int> cost_type_list;
 	public List<int> cost_id_list;
@@ -24,6 +25,7 @@ public class static_achievement_master_item
 		achievement_type = row["achievement_type"].AsInt;
 		play_type = row["play_type"].AsInt;
 		achievement_value = row["achievement_value"].AsInt;
+		condition = row["condition"].Value;
 		pre_clear = Util.IntList(row["pre_clear"]);
 		cost_type_list = Util.IntList(row["cost_type_list"]);
 		cost_id_list = Util.IntList(row["cost_id_list"]);

@@ -29,6 +29,7 @@ namespace GameServer
 			server.Handle("setLastUserPage", request => { Caller(request); return "{}"; });
 			server.Handle("gameStartPage", GameStartPage);
 			server.Handle("requestAdventureList", RequestAdventureList);
+			server.Handle("continuePage", ContinuePage);
 		}
 
 		// Three balls in the first party; the other two parties start empty.
@@ -125,6 +126,15 @@ namespace GameServer
 				["gamekey"] = user.GameKey,
 				["drop_item_list"] = user.GameDrops.DeepClone(),
 			}.ToJsonString();
+		}
+
+		// A continue of the play (its key in the gamekey header) costs two golden balls; with too few it is refused.
+		string ContinuePage(Request request)
+		{
+			User user = Caller(request);
+			if (request.Headers["gamekey"] != user.GameKey || !Charge(user, GOLDEN_BALL, 2))
+				return new JsonObject { ["retcode"] = -703 }.ToJsonString();
+			return new JsonObject { ["retcode"] = 1, ["userbase"] = UserBase(user) }.ToJsonString();
 		}
 
 		string RequestAdventureList(Request request)

@@ -59,6 +59,7 @@ namespace UnityEngine
 		public AudioClip clip;
 
 		public void PlayOneShot(AudioClip oneShot) { clip = oneShot; }
+		public void Play() { }
 	}
 
 	public class Camera : Behaviour
@@ -169,7 +170,7 @@ namespace UnityEngine
 		public float length { get { return clip.length; } }
 	}
 
-	// Legacy animation: clips are added by name and play for their length; a clip's events send their message to
+	// Legacy animation: clips are added by name and play for their length (the first from the start); a clip's events send their message to
 	// the object when its time passes. A view gives clips as "Animation.clips=name length [Function@time], ...".
 	public class Animation : Behaviour, IEnumerable, IEngineTick
 	{
@@ -237,6 +238,13 @@ namespace UnityEngine
 		}
 
 		public void Stop() { mPlaying = null; }
+
+		// Play automatically: the first clip starts when the object is enabled.
+		void OnEnable()
+		{
+			if (mPlaying == null && mStates.Count > 0)
+				Play(mStates[0].name);
+		}
 
 		public bool isPlaying { get { return mPlaying != null && mPlaying.time < mPlaying.length; } }
 
