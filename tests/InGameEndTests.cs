@@ -23,6 +23,7 @@ public class InGameEndTests : IDisposable
 		user = game.LoginNewUser("Player", prepare);
 		game.StartQuest();
 		game.Frames(60);
+		UnityEngine.Random.InitState(1);
 	}
 
 	static InGameManager Manager { get { return InGameManager.Instance; } }

@@ -16,6 +16,7 @@ public class InGameTests : IDisposable
 		game.LoginNewUser("Player", null);
 		game.StartQuest();
 		game.Frames(60);
+		UnityEngine.Random.InitState(1);
 	}
 
 	public void Dispose()
@@ -283,18 +284,40 @@ public class InGameTests : IDisposable
 	public void EachHitScoresTimesTheComboAndTheShotCountsWhenTheBallIsBack()
 	{
 		Shot();
-		HitMonster(0);
-		HitMonster(1);
-		HitMonster(0);
+		HitMonster(2);
+		HitMonster(2);
+		HitMonster(2);
 		Assert.Equal(0ul, Manager.GetScore());
 		Hit("InGameScene/Field/Flipper");
 		game.Frames(15);
 		Assert.Equal(100ul + 200 + 300, Manager.GetScore());
 		Shot();
-		HitMonster(0);
+		HitMonster(2);
 		Hit("InGameScene/Field/Flipper");
 		game.Frames(15);
 		Assert.Equal(700ul, Manager.GetScore());
+	}
+
+	[Fact]
+	public void PassiveBuffsLastWhileTheBallPlaysAndABarrierStopsItsHits()
+	{
+		Ball first = Current;
+		Assert.Equal(66, first.Defence);
+		game.Run("drag " + Button(1) + " 0 150");
+		Assert.Equal(60, first.Defence);
+		Assert.Equal(120.0, Skill.updateStat(StatType.ATTACK_TRIBE, Current, 100f, Monster(2)), 3);
+		Assert.Equal(100.0, Skill.updateStat(StatType.ATTACK_TRIBE, Current, 100f, Monster(0)), 3);
+
+		Skill.instance.playSkill(Monster(0), 103);
+		game.Frames(20);
+		Shot();
+		HitMonster(0);
+		HitMonster(1);
+		HitMonster(0);
+		Assert.Equal(300, Monster(0).Hp);
+		HitMonster(1);
+		HitMonster(0);
+		Assert.True(Monster(0).Hp < 300);
 	}
 
 	// Frames until a skill with a one-second cooldown is ready (-1: not in three seconds).
