@@ -17,4 +17,6 @@ public enum GAME_UI_STATE
 	prefab_ui_achievement,
 	prefab_ui_quest,
 	prefab_ui_explore,
+	prefab_ui_continue,
+	prefab_ui_result,
 }

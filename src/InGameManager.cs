@@ -14,8 +14,6 @@ using UnityEngine;
 public class InGameManager : MonoBehaviour
 {
 	private const string BALL_PREFAB = "prefab_ball";
-	private const string CONTINUE_PREFAB = "prefab_ui_continue";
-	private const string RESULT_PREFAB = "prefab_ui_result";
 	private const int EXP_PER_STAMINA = 10;
 	private const string MONSTER_SPAWN_EFFECT = "prefab_eff_monster_spawn";
 	private const int FIELD_GAUGE_MAX = 100;
@@ -298,9 +296,7 @@ public class InGameManager : MonoBehaviour
 			return;
 		}
 		pauseGame = true;
-		GameObject continueUi = ResourceManager.Instance.Prefab_Create(CONTINUE_PREFAB, false) as GameObject;
-		Util.LinkTransform(SingletoneMonobehaviour<UIManager>.Instance.UILayer, continueUi.transform);
-		continueUi.GetComponent<BaseUIFrame>().Open(null);
+		GameSceneController.Instance.SetState(GAME_UI_STATE.prefab_ui_continue);
 	}
 
 	/// <summary>
@@ -351,9 +347,7 @@ public class InGameManager : MonoBehaviour
 		while ((next = Singletone<DataTableManager>.Instance.user_exp_table_DataTable.GetData(UserDataManager.Level.Value + 1)) != null && UserDataManager.Exp.Value >= next.exp)
 			UserDataManager.Level.Value = next.level;
 
-		GameObject result = ResourceManager.Instance.Prefab_Create(RESULT_PREFAB, false) as GameObject;
-		Util.LinkTransform(SingletoneMonobehaviour<UIManager>.Instance.UILayer, result.transform);
-		result.GetComponent<BaseUIFrame>().Open(new object[] { oldLevel, names, had, cleared });
+		GameSceneController.Instance.SetState(GAME_UI_STATE.prefab_ui_result, new object[] { oldLevel, names, had, cleared });
 	}
 
 	private bool IsMissionCleared(static_achievement_master_item mission)

@@ -1,5 +1,5 @@
 // The server stand-in's quests: a new user's starter balls and party, the helpers any user can pick, the stage
-// clears, event stage dates, explorations and the start of a play (which spends the stage's stamina).
+// clears, event stage dates, explorations, the start of a play (which spends the stage's stamina) and its continue.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
