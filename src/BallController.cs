@@ -111,6 +111,7 @@ public class BallController : MonoBehaviour
 	{
 		// Skill level is 1-based in data but the skill call takes a 0-based level, so level 1
 		// passes 0.
+		InGameScene.Instance.InGameUi.showSkilTitle(Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.active_skill_name_locale, Ball.activeSkillIndex));
 		Skill.instance.playSkill (Ball,Ball.activeSkillIndex, Ball.skillLevel - 1);
 	}
 	/// <summary>

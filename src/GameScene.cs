@@ -24,6 +24,8 @@ public class GameScene : MonoBehaviour
 
 	public void FinishWebLogin()
 	{
-		GameSceneController.Instance.SetState(SingletoneMonobehaviour<SceneControl>.Instance.HomeState);
+		// The shop is reached from play for golden balls, so it opens on their tab.
+		GAME_UI_STATE home = SingletoneMonobehaviour<SceneControl>.Instance.HomeState;
+		GameSceneController.Instance.SetState(home, home == GAME_UI_STATE.prefab_ui_shop ? (object)2 : null);
 	}
 }

@@ -163,6 +163,8 @@ public class InGameManager : MonoBehaviour
 
 	public void SpawnBall(BallController controller, Action onFinish)
 	{
+		for (int i = 0; i < _ballControllers.Count; i++)
+			InGameScene.Instance.InGameUi.SetVisibleUseImage(i, _ballControllers[i] == controller);
 		controller.Play(_spawnPosition, BallState.BallReady, onFinish);
 	}
 

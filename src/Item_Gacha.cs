@@ -11,6 +11,8 @@ public class Item_Gacha : BaseItemFrame
 {
 	[SerializeField]
 	private Text[] _drawLabels;
+	[SerializeField]
+	private GameObject _rateButton;
 
 	public Action<int> Action_Gacha;
 
@@ -19,6 +21,8 @@ public class Item_Gacha : BaseItemFrame
 	public override void Set_Data(object[] item_data)
 	{
 		_ids = (List<int>)item_data[0];
+		// The drop rates name balls, so only a ball gacha offers them.
+		_rateButton.SetActive(Singletone<DataTableManager>.Instance.get_gacha_DataTable.GetData(_ids[0]).gacha_type == 1);
 		for (int i = 0; i < _drawLabels.Length; i++)
 		{
 			_drawLabels[i].gameObject.SetActive(i < _ids.Count);
@@ -41,6 +45,8 @@ public class Item_Gacha : BaseItemFrame
 
 	public void OnClickRateButton()
 	{
+		if (!_rateButton.activeSelf)
+			return;
 		SingletoneMonobehaviour<UIManager>.Instance.OpenPopUp("prefab_ui_dlg_discharge", new object[] { _ids[0] }, OnCloseRates);
 	}
 

@@ -1096,7 +1096,7 @@ public class MonsterController : BaseUnit {
             // of 5 give a factor between 0.95 and 1.05.
             float RandomNumber = UnityEngine.Random.Range(100 - (float)mDamageRandMin, 100 + (float)mDamageRandMax);
 
-            float attack = lAttacker.CurrentAttack;
+            float attack = iTotalAttack;
             float def = Defence;
 
             float criticalFactor = 1.0f;

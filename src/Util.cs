@@ -169,7 +169,7 @@ public static class Util
 	}
 
 	/// <summary>
-	/// A thing and its count as the player reads it, e.g. "Stamina drink x2".
+	/// A thing and its count as the player reads it, e.g. "Stamina drink x2" (one is the name alone).
 	/// </summary>
 	public static string TypeIdCountToLocale(TypeIdCount thing)
 	{
@@ -193,7 +193,7 @@ public static class Util
 				name = locale.GetFirstString(LOCALE_DATA.cost_type_locale, thing.Type);
 				break;
 		}
-		return string.Format("{0} x{1}", name, thing.Count);
+		return thing.Count == 1 ? name : string.Format("{0} x{1}", name, thing.Count);
 	}
 
 	/// <summary>

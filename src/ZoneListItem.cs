@@ -39,6 +39,8 @@ public class ZoneListItem : BaseListItem
     private float _heightWithSubItems;
     private List<StageListItem> _stageListItems = new List<StageListItem>();
     private bool mIsEnable = true;
+    private int _clearMissionCount;
+    private int _missionCount;
 
     public void  SetEnable(bool iIs)
     {
@@ -196,8 +198,7 @@ public class ZoneListItem : BaseListItem
             return;
 
         JJDebug.Log("Click Zone Detail : " + _zoneId);
-        // Always passes 1 and 2 as the counts, not this zone's real numbers.
-        SingletoneMonobehaviour<UIManager>.Instance.OpenZoneMissionPopUp(1, 2, OnConfirmZoneMissionPopUp);
+        SingletoneMonobehaviour<UIManager>.Instance.OpenZoneMissionPopUp(_clearMissionCount, _missionCount, OnConfirmZoneMissionPopUp);
     }
 
     /// <summary>
@@ -261,6 +262,8 @@ public class ZoneListItem : BaseListItem
         }
 
         _clearCountLabel.text =  string.Format("{0}/{1}", clearMissionCount, missionCount);
+        _clearMissionCount = clearMissionCount;
+        _missionCount = missionCount;
     }
 
     protected override void Awake()

@@ -22,7 +22,7 @@ public class AchievementTests : IDisposable
 	void OpenAchievements()
 	{
 		game.Run("call GameSceneController SetState prefab_ui_achievement");
-		game.WaitFor(() => Game.Exists("prefab_ui_achievement(Clone)/Week_Achievement_Parent/prefab_ui_item_achivement(Clone)") && !Game.Exists("prefab_ui_dlg_network_loading(Clone)"));
+		game.WaitFor(() => Game.Exists("prefab_ui_achievement(Clone)/Obj_Week/Week_Achievement_Parent/prefab_ui_item_achivement(Clone)") && !Game.Exists("prefab_ui_dlg_network_loading(Clone)"));
 	}
 
 	static Transform Row(string list, int index)
@@ -44,25 +44,30 @@ public class AchievementTests : IDisposable
 	public void TheScreenListsBaseAndWeeklyAchievementsAndAClearedOneIsClaimedOnce()
 	{
 		OpenAchievements();
-		Transform login = Row("Week_Achievement_Parent", 1);
+		Transform login = Row("Obj_Week/Week_Achievement_Parent", 1);
 		Assert.Equal("Log in 1 time this week", Desc(login));
 		Assert.True(Claimable(login));
-		Transform spins = Row("Week_Achievement_Parent", 0);
+		Transform spins = Row("Obj_Week/Week_Achievement_Parent", 0);
 		Assert.Equal("Spin the gacha 3 times this week", Desc(spins));
 		Assert.False(Claimable(spins));
-		Assert.Equal("Spin the gacha 1 times", Desc(Row("Base_Achievement_Parent", 0)));
-		Assert.Equal(2, Game.Find("prefab_ui_achievement(Clone)/Base_Achievement_Parent").transform.childCount);
+		Assert.Equal("Spin the gacha 1 times", Desc(Row("Obj_Base/Base_Achievement_Parent", 0)));
+		Assert.Equal(2, Game.Find("prefab_ui_achievement(Clone)/Obj_Base/Base_Achievement_Parent").transform.childCount);
+		// The weekly page shows first; each tab shows its own list alone.
+		Assert.False(Game.Exists("prefab_ui_achievement(Clone)/Obj_Base/Base_Achievement_Parent"));
+		game.Run("call prefab_ui_achievement(Clone) Btn_Tap 0");
+		Assert.True(Game.Exists("prefab_ui_achievement(Clone)/Obj_Base/Base_Achievement_Parent"));
+		Assert.False(Game.Exists("prefab_ui_achievement(Clone)/Obj_Week/Week_Achievement_Parent"));
 
 		// An uncleared one can't be claimed: nothing is asked of the server.
 		login.GetComponent<Item_Achivement>().OnClickClaimButton();
 		spins.GetComponent<Item_Achivement>().OnClickClaimButton();
 		game.WaitFor(() => Game.Exists("prefab_ui_dlg_confirm(Clone)"));
-		Assert.Equal("You got Golden Orbs x1 (total 1).", Game.TextOf("prefab_ui_dlg_confirm(Clone)/_commentLabel"));
+		Assert.Equal("You got Golden Orbs x1.", Game.TextOf("prefab_ui_dlg_confirm(Clone)/_commentLabel"));
 		Assert.Equal(1, UserDataManager.GiftGoldenBall.Value);
 		Assert.Equal(1, user.GiftGoldenBall);
 		game.Run("call prefab_ui_dlg_confirm(Clone) OnClickConfirmButton");
 		// Claimed, it leaves the list, and the lobby's count of new ones has gone.
-		Assert.Equal(1, Game.Find("prefab_ui_achievement(Clone)/Week_Achievement_Parent").transform.childCount);
+		Assert.Equal(1, Game.Find("prefab_ui_achievement(Clone)/Obj_Week/Week_Achievement_Parent").transform.childCount);
 		Assert.Equal(0, Singletone<UserDataManager>.Instance.Get_NewCount(NEWCOUNT_TYPE.WEEKACHIEVEMENT));
 		Assert.False(Game.Exists("GameScene/Header/menu_newcount"));
 	}
@@ -72,13 +77,13 @@ public class AchievementTests : IDisposable
 	{
 		user.Counters["gacha"] = 1;
 		OpenAchievements();
-		Transform first = Row("Base_Achievement_Parent", 0);
+		Transform first = Row("Obj_Base/Base_Achievement_Parent", 0);
 		Assert.True(Claimable(first));
 		first.GetComponent<Item_Achivement>().OnClickClaimButton();
 		game.WaitFor(() => Game.Exists("prefab_ui_dlg_confirm(Clone)"));
 		Assert.Equal(3500, user.Coin);
 		Assert.Equal("3500", Game.TextOf("GameScene/Header/_coinLabel"));
-		Assert.Equal("Spin the gacha 5 times", Desc(Row("Base_Achievement_Parent", 0)));
-		Assert.False(Claimable(Row("Base_Achievement_Parent", 0)));
+		Assert.Equal("Spin the gacha 5 times", Desc(Row("Obj_Base/Base_Achievement_Parent", 0)));
+		Assert.False(Claimable(Row("Obj_Base/Base_Achievement_Parent", 0)));
 	}
 }

@@ -86,6 +86,7 @@ public class InGameEndTests : IDisposable
 		Assert.Equal(1, user.GoldenBall);
 		game.Run("call prefab_ui_dlg_yesno(Clone) OnClickYesButton");
 		game.WaitFor(() => Game.Exists("prefab_ui_shop(Clone)"));
+		Assert.Equal(2, UserDataManager.Shop_Index);
 
 		UserDataManager.GoldenBall.Value = 5;
 		QPacket packet = new QPacket("continuePage", PACKET_TYPE.POST);

@@ -99,6 +99,10 @@ public class InGameTests : IDisposable
 		Shot();
 		Assert.True(Current.IsActiveSpin);
 		Assert.Equal(LayerMask.NameToLayer("Ball_Spear"), Current.gameObject.layer);
+		// The spear passes through a monster and hurts it on the way.
+		int hp = Monster(0).Hp;
+		Hit(Game.Path(Monster(0).transform.Find("Spear")));
+		Assert.True(Monster(0).Hp < hp);
 		Assert.False(Manager.IsChargeState);
 		Assert.True(Game.Exists("InGameScene/FieldLevel/_chargeLabel"));
 
@@ -107,9 +111,9 @@ public class InGameTests : IDisposable
 		game.Frames(20);
 		ChargeAtFlipper();
 		Shot();
-		int[] hp = { Monster(0).Hp, Monster(1).Hp };
+		int[] hps = { Monster(0).Hp, Monster(1).Hp };
 		Hit("InGameScene/Field/WallTop");
-		Assert.True(Monster(0).Hp < hp[0] && Monster(1).Hp < hp[1]);
+		Assert.True(Monster(0).Hp < hps[0] && Monster(1).Hp < hps[1]);
 
 		Hit("InGameScene/Field/Flipper");
 		game.Run("drag " + Button(2) + " 0 150");
@@ -160,6 +164,15 @@ public class InGameTests : IDisposable
 		game.Frames(20);
 		Assert.True(Current.gameObject.activeSelf);
 		Assert.Equal(BallState.BallPendulum, Current.State);
+
+		// A shot that does not come back in ten seconds brings up the reset button, which puts the ball back.
+		Assert.False(Game.Exists("InGameScene/HUD/ResetButton"));
+		Shot();
+		game.Frames(Player.Host.FramesPerSecond * 10 + 1);
+		game.Run("click InGameScene/HUD/ResetButton");
+		game.Frames(20);
+		Assert.Equal(BallState.BallPendulum, Current.State);
+		Assert.False(Game.Exists("InGameScene/HUD/ResetButton"));
 	}
 
 	[Fact]
@@ -194,15 +207,18 @@ public class InGameTests : IDisposable
 		hp = Monster(2).Hp;
 		game.Run("call " + Button(0) + " OnClickButton");
 		Assert.True(Monster(2).Hp < hp);
+		Assert.Equal("Burst Bomb", Game.TextOf("InGameScene/HUD/skillTitle/skillTitleLabel"));
 		Assert.Equal(0f, Game.Find(Button(0) + "/_skillGauge").GetComponent<Image>().fillAmount);
 	}
 
 	[Fact]
 	public void ASwipeOnAnotherBallsButtonSwapsTheBalls()
 	{
+		Assert.True(Game.Exists(Button(0) + "/_UsingBall"));
 		game.Run("drag " + Button(1) + " 0 150");
 		Assert.Equal(1, Manager.CurrentBallIndex);
 		Assert.False(Manager.BallControllers[0].IsActive);
+		Assert.True(Game.Exists(Button(1) + "/_UsingBall") && !Game.Exists(Button(0) + "/_UsingBall"));
 		game.Frames(20);
 		Assert.Equal(BallState.BallPendulum, Current.State);
 		game.Run("drag " + Button(2) + " 0 150");
@@ -256,28 +272,31 @@ public class InGameTests : IDisposable
 	{
 		Ball ball = Current;
 		UnityEngine.Random.InitState(7);
-		Damage even = Monster(0).DamageProcess(ball.gameObject, 0, false, false);
+		Damage even = Monster(0).DamageProcess(ball.gameObject, ball.CurrentAttack, false, false);
 		UnityEngine.Random.InitState(7);
-		Damage favoured = Monster(1).DamageProcess(ball.gameObject, 0, false, false);
+		Damage favoured = Monster(1).DamageProcess(ball.gameObject, ball.CurrentAttack, false, false);
 		Assert.True(favoured.IsWeakness && !even.IsWeakness);
 		Assert.InRange(favoured.Value, (int)(even.Value * 1.5f) - 1, (int)(even.Value * 1.5f) + 1);
+		// The attack handed in (with the ball's spin and tribe bonuses) is the one that counts.
+		UnityEngine.Random.InitState(7);
+		Assert.True(Monster(0).DamageProcess(ball.gameObject, ball.CurrentAttack * 2, false, false).Value > even.Value);
 
 		SetFactor("CRITICAL_INITIAL_VALUME", 1000);
 		ball.SetDamagefactor(damage_factor_DataTable.UnitType.BOLL);
-		Damage critical = Monster(0).DamageProcess(ball.gameObject, 0, false, false);
+		Damage critical = Monster(0).DamageProcess(ball.gameObject, ball.CurrentAttack, false, false);
 		Assert.True(critical.IsCritical);
 		Assert.True(critical.Value > even.Value * 1.3f);
 
 		SetFactor("DODGE_INITIAL_VOLUE", 1000);
 		Monster(0).SetDamagefactor(damage_factor_DataTable.UnitType.MONSTER);
-		Assert.Null(Monster(0).DamageProcess(ball.gameObject, 0, false, false));
+		Assert.Null(Monster(0).DamageProcess(ball.gameObject, ball.CurrentAttack, false, false));
 		SetFactor("DODGE_INITIAL_VOLUE", 0);
 		SetFactor("DAMAGE_LIMIT", 10);
 		Monster(1).SetDamagefactor(damage_factor_DataTable.UnitType.MONSTER);
-		Assert.Equal(10, Monster(1).DamageProcess(ball.gameObject, 0, false, false).Value);
+		Assert.Equal(10, Monster(1).DamageProcess(ball.gameObject, ball.CurrentAttack, false, false).Value);
 		SetFactor("DEFENSE_CORRECTION", 5);
 		Monster(1).SetDamagefactor(damage_factor_DataTable.UnitType.MONSTER);
-		Assert.Equal(1, Monster(1).DamageProcess(ball.gameObject, 0, false, false).Value);
+		Assert.Equal(1, Monster(1).DamageProcess(ball.gameObject, ball.CurrentAttack, false, false).Value);
 	}
 
 	[Fact]

@@ -22,7 +22,8 @@ public class LoginTests : IDisposable
 		game.StartGame();
 		game.Frames(2);
 		Assert.True(Game.Exists("AppInitialize/_bundlePanel"));
-		game.WaitFor(() => Game.Exists("prefab_ui_title(Clone)"));
+		bool loadingShown = false;
+		game.WaitFor(() => (loadingShown |= Game.Exists("AppInitialize/_loadingPanel")) && Game.Exists("prefab_ui_title(Clone)"));
 		int bundles = System.IO.File.ReadAllLines(System.IO.Path.Combine(UnityEngine.StandIn.Views.Root, "bundles.txt")).Length;
 		Assert.Equal(bundles + " / " + bundles, Game.TextOf("AppInitialize/_bundlePanel/NarrationProgressText"));
 		Assert.Equal("100％", Game.TextOf("AppInitialize/_loadingPanel/ProgressPercentage"));

@@ -70,7 +70,7 @@ public class QuestTests : IDisposable
 		game.Frames(1);
 		Assert.False(SingletoneMonobehaviour<UIManager>.Instance.IsTharePopupUI());
 		game.Run("call " + Game.Path(Game.Zone(0)) + " OnClickZoneDetailButton");
-		Assert.Equal("1/2", Game.TextOf("prefab_ui_dlg_zone_mission(Clone)/_missionClearLabel"));
+		Assert.Equal("1/9", Game.TextOf("prefab_ui_dlg_zone_mission(Clone)/_missionClearLabel"));
 		game.Run("call prefab_ui_dlg_zone_mission(Clone) OnClickConfirmButton");
 		Assert.Equal(GAME_UI_STATE.prefab_ui_singlequest, GameSceneController.Instance.CurrentState);
 	}
@@ -96,6 +96,16 @@ public class QuestTests : IDisposable
 		Assert.Equal(7599, play.Friend.ball_id);
 		Assert.Equal(3, play.DropItems.Count);
 		Assert.Equal(user.GameKey, UserDataManager.GameKey.Value);
+	}
+
+	[Fact]
+	public void AStartWithTooLittleStaminaGivesNoneAway()
+	{
+		Login(u => u.Stamina = 2);
+		game.StartQuest();
+		game.Frames(30);
+		Assert.Equal(2, user.Stamina);
+		Assert.Equal(2, UserDataManager.Stemina.Value);
 	}
 
 	[Fact]

@@ -53,7 +53,7 @@ public class ShopTests : IDisposable
 		Assert.Equal(3, UserDataManager.Shop_Index);
 		Assert.False(Game.Exists("prefab_ui_shop(Clone)/Golden/list_parent"));
 		Assert.Equal(2, List("Items/list_parent").childCount);
-		Assert.Equal("Stamina drink x1", List("Items/list_parent").GetChild(0).Find("_nameLabel").GetComponent<Text>().text);
+		Assert.Equal("Stamina drink", List("Items/list_parent").GetChild(0).Find("_nameLabel").GetComponent<Text>().text);
 		// The gacha tabs: the orb gacha's 1- and 11-draw in one entry, the ended event gacha left out.
 		game.Run("call prefab_ui_shop(Clone) Btn_Menu 0");
 		Assert.Equal(1, List("Gacha/Gacha_parent").childCount);
@@ -74,7 +74,7 @@ public class ShopTests : IDisposable
 		Login(u => u.Coin = 600);
 		game.Run("call GameScene/Header OnClickSteminaButton");
 		game.Run("call prefab_ui_shop(Clone)/Items/list_parent/prefab_ui_item_shop_item(Clone) OnClickBuyButton");
-		Assert.Equal("Buy Stamina drink x1?", Game.TextOf("prefab_ui_dlg_yesno(Clone)/_commentLabel"));
+		Assert.Equal("Buy Stamina drink?", Game.TextOf("prefab_ui_dlg_yesno(Clone)/_commentLabel"));
 		Yes();
 		Assert.Equal("You got Stamina drink.", Game.TextOf("prefab_ui_dlg_confirm(Clone)/_commentLabel"));
 		game.Run("call prefab_ui_dlg_confirm(Clone) OnClickConfirmButton");
@@ -153,6 +153,9 @@ public class ShopTests : IDisposable
 	{
 		Login(null);
 		game.Run("call GameScene/Header OnClickGoldenBallButton");
+		// The rates name balls: the coin gacha, of equipment, offers none.
+		game.Run("call prefab_ui_shop(Clone) Btn_Menu 1");
+		Assert.False(Game.Exists("prefab_ui_shop(Clone)/Gacha/Equip_Gacha_parent/prefab_ui_item_gacha(Clone)/_rateButton"));
 		game.Run("call prefab_ui_shop(Clone) Btn_Menu 0");
 		game.Run("call prefab_ui_shop(Clone)/Gacha/Gacha_parent/prefab_ui_item_gacha(Clone) OnClickRateButton");
 		game.WaitFor(() => Game.Find("prefab_ui_dlg_discharge(Clone)/list_parent").transform.childCount == 6);

@@ -105,7 +105,7 @@ namespace GameServer
 			JsonNode stage = Row("stage_master", "stage_id", request.Form["stage_id"]);
 			int cost = (int)stage["use_stamina"];
 			if (user.Stamina < cost)
-				return new JsonObject { ["retcode"] = -704 }.ToJsonString();
+				return new JsonObject { ["retcode"] = -704, ["retAction_force"] = user.Stamina, ["retLast_charge_time"] = DateTimeOffset.FromUnixTimeSeconds(user.LastChargeTime).LocalDateTime.ToString("s") }.ToJsonString();
 			if (user.Stamina >= MaxStamina(user))
 				user.LastChargeTime = Now();
 			user.Stamina -= cost;

@@ -29,7 +29,10 @@ namespace Player
 			{
 				string line;
 				if (lines.TryTake(out line, 1000 / Host.FramesPerSecond))
+				{
 					host.Run(line);
+					clock.Restart();
+				}
 				else if (lines.IsCompleted)
 					break;
 				float dt = (float)clock.Elapsed.TotalSeconds;

@@ -115,6 +115,7 @@ namespace UnityEngine.StandIn
 			public Stack<IEnumerator> stack = new Stack<IEnumerator>();
 			public object wait;
 			public float waitUntil;
+			public int frame;
 			public Coroutine handle = new Coroutine();
 		}
 
@@ -268,6 +269,7 @@ namespace UnityEngine.StandIn
 					continue;
 				}
 				r.wait = y;
+				r.frame = Time.frameCount;
 				if (y is WaitForSeconds)
 					r.waitUntil = Time.time + ((WaitForSeconds)y).mSeconds;
 				return;
@@ -285,7 +287,7 @@ namespace UnityEngine.StandIn
 				bool ready;
 				if (w is WaitForEndOfFrame)
 					ready = endOfFrame;
-				else if (endOfFrame)
+				else if (endOfFrame || r.frame == Time.frameCount)
 					ready = false;
 				else if (w is WaitForSeconds)
 					ready = Time.time >= r.waitUntil;
