@@ -8,13 +8,12 @@ using UnityEngine;
 /// shot, combo and score (a shot's score counts when the ball is back), the skill orbs that fill the skill gauges,
 /// ball swaps, stage missions and the boxes the monsters drop. A monster out of HP dies; a ball out of HP leaves
 /// its place to the next live one, and with none left the continue is offered. With every monster gone the stage is
-/// cleared: the user keeps the drops, the clear with its high score and missions, and the stage's experience (ten a
-/// point of its stamina), and the result shows.
+/// cleared: the server is told the score and the missions cleared, grants the drops and the stage's experience, and
+/// the result shows.
 /// </summary>
 public class InGameManager : MonoBehaviour
 {
 	private const string BALL_PREFAB = "prefab_ball";
-	private const int EXP_PER_STAMINA = 10;
 	private const string MONSTER_SPAWN_EFFECT = "prefab_eff_monster_spawn";
 	private const int FIELD_GAUGE_MAX = 100;
 	private const float RESET_TIME = 10f;
@@ -325,31 +324,32 @@ public class InGameManager : MonoBehaviour
 		static_stage_item stage = Singletone<DataTableManager>.Instance.stage_master_DataTable.GetData(data.StageId);
 
 		StageClearInfo clear;
-		if (!UserDataManager.stage_clearinfo.TryGetValue(data.StageId, out clear))
-			UserDataManager.stage_clearinfo[data.StageId] = clear = new StageClearInfo { stage_id = data.StageId };
-		clear.high_score = Math.Max(clear.high_score, _score);
+		UserDataManager.stage_clearinfo.TryGetValue(data.StageId, out clear);
 		string[] names = new string[stage.stage_mission.Count];
 		bool[] had = new bool[names.Length];
 		bool[] cleared = new bool[names.Length];
+		List<string> missions = new List<string>();
 		for (int i = 0; i < names.Length; i++)
 		{
 			static_achievement_master_item mission = Singletone<DataTableManager>.Instance.achivement_master_DataTable.GetData(stage.stage_mission[i]);
 			names[i] = string.Format(Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.achivement_locale, mission.achievement_list_id), mission.achievement_value);
-			had[i] = clear.clear_mission.Contains(mission.achievement_id);
+			had[i] = clear != null && clear.clear_mission.Contains(mission.achievement_id);
 			cleared[i] = IsMissionCleared(mission);
-			if (cleared[i] && !had[i])
-				clear.clear_mission.Add(mission.achievement_id);
+			if (cleared[i])
+				missions.Add(mission.achievement_id.ToString());
 		}
 
-		foreach (RReward reward in data.DropItems)
-			KeepReward(reward);
+		// The server grants the play's drops and the stage's exp, records the clear and sends the user back.
 		int oldLevel = UserDataManager.Level.Value;
-		UserDataManager.Exp.Value += stage.use_stamina * EXP_PER_STAMINA;
-		static_user_exp_item next;
-		while ((next = Singletone<DataTableManager>.Instance.user_exp_table_DataTable.GetData(UserDataManager.Level.Value + 1)) != null && UserDataManager.Exp.Value >= next.exp)
-			UserDataManager.Level.Value = next.level;
-
-		GameSceneController.Instance.SetState(GAME_UI_STATE.prefab_ui_result, new object[] { oldLevel, names, had, cleared });
+		QPacket packet = new QPacket("gameClearPage", PACKET_TYPE.POST);
+		packet.Headers.Add("gamekey", UserDataManager.GameKey.Value);
+		packet.Params.Add("stage_id", data.StageId.ToString());
+		packet.Params.Add("score", _score.ToString());
+		packet.Params.Add("clear_mission", string.Join(",", missions.ToArray()));
+		SingletoneMonobehaviour<TestServer>.Instance.Send(packet, delegate
+		{
+			GameSceneController.Instance.SetState(GAME_UI_STATE.prefab_ui_result, new object[] { oldLevel, names, had, cleared });
+		}, true);
 	}
 
 	private bool IsMissionCleared(static_achievement_master_item mission)
@@ -365,25 +365,6 @@ public class InGameManager : MonoBehaviour
 				return _ballControllers.TrueForAll(ball => ball.IsLive);
 		}
 		return false;
-	}
-
-	private void KeepReward(RReward reward)
-	{
-		switch ((COST_TYPE)reward.type)
-		{
-			case COST_TYPE.GOLDEN_BALL:
-				UserDataManager.GoldenBall.Value += reward.amount;
-				break;
-			case COST_TYPE.COIN:
-				UserDataManager.Coin.Value += reward.amount;
-				break;
-			case COST_TYPE.MATERIAL:
-				UserDataManager.MaterialInfos.Add(reward.id, reward.amount);
-				break;
-			case COST_TYPE.USE_ITEM:
-				UserDataManager.UseItemInfos.Add(new TypeIdCount(reward.type, reward.id, UserDataManager.UseItemInfos.GetData(reward.type, reward.id) + reward.amount));
-				break;
-		}
 	}
 
 	public void RemoveAllBall()

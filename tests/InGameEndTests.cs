@@ -121,17 +121,22 @@ public class InGameEndTests : IDisposable
 		Start(null);
 		KillAllMonsters();
 		const string Result = "prefab_ui_result(Clone)";
-		Assert.True(Game.Exists(Result));
+		game.WaitFor(() => Game.Exists(Result));
 		Assert.Equal("0003000", Game.TextOf(Result + "/_scoreString"));
 		Assert.Equal("Clear without continuing", Game.TextOf(Result + "/_rewardDialog/AchivementTextList[1]/AchivementTextList"));
 		Assert.False(Game.Exists(Result + "/_rewardDialog/StarList[0]"));
 		Assert.True(Game.Exists(Result + "/_rewardDialog/StarList[1]") && Game.Exists(Result + "/_rewardDialog/StarList[2]"));
 		Assert.Equal("1", Game.TextOf(Result + "/_partyMembers[0]/_partyMembers/_currentLevelLabel"));
 		Assert.False(Game.Exists(Result + "/_rankUpDialog"));
+		// The server granted the drops and the exp and recorded the clear; the client shows its values.
+		Assert.Equal(3100, user.Coin);
+		Assert.Equal(1, user.GiftGoldenBall);
+		Assert.Equal(1, user.Materials[1]);
+		Assert.Equal(30, user.Exp);
+		Assert.Equal(new List<int> { 1002, 1003 }, user.Clears[101].Missions);
+		Assert.Equal(3000ul, user.Clears[101].HighScore);
 		Assert.Equal(3100, UserDataManager.Coin.Value);
-		Assert.Equal(1, UserDataManager.GoldenBall.Value);
-		Assert.Equal(1, UserDataManager.MaterialInfos.GetData(1).Victim_Count.Value);
-		Assert.Equal(30, UserDataManager.Exp.Value);
+		Assert.Equal(1, UserDataManager.GiftGoldenBall.Value);
 		Assert.Equal(new List<int> { 1002, 1003 }, UserDataManager.stage_clearinfo[101].clear_mission);
 		game.WaitFor(() => Game.TextOf(Result + "/_rewardViewer/_countLabel") == "3");
 

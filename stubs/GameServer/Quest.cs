@@ -1,5 +1,6 @@
 // The server stand-in's quests: a new user's starter balls and party, the helpers any user can pick, the stage
-// clears, event stage dates, explorations, the start of a play (which spends the stage's stamina) and its continue.
+// clears, event stage dates, explorations, the start of a play (which spends the stage's stamina), its continue and
+// its clear.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -30,6 +31,7 @@ namespace GameServer
 			server.Handle("gameStartPage", GameStartPage);
 			server.Handle("requestAdventureList", RequestAdventureList);
 			server.Handle("continuePage", ContinuePage);
+			server.Handle("gameClearPage", GameClearPage);
 		}
 
 		// Three balls in the first party; the other two parties start empty.
@@ -134,6 +136,31 @@ namespace GameServer
 			User user = Caller(request);
 			if (request.Headers["gamekey"] != user.GameKey || !Charge(user, GOLDEN_BALL, 2))
 				return new JsonObject { ["retcode"] = -703 }.ToJsonString();
+			return new JsonObject { ["retcode"] = 1, ["userbase"] = UserBase(user) }.ToJsonString();
+		}
+
+		// The play's key (in the gamekey header) is good once: the clear gets the drops chosen at the start and the
+		// stage's experience (ten a point of its stamina), and is recorded with its high score and missions.
+		string GameClearPage(Request request)
+		{
+			User user = Caller(request);
+			if (user.GameKey == null || request.Headers["gamekey"] != user.GameKey)
+				return new JsonObject { ["retcode"] = -705, ["userbase"] = UserBase(user) }.ToJsonString();
+			user.GameKey = null;
+			foreach (JsonNode drop in user.GameDrops)
+				Grant(user, (int)drop["type"], (int)drop["id"], (int)drop["amount"]);
+			JsonNode stage = Row("stage_master", "stage_id", user.GameStage.ToString());
+			user.Exp += (int)stage["use_stamina"] * 10;
+			JsonNode next;
+			while ((next = Row("user_exp_table", "level", (user.Level + 1).ToString())) != null && user.Exp >= (int)next["exp"])
+				user.Level++;
+			StageClear clear;
+			if (!user.Clears.TryGetValue(user.GameStage, out clear))
+				user.Clears[user.GameStage] = clear = new StageClear();
+			clear.HighScore = Math.Max(clear.HighScore, ulong.Parse(request.Form["score"]));
+			foreach (string mission in request.Form["clear_mission"].Split(',', StringSplitOptions.RemoveEmptyEntries))
+				if (!clear.Missions.Contains(int.Parse(mission)))
+					clear.Missions.Add(int.Parse(mission));
 			return new JsonObject { ["retcode"] = 1, ["userbase"] = UserBase(user) }.ToJsonString();
 		}
 

@@ -89,6 +89,10 @@ namespace GameServer
 				case EQUIP:
 					user.EquipCount += amount;
 					break;
+				case MATERIAL:
+					user.Materials.TryGetValue(id, out have);
+					user.Materials[id] = have + amount;
+					break;
 			}
 			return Reward(type, id, type, id, amount, 0);
 		}
