@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The lobby's middle screen: the portraits of the party in use, and the notices, fetched on opening, whose
-/// banners it keeps for the notice list; its notice button opens that list.
+/// banners it keeps for the notice list; its notice button opens that list, and its menu buttons quest mode, the
+/// shop's gacha and the achievements.
 /// </summary>
 public class Pnl_Middle : BaseUIFrame
 {
@@ -41,6 +42,24 @@ public class Pnl_Middle : BaseUIFrame
 		SingletoneMonobehaviour<SoundManager>.Instance.PlaySound(SOUND_INDEX.se_icon_common_touch);
 		if (_information != null && _information.entry.Count != 0)
 			SingletoneMonobehaviour<UIManager>.Instance.OpenPopUp("prefab_ui_dlg_notice_list", new object[] { _information }, OnCloseNotice);
+	}
+
+	public void OnClickQuestButton()
+	{
+		SingletoneMonobehaviour<SoundManager>.Instance.PlaySound(SOUND_INDEX.se_icon_common_touch);
+		GameSceneController.Instance.SetState(GAME_UI_STATE.prefab_ui_quest);
+	}
+
+	public void OnClickGachaButton()
+	{
+		SingletoneMonobehaviour<SoundManager>.Instance.PlaySound(SOUND_INDEX.se_icon_common_touch);
+		GameSceneController.Instance.SetState(GAME_UI_STATE.prefab_ui_shop, 0);
+	}
+
+	public void OnClickAchievementButton()
+	{
+		SingletoneMonobehaviour<SoundManager>.Instance.PlaySound(SOUND_INDEX.se_icon_common_touch);
+		GameSceneController.Instance.SetState(GAME_UI_STATE.prefab_ui_achievement);
 	}
 
 	private void OnCloseNotice(int popupId, object obj)

@@ -7,7 +7,6 @@ using SimpleJSON;
 public class static_item_item
 {
 	public const int ITEM_TYPE_STAMINA = 1;
-	public const int ITEM_TYPE_HEAL = 3;
 
 	public int item_id;
 	public int item_type;

@@ -173,22 +173,6 @@ public class InGameEndTests : IDisposable
 	}
 
 	[Fact]
-	public void APotionUsedInPlayHealsTheBallAndItsCountFalls()
-	{
-		Start(u => { u.Items[4] = 2; u.Items[1] = 1; });
-		Ball ball = Manager.BallControllers[0].Ball;
-		ball.Hp = 100;
-		game.Run("call UIManager OpenPopUp prefab_ui_dlg_use_item");
-		game.Run("call prefab_ui_dlg_use_item(Clone)/_content/item_10_04 Btn_Use");
-		Assert.Equal(300, ball.Hp);
-		Assert.Equal(1, UserDataManager.UseItemInfos.GetData(10, 4));
-		game.Frames(1);
-		Assert.Equal("<size=20>X</size><color=#ffffff>1</color>", Game.TextOf("prefab_ui_dlg_use_item(Clone)/_content/item_10_04/Lb_Item_Count"));
-		game.Run("call prefab_ui_dlg_use_item(Clone)/_content/item_10_01 Btn_Use");
-		Assert.Equal(1, UserDataManager.UseItemInfos.GetData(10, 1));
-	}
-
-	[Fact]
 	public void TheCoopOverlayShowsTheOtherMembers()
 	{
 		Start(null);

@@ -50,17 +50,41 @@ public class LobbyTests : IDisposable
 	}
 
 	[Fact]
-	public void TheHeaderMenuAndStaminaButtonsGoWhereTheirCodeSays()
+	public void AStaminaItemUsedFromTheItemListRaisesTheStamina()
 	{
-		game.LoginNewUser("Bea", user => user.Items[1] = 2);
-		game.Run("call GameScene/Header OnClickMenuButton");
-		Assert.Equal("Menu", Game.TextOf("prefab_ui_dig_mainmenu(Clone)/lb_menu"));
-		game.Run("key escape");
-		game.Frames(1);
-		Assert.False(Game.Exists("prefab_ui_dig_mainmenu(Clone)"));
+		GameServer.User user = game.LoginNewUser("Bea", u => { u.Items[1] = 1; u.Stamina = 5; });
 		// A stamina item in stock opens the item list.
 		game.Run("call GameScene/Header OnClickSteminaButton");
-		Assert.Equal(GAME_UI_STATE.prefab_ui_Itemlist, GameSceneController.Instance.CurrentState);
+		const string Row = "prefab_ui_Itemlist(Clone)/_content/item_10_01";
+		Assert.Equal("Stamina drink", Game.TextOf(Row + "/Lb_Item_name"));
+		game.Run("call " + Row + " Btn_Use");
+		game.WaitFor(() => Game.TextOf("GameScene/Header/_stemina_Label") == "15/20");
+		Assert.Equal(0, user.Items[1]);
+		Assert.Equal("<size=20>X</size><color=#ffffff>0</color>", Game.TextOf(Row + "/Lb_Item_Count"));
+		// None left: nothing is used.
+		game.Run("call " + Row + " Btn_Use");
+		game.Frames(30);
+		Assert.Equal(15, user.Stamina);
+		game.Run("key escape");
+		Assert.Equal(GAME_UI_STATE.prefab_ui_lobby_middle, GameSceneController.Instance.CurrentState);
+	}
+
+	[Fact]
+	public void TheLobbysButtonsOpenQuestModeTheGachaAndTheAchievements()
+	{
+		game.LoginNewUser("Fay", null);
+		game.Run("call prefab_ui_lobby_middle(Clone) OnClickAchievementButton");
+		game.WaitFor(() => Game.Exists("prefab_ui_achievement(Clone)/Obj_Week/Week_Achievement_Parent/prefab_ui_item_achivement(Clone)"));
+		game.Run("key escape");
+		game.Frames(1);
+		game.Run("call prefab_ui_lobby_middle(Clone) OnClickGachaButton");
+		Assert.Equal(0, UserDataManager.Shop_Index);
+		game.Frames(30);
+		game.Run("key escape");
+		game.Frames(1);
+		game.Run("call prefab_ui_lobby_middle(Clone) OnClickQuestButton");
+		game.Run("call prefab_ui_quest(Clone) OnClickSingleQuestButton");
+		Assert.Equal("Green Field", Game.Zone(0).Find("_zoneNameLabel").GetComponent<Text>().text);
 	}
 
 	[Fact]
@@ -101,20 +125,30 @@ public class LobbyTests : IDisposable
 	}
 
 	[Fact]
-	public void TheLegalTextsAndThePaymentInfoOpenAndCloseWithTheBackKey()
+	public void TheMenuOpensTheTipsTheLegalTextsAndThePaymentInfoAndTheBackKeyClosesEach()
 	{
 		game.LoginNewUser("Eve", user => user.GoldenBall = 7);
-		game.Run("call UIManager OpenPopUp prefab_ui_dlg_ordinance");
+		game.Run("call GameScene/Header OnClickMenuButton");
+		Assert.Equal("Tips", Game.TextOf("prefab_ui_dig_mainmenu(Clone)/lb_tips"));
+		game.Run("call prefab_ui_dig_mainmenu(Clone) OnClickTipsButton");
+		Assert.True(Game.Exists("prefab_ui_dlg_tips(Clone)"));
+		game.Run("key escape");
+		game.Frames(1);
+		Assert.False(Game.Exists("prefab_ui_dlg_tips(Clone)"));
+		game.Run("call prefab_ui_dig_mainmenu(Clone) OnClickOrdinanceButton");
 		Assert.Equal("Terms of Service", Game.TextOf("prefab_ui_dlg_ordinance(Clone)/title"));
 		Assert.Equal("Privacy Policy", Game.TextOf("prefab_ui_dlg_ordinance(Clone)/Ordinance_3"));
 		game.Run("key escape");
 		game.Frames(1);
 		Assert.False(Game.Exists("prefab_ui_dlg_ordinance(Clone)"));
 
-		game.Run("call UIManager OpenPopUp prefab_ui_dlg_payment_info");
+		game.Run("call prefab_ui_dig_mainmenu(Clone) OnClickPaymentInfoButton");
 		Assert.Equal("Bought : 7 orbs", Game.TextOf("prefab_ui_dlg_payment_info(Clone)/Current_Goldenball"));
 		Assert.Equal("Free : 0 orbs", Game.TextOf("prefab_ui_dlg_payment_info(Clone)/Current_free_Goldenball"));
-		game.Run("call prefab_ui_dlg_payment_info(Clone) OnClickConfirmButton");
+		game.Run("key escape");
+		game.Frames(1);
+		Assert.False(Game.Exists("prefab_ui_dlg_payment_info(Clone)"));
+		game.Run("key escape");
 		game.Frames(1);
 		Assert.False(SingletoneMonobehaviour<UIManager>.Instance.IsTharePopupUI());
 	}

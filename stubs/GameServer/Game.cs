@@ -90,6 +90,7 @@ namespace GameServer
 			server.Handle("getPeoplePage", GetPeoplePage);
 			server.Handle("joinUserPage", JoinUserPage);
 			server.Handle("addStaminaPage", AddStaminaPage);
+			server.Handle("useItemPage", UseItemPage);
 			server.Handle("requestBillingPage", RequestBillingPage);
 			server.Handle("checkBillingPage", CheckBillingPage);
 			server.Handle("requestInformationPage", RequestInformationPage);
@@ -254,6 +255,20 @@ namespace GameServer
 		string AddStaminaPage(Request request)
 		{
 			return new JsonObject { ["stamina"] = Caller(request).Stamina }.ToJsonString();
+		}
+
+		// One of the user's stamina items is spent and its value added to the stamina; with none it is refused.
+		string UseItemPage(Request request)
+		{
+			User user = Caller(request);
+			JsonNode item = Row("useitem_table", "item_id", request.Form["item_id"]);
+			int have;
+			user.Items.TryGetValue((int)item["item_id"], out have);
+			if (have <= 0 || (int)item["item_type"] != 1)
+				return new JsonObject { ["retcode"] = -706, ["userbase"] = UserBase(user) }.ToJsonString();
+			user.Items[(int)item["item_id"]] = have - 1;
+			user.Stamina += (int)item["value"];
+			return new JsonObject { ["retcode"] = 1, ["userbase"] = UserBase(user) }.ToJsonString();
 		}
 
 		string RequestBillingPage(Request request)
