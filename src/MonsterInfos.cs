@@ -14,8 +14,14 @@ public class MonsterInfos
 		{
 			MonsterInfo info = new MonsterInfo(Singletone<DataTableManager>.Instance.ball_master_DataTable.GetData(ball.ball_id), ball.level);
 			info.Key = ball.ball_key;
+			info.skill_level.Value = ball.skill_level;
 			_balls[ball.ball_key] = info;
 		}
+	}
+
+	public List<ulong> GetKeys()
+	{
+		return new List<ulong>(_balls.Keys);
 	}
 
 	public MonsterInfo GetData(ulong key)

@@ -6,4 +6,5 @@ public class RBallInfo
 	public ulong ball_key;
 	public int ball_id;
 	public int level;
+	public int skill_level;
 }

@@ -79,7 +79,7 @@ public class LobbyTests : IDisposable
 		game.Frames(1);
 		game.Run("call prefab_ui_lobby_middle(Clone) OnClickGachaButton");
 		Assert.Equal(0, UserDataManager.Shop_Index);
-		game.Frames(30);
+		game.WaitFor(() => !SingletoneMonobehaviour<UIManager>.Instance.IsTharePopupUI());
 		game.Run("key escape");
 		game.Frames(1);
 		game.Run("call prefab_ui_lobby_middle(Clone) OnClickQuestButton");

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The upgrade, upgrade-select, skill-upgrade and sell popups, opened as a screen of the game would open them.
+// The ball box from the lobby: the ball in front of the portraits is upgraded, has its skill raised or is sold.
 public class UpgradeTests : IDisposable
 {
+	const string Lobby = "prefab_ui_lobby_middle(Clone)";
 	readonly Game game = new Game();
-	readonly List<object> answers = new List<object>();
 
 	public UpgradeTests()
 	{
@@ -19,62 +19,72 @@ public class UpgradeTests : IDisposable
 		game.Dispose();
 	}
 
-	void Answer(int popupId, object value)
+	static GameServer.Ball Ball(GameServer.User user, int ballId)
 	{
-		answers.Add(value);
+		return user.Balls.Find(b => b.BallId == ballId);
+	}
+
+	void WaitForServer()
+	{
+		game.Frames(1);
+		game.WaitFor(() => !Game.Exists("prefab_ui_dlg_network_loading(Clone)"));
 	}
 
 	[Fact]
-	public void TheUpgradePopupShowsTheMaterialsAndRefusesWithTooFew()
+	public void AnUpgradeSpendsTheTablesMaterialsAndCoinAndRaisesTheBallOneLevel()
 	{
-		game.LoginNewUser("Smith", u => { u.Materials[1] = 1; u.Materials[2] = 1; u.Coin = 1000; });
-		SingletoneMonobehaviour<UIManager>.Instance.OpenPopUp("prefab_ui_dlg_upgrade_ball", new object[] { 7199, 1 }, Answer);
+		GameServer.User user = game.LoginNewUser("Smith", u => u.Materials[1] = 2);
+		Assert.Equal("140", Game.TextOf(Lobby + "/_status/lb_Att"));
+		game.Run("call " + Lobby + " OnClickUpgradeButton");
+		game.Run("call prefab_ui_dlg_upgrade_select(Clone) Btn_Ball_Upgrade");
 		Assert.Equal("Upgrade for 500 coins?", Game.TextOf("prefab_ui_dlg_upgrade_ball(Clone)/upgrade_msg"));
-		Transform materials = Game.Find("prefab_ui_dlg_upgrade_ball(Clone)/material_trans").transform;
-		Assert.Equal("<color=#ff0000>1</color>/2", materials.GetChild(0).Find("_countLabel").GetComponent<UnityEngine.UI.Text>().text);
-		Assert.Equal("1/1", materials.GetChild(1).Find("_countLabel").GetComponent<UnityEngine.UI.Text>().text);
+		game.Run("call prefab_ui_dlg_upgrade_ball(Clone) OnClickYesButton");
+		game.WaitFor(() => Ball(user, 7399).Level == 2);
+		WaitForServer();
+		Assert.Equal(2500, user.Coin);
+		Assert.Equal(0, user.Materials[1]);
+		Assert.Equal("2500", Game.TextOf("GameScene/Header/_coinLabel"));
+		Assert.Equal("<color=#00ff00>+7</color>", Game.TextOf(Lobby + "/_status/lb_Att"));
+
+		// No materials left: the popup refuses and nothing is asked of the server.
+		game.Run("call " + Lobby + " OnClickUpgradeButton");
+		game.Run("call prefab_ui_dlg_upgrade_select(Clone) Btn_Ball_Upgrade");
 		game.Run("call prefab_ui_dlg_upgrade_ball(Clone) OnClickYesButton");
 		Assert.Equal("Not enough Orichalcum x2.", Game.TextOf("prefab_ui_dlg_confirm(Clone)/_commentLabel"));
-		Assert.Empty(answers);
-		game.Run("call prefab_ui_dlg_confirm(Clone) OnClickConfirmButton");
-
-		// With the materials but too few coins: refused too.
-		UserDataManager.MaterialInfos.Set(new List<TypeIdCount> { new TypeIdCount(6, 1, 2), new TypeIdCount(6, 2, 1) });
-		UserDataManager.Coin.Value = 100;
-		game.Run("call prefab_ui_dlg_upgrade_ball(Clone) OnClickYesButton");
-		Assert.Equal("Not enough Coins.", Game.TextOf("prefab_ui_dlg_confirm(Clone)/_commentLabel"));
-		Assert.Empty(answers);
-		game.Run("key escape");
-		UserDataManager.Coin.Value = 500;
-		game.Run("call prefab_ui_dlg_upgrade_ball(Clone) OnClickYesButton");
-		game.Run("key escape");
-		Assert.Equal(new object[] { true, false }, answers.ToArray());
+		Assert.Equal(2, Ball(user, 7399).Level);
 	}
 
 	[Fact]
-	public void TheSelectSkillAndSellPopupsShowTheirValuesAndAnswer()
+	public void ASkillUpgradeShowsTheNewLevel()
 	{
-		game.LoginNewUser("Smith", null);
-		UIManager ui = SingletoneMonobehaviour<UIManager>.Instance;
-		int select = ui.OpenPopUp("prefab_ui_dlg_upgrade_select", Answer);
-		game.Run("call prefab_ui_dlg_upgrade_select(Clone) Btn_Ball_Upgrade");
-		game.Run("call prefab_ui_dlg_upgrade_select(Clone) Btn_Equip_Upgrade");
-		game.Run("call prefab_ui_dlg_upgrade_select(Clone) OnClickConfirmButton");
-		Assert.False(ui.IsTharePopupID(select));
+		GameServer.User user = game.LoginNewUser("Smith", null);
+		game.Run("call " + Lobby + " OnClickSkillUpgradeButton");
+		game.Run("call prefab_ui_dlg_yesno(Clone) OnClickYesButton");
+		game.WaitFor(() => Game.Exists("prefab_ui_dlg_skill_upgrade(Clone)"));
+		Assert.Equal("Lv.2", Game.TextOf("prefab_ui_dlg_skill_upgrade(Clone)/_AfterLevel"));
+		Assert.Equal("110%", Game.TextOf("prefab_ui_dlg_skill_upgrade(Clone)/_AfterEffect"));
+		Assert.Equal(2, Ball(user, 7399).SkillLevel);
+	}
 
-		MonsterInfo ball = UserDataManager.MonsterInfos.GetData(UserDataManager.PartyData.Get_Party_Slot(1)[0]);
-		ui.OpenPopUp("prefab_ui_dlg_skill_upgrade", new object[] { "Images/icon/skill_1", 1, 3, ball, 100 }, Answer);
-		Assert.Equal("Lv.2", Game.TextOf("prefab_ui_dlg_skill_upgrade(Clone)/_BeforeLevel"));
-		Assert.Equal("110%", Game.TextOf("prefab_ui_dlg_skill_upgrade(Clone)/_BeforeEffect"));
-		Assert.Equal("120%", Game.TextOf("prefab_ui_dlg_skill_upgrade(Clone)/_AfterEffect"));
-		Assert.Equal("Success!", Game.TextOf("prefab_ui_dlg_skill_upgrade(Clone)/Lb_Desc"));
-		game.Run("call prefab_ui_dlg_skill_upgrade(Clone) OnClickConfirmButton");
-
-		ui.OpenPopUp("prefab_ui_dlg_sell", new object[] { "Sell this ball?", 250, 2, 110f, 120f }, Answer);
-		Assert.Equal("Cool Wave", Game.TextOf("prefab_ui_dlg_sell(Clone)/SkillName"));
-		Assert.Equal("120%", Game.TextOf("prefab_ui_dlg_sell(Clone)/AfterText"));
+	[Fact]
+	public void ABallSoldLeavesTheListAndAPartyBallCannotBeSold()
+	{
+		GameServer.User user = game.LoginNewUser("Smith", u => u.Balls.Add(new GameServer.Ball { Key = 5000, BallId = 7499 }));
+		game.Run("call " + Lobby + " OnClickSellButton");
+		Assert.Equal("Coins x250", Game.TextOf("prefab_ui_dlg_sell(Clone)/Sell_Price"));
 		game.Run("call prefab_ui_dlg_sell(Clone) Btn_Yes");
-		game.Run("call prefab_ui_dlg_sell(Clone) Btn_No");
-		Assert.Equal(new object[] { (int)POPUP_EVENT.YES, (int)POPUP_EVENT.NO, (int)POPUP_EVENT.YES, (int)POPUP_EVENT.NO }, answers.ToArray());
+		game.WaitFor(() => user.Coin == 3250);
+		WaitForServer();
+		Assert.Null(Ball(user, 7499));
+		Assert.Equal("140", Game.TextOf(Lobby + "/_status/lb_Att"));
+
+		// A drag turns the portraits to the next ball; it is in the party, so it stays.
+		game.Run("drag " + Lobby + "/_ballPortrait -400 0");
+		Assert.Equal("100", Game.TextOf(Lobby + "/_status/lb_Att"));
+		game.Run("call " + Lobby + " OnClickSellButton");
+		game.Run("call prefab_ui_dlg_sell(Clone) Btn_Yes");
+		game.WaitFor(() => Game.Exists("prefab_ui_dlg_confirm(Clone)"));
+		Assert.Equal("A ball in a party can't be sold.", Game.TextOf("prefab_ui_dlg_confirm(Clone)/_commentLabel"));
+		Assert.NotNull(Ball(user, 7299));
 	}
 }

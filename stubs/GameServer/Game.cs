@@ -43,6 +43,7 @@ namespace GameServer
 		public ulong Key;
 		public int BallId;
 		public int Level = 1;
+		public int SkillLevel = 1;
 	}
 
 	public partial class Game
@@ -96,6 +97,7 @@ namespace GameServer
 			server.Handle("requestInformationPage", RequestInformationPage);
 			RegisterShop(server);
 			RegisterQuest(server);
+			RegisterBalls(server);
 		}
 
 		public User FindUser(string uuid)

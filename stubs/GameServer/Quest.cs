@@ -51,7 +51,7 @@ namespace GameServer
 
 		static JsonObject BallInfo(Ball ball)
 		{
-			return new JsonObject { ["ball_key"] = ball.Key, ["ball_id"] = ball.BallId, ["level"] = ball.Level };
+			return new JsonObject { ["ball_key"] = ball.Key, ["ball_id"] = ball.BallId, ["level"] = ball.Level, ["skill_level"] = ball.SkillLevel };
 		}
 
 		static JsonArray BallList(List<Ball> balls)

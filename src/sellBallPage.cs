@@ -1,0 +1,6 @@
+/// <summary>
+/// Reply of sellBallPage.
+/// </summary>
+public class sellBallPage : upgradeBallPage
+{
+}

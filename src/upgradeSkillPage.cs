@@ -1,0 +1,6 @@
+/// <summary>
+/// Reply of upgradeSkillPage.
+/// </summary>
+public class upgradeSkillPage : upgradeBallPage
+{
+}
