@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using GAME_PACKET_DATA;
+using jsonMessages;
 using System.Collections.ObjectModel;
 
 /// <summary>

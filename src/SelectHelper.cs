@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// Helper choice screen; remembers the stage id it was opened with and passes it on with the chosen
+/// Helper choice screen; remembers the quest it was opened with and passes it on with the chosen
 /// friend.
 /// </summary>
 public class SelectHelper : BaseUIFrame

@@ -144,7 +144,7 @@ public class ZoneListItem : BaseListItem
 
             iBasePosY -= iPrefabsHeight * 0.75F;
             ++i;
-            stageListItem.SetEnable(true);
+            mIsEnable = true;
         }
     }
 

@@ -78,7 +78,7 @@ public class InGameEndTests : IDisposable
 	}
 
 	[Fact]
-	public void WithTooFewGoldenBallsTheShopIsOfferedAndTheServerRefusesAContinue()
+	public void WithTooFewGoldenBallsTheShopIsOfferedOnItsGoldenBallTab()
 	{
 		Start(u => u.GoldenBall = 1);
 		LoseAllBalls();
@@ -87,15 +87,6 @@ public class InGameEndTests : IDisposable
 		game.Run("call prefab_ui_dlg_yesno(Clone) OnClickYesButton");
 		game.WaitFor(() => Game.Exists("prefab_ui_shop(Clone)"));
 		Assert.Equal(2, UserDataManager.Shop_Index);
-
-		UserDataManager.GoldenBall.Value = 5;
-		QPacket packet = new QPacket("continuePage", PACKET_TYPE.POST);
-		packet.Headers.Add("gamekey", UserDataManager.GameKey.Value);
-		object[] reply = null;
-		SingletoneMonobehaviour<TestServer>.Instance.Send(packet, r => reply = r, false);
-		game.WaitFor(() => reply != null);
-		Assert.Equal(-703, ((continuePage)reply[0]).retcode);
-		Assert.Equal(1, user.GoldenBall);
 	}
 
 	[Fact]

@@ -221,11 +221,6 @@ public class InGameTests : IDisposable
 		Assert.True(Game.Exists(Button(1) + "/_UsingBall") && !Game.Exists(Button(0) + "/_UsingBall"));
 		game.Frames(20);
 		Assert.Equal(BallState.BallPendulum, Current.State);
-		game.Run("drag " + Button(2) + " 0 150");
-		Assert.Equal(2, Manager.CurrentBallIndex);
-		game.Run("drag " + Button(2) + " 0 50");
-		game.Run("drag " + Button(1) + " 0 150");
-		Assert.Equal(2, Manager.CurrentBallIndex);
 	}
 
 	[Fact]

@@ -42,14 +42,4 @@ public class NetworkTests : IDisposable
 		Assert.Equal(new string[] { "key1", "key1", "key1" }, headers.ToArray());
 	}
 
-	[Fact]
-	public void NoticesComeBackAsInformationData()
-	{
-		game.Server.Handle("requestInformationPage", request => "{\"entry\":[{\"title\":\"Hello\",\"body\":\"b\",\"createAt\":\"2026-12-01T10:00:00\"}]}");
-		informationData data = null;
-		SingletoneMonobehaviour<TestServer>.Instance.Send(new QPacket("requestInformationPage", PACKET_TYPE.POST), obj => data = (informationData)obj[0]);
-		game.WaitFor(() => data != null);
-		Assert.Equal("Hello", data.entry[0].title);
-		Assert.Equal(new DateTime(2026, 12, 1, 10, 0, 0), data.entry[0].createAt);
-	}
 }

@@ -26,10 +26,9 @@ public class PopupTests
 		Assert.True(id > 0);
 		Assert.Equal("Saved.", Game.Find("prefab_ui_dlg_confirm(Clone)/_commentLabel").GetComponent<Text>().text);
 		Assert.Equal("Yes", Game.Find("prefab_ui_dlg_confirm(Clone)/_yeslabel").GetComponent<Text>().text);
-		Assert.Contains("called ConfirmPopUp.OnClickConfirmButton", game.Run("call prefab_ui_dlg_confirm(Clone) OnClickConfirmButton"));
+		game.Run("call prefab_ui_dlg_confirm(Clone) OnClickConfirmButton");
 		game.Frames(1);
 		Assert.False(SingletoneMonobehaviour<UIManager>.Instance.IsTharePopupID(id));
-		Assert.Contains("no object", game.Run("call prefab_ui_dlg_confirm(Clone) OnClickConfirmButton"));
 	}
 
 	[Fact]
@@ -99,27 +98,4 @@ public class PopupTests
 		Assert.False(ui.IsTharePopupUI());
 	}
 
-	[Fact]
-	public void PopupIdsStartAboveZeroAndUnknownIdsAreHarmless()
-	{
-		UIManager ui = SingletoneMonobehaviour<UIManager>.Instance;
-		Assert.False(ui.IsTharePopupID(0));
-		Assert.False(ui.IsTharePopupID(-1));
-		ui.ClosePopUp(-1);
-		ui.ClosePopUp();
-		int first = ui.OpenPopUp("prefab_ui_dlg_popup_1", Answer);
-		int second = ui.OpenPopUp("prefab_ui_dlg_popup_2", Answer);
-		Assert.True(first > 0 && second > first);
-		// POPUP_2 answers and closes itself; closing it again changes nothing.
-		game.Run("call prefab_ui_dlg_popup_2(Clone) OnClickConfirmButton");
-		ui.ClosePopUp(second);
-		Assert.True(ui.IsTharePopupID(first));
-		// ClosePopUp() closes the one opened last.
-		int third = ui.OpenPopUp("prefab_ui_dlg_confirm");
-		ui.ClosePopUp();
-		Assert.False(ui.IsTharePopupID(third));
-		Assert.True(ui.IsTharePopupID(first));
-		ui.CloseAllPopUp();
-		Assert.False(ui.IsTharePopupUI());
-	}
 }

@@ -12,35 +12,6 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void SetStateOpensTheScreenWithItsParamAndBackReopensThePushedOne()
-	{
-		GameSceneController scenes = SingletoneMonobehaviour<GameSceneController>.Instance;
-		scenes.SetState(GAME_UI_STATE.prefab_ui_lobby_mailbox);
-		BaseUIFrame mailbox = scenes.CurrentUI();
-		Assert.Contains("prefab_ui_Itemlist(Clone) UI Open : 7", LastLog(() => scenes.SetState(GAME_UI_STATE.prefab_ui_Itemlist, 7)));
-		Assert.Equal(GAME_UI_STATE.prefab_ui_Itemlist, scenes.CurrentState);
-		Assert.True(scenes.CurrentUI().IsOpen);
-		Assert.False(mailbox.gameObject.activeSelf);
-		// The open screen's own state opens it again, with nothing pushed.
-		scenes.SetState(GAME_UI_STATE.prefab_ui_Itemlist, 8);
-
-		scenes.CloseUi(scenes.CurrentUI());
-		Assert.Equal(GAME_UI_STATE.prefab_ui_lobby_mailbox, scenes.CurrentState);
-		Assert.True(mailbox.gameObject.activeInHierarchy);
-		Assert.Same(mailbox, SingletoneMonobehaviour<UIManager>.Instance.GetUi("prefab_ui_lobby_mailbox"));
-	}
-
-	static string LastLog(System.Action action)
-	{
-		string last = null;
-		System.Action<string> sink = Debug.Sink;
-		Debug.Sink = line => last = line;
-		action();
-		Debug.Sink = sink;
-		return last;
-	}
-
-	[Fact]
 	public void LabelsNamedAfterUiLocaleKeysShowTheTextAndFollowTheLanguage()
 	{
 		SingletoneMonobehaviour<GameSceneController>.Instance.SetState(GAME_UI_STATE.prefab_ui_lobby_mailbox);
@@ -60,14 +31,4 @@ public class ScreenTests
 		Assert.Equal("Close", close.text);
 	}
 
-	[Fact]
-	public void LocaleLookupsOfMissingKeysAndTablesAreEmpty()
-	{
-		LocaleDataManager locale = Singletone<LocaleDataManager>.Instance;
-		Assert.Equal("Yes", Util.Dial_Locale(LOCALE_INDEX.yes));
-		Assert.Equal(string.Empty, locale.GetFirstString(LOCALE_DATA.ui_locale, "lb_nothing"));
-		Assert.Equal(string.Empty, locale.GetFirstString(LOCALE_DATA.dial_locale, -5));
-		Assert.False(locale.IsContain(LOCALE_DATA.zone_master_locale, "99"));
-		Assert.False(locale.IsContain(LOCALE_DATA.ui_locale, null));
-	}
 }

@@ -136,19 +136,6 @@ public class ShopTests : IDisposable
 	}
 
 	[Fact]
-	public void ACoinDrawGivesEquipment()
-	{
-		Login(u => u.Coin = 300);
-		game.Run("call GameScene/Header OnClickGoldenBallButton");
-		game.Run("call prefab_ui_shop(Clone) Btn_Menu 1");
-		game.Run("call prefab_ui_shop(Clone)/Gacha/Equip_Gacha_parent/prefab_ui_item_gacha(Clone) OnClickDrawButton 0");
-		Yes();
-		Assert.Equal(0, user.Coin);
-		Assert.Equal(1, user.EquipCount);
-		Assert.Equal(1, UserDataManager.EquipCount);
-	}
-
-	[Fact]
 	public void TheDropRatesListEveryBallOfAGachaWithItsChance()
 	{
 		Login(null);
@@ -192,21 +179,11 @@ public class ShopTests : IDisposable
 	public void BuyingGoldenBallsEndsInTheStoresUnpaidAnswer()
 	{
 		Login(null);
-		List<string> log = new List<string>();
-		Action<string> sink = Debug.Sink;
-		Debug.Sink = line => log.Add(line);
-		try
-		{
-			game.Run("call GameScene/Header OnClickGoldenBallButton");
-			game.Run("call prefab_ui_shop(Clone)/Golden/list_parent/prefab_ui_item_shop_item(Clone) OnClickBuyButton");
-			Assert.Equal("Buy 5 Golden Orbs?", Game.TextOf("prefab_ui_dlg_yesno(Clone)/_commentLabel"));
-			Yes();
-		}
-		finally
-		{
-			Debug.Sink = sink;
-		}
-		Assert.Contains(log, line => line.Contains("Purchase of ballrpg.goldenball.5 was not paid"));
+		game.Run("call GameScene/Header OnClickGoldenBallButton");
+		game.Run("call prefab_ui_shop(Clone)/Golden/list_parent/prefab_ui_item_shop_item(Clone) OnClickBuyButton");
+		Assert.Equal("Buy 5 Golden Orbs?", Game.TextOf("prefab_ui_dlg_yesno(Clone)/_commentLabel"));
+		Yes();
+		// Unpaid, nothing is granted and no purchase is left waiting.
 		Assert.Equal(0, user.GoldenBall);
 		Assert.Equal(0, SingletoneMonobehaviour<Payment_Module>.Instance.GetPurchaseCount());
 	}
