@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// The event quests: the event stages, each by name; choosing one goes on to the helper like a zone's stage.
@@ -17,9 +16,7 @@ public class Pnl_EventQuest : BaseUIFrame
 		{
 			if (stage.stage_type != (int)StageType.Event)
 				continue;
-			GameObject row = new GameObject(stage.stage_id.ToString(), typeof(RectTransform));
-			Util.LinkTransform(_listParent, row.transform);
-			row.AddComponent<Text>().text = Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.stage_name_locale, stage.stage_id);
+			Item_EventStage.Create_Item(stage, _listParent, Vector3.zero, Vector3.one);
 		}
 	}
 

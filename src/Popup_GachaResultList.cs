@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// The results of a draw of many, all in one list; a ball or equipment that came back as material says so.
@@ -31,13 +30,6 @@ public class Popup_GachaResultList : BasePopUpFrame
 		base.Open(popupId, param, onselectEvent);
 		Util.RemoveChildren(_listParent);
 		foreach (RReward reward in (List<RReward>)param[0])
-		{
-			string text = Util.TypeIdCountToLocale(new TypeIdCount(reward.base_type, reward.base_id, reward.amount));
-			if (reward.type != reward.base_type)
-				text += " > " + Util.TypeIdCountToLocale(new TypeIdCount(reward.type, reward.id, reward.amount));
-			GameObject row = new GameObject("reward", typeof(RectTransform));
-			Util.LinkTransform(_listParent, row.transform);
-			row.AddComponent<Text>().text = text;
-		}
+			Item_GachaResult.Create_Item(reward, _listParent, Vector3.zero, Vector3.one);
 	}
 }

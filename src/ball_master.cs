@@ -1,22 +1,10 @@
-using System.Collections.Generic;
-using SimpleJSON;
-
 /// <summary>
 /// The ball table.
 /// </summary>
-public class ball_master
+public class ball_master : DataTable<static_ball_item>
 {
-	private Dictionary<int, static_ball_item> _rows = new Dictionary<int, static_ball_item>();
-
-	public void Add(JSONNode row)
-	{
-		static_ball_item item = new static_ball_item(row);
-		_rows[item.ball_id] = item;
-	}
-
 	public static_ball_item GetData(int ball_id)
 	{
-		static_ball_item item;
-		return _rows.TryGetValue(ball_id, out item) ? item : null;
+		return List.FindLast(item => item.ball_id == ball_id);
 	}
 }

@@ -1,18 +1,8 @@
-using System.Collections.Generic;
-using SimpleJSON;
-
 /// <summary>
 /// The gacha table.
 /// </summary>
-public class get_gacha
+public class get_gacha : DataTable<static_gacha_item>
 {
-	public List<static_gacha_item> List = new List<static_gacha_item>();
-
-	public void Add(JSONNode row)
-	{
-		List.Add(new static_gacha_item(row));
-	}
-
 	public static_gacha_item GetData(int get_id)
 	{
 		return List.Find(item => item.get_id == get_id);

@@ -1,18 +1,10 @@
 using System.Collections.Generic;
-using SimpleJSON;
 
 /// <summary>
 /// The stage table, in table order (zone by zone, stage by stage).
 /// </summary>
-public class stage_master
+public class stage_master : DataTable<static_stage_item>
 {
-	public List<static_stage_item> List = new List<static_stage_item>();
-
-	public void Add(JSONNode row)
-	{
-		List.Add(new static_stage_item(row));
-	}
-
 	public static_stage_item GetData(int stageId)
 	{
 		return List.Find(item => item.stage_id == stageId);
