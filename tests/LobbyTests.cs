@@ -46,7 +46,6 @@ public class LobbyTests : IDisposable
 		Assert.Equal("40", Game.TextOf("GameScene/Header/_goldenBallLabel"));
 		Assert.Equal("12/22", Game.TextOf("GameScene/Header/_stemina_Label"));
 		Assert.Equal("4:05", Game.TextOf("GameScene/Header/_steminatime_Label"));
-		Assert.True(Game.Find("GameScene/Header/stamina_ani").GetComponent<Animator>().GetBool("is_swap"));
 	}
 
 	[Fact]

@@ -18,21 +18,6 @@ namespace SimpleJSON
 			get { return new JSONNode(mNode is JsonObject && ((JsonObject)mNode).ContainsKey(key) ? mNode[key] : null); }
 		}
 
-		public JSONNode this[int index]
-		{
-			get { return new JSONNode(mNode is JsonArray && index >= 0 && index < ((JsonArray)mNode).Count ? mNode[index] : null); }
-		}
-
-		public int Count
-		{
-			get
-			{
-				if (mNode is JsonArray)
-					return ((JsonArray)mNode).Count;
-				return mNode is JsonObject ? ((JsonObject)mNode).Count : 0;
-			}
-		}
-
 		public IEnumerable<JSONNode> Childs
 		{
 			get
@@ -43,16 +28,6 @@ namespace SimpleJSON
 				else if (mNode is JsonObject)
 					foreach (KeyValuePair<string, JsonNode> n in (JsonObject)mNode)
 						yield return new JSONNode(n.Value);
-			}
-		}
-
-		public IEnumerable<string> Keys
-		{
-			get
-			{
-				if (mNode is JsonObject)
-					foreach (KeyValuePair<string, JsonNode> n in (JsonObject)mNode)
-						yield return n.Key;
 			}
 		}
 
@@ -97,15 +72,6 @@ namespace SimpleJSON
 		}
 
 		public float AsFloat { get { return (float)AsDouble; } }
-
-		public bool AsBool
-		{
-			get
-			{
-				bool b;
-				return bool.TryParse(Value, out b) ? b : AsInt != 0;
-			}
-		}
 
 		public override string ToString() { return mNode == null ? "null" : mNode.ToJsonString(); }
 

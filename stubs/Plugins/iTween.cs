@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad, spring }
+	public enum EaseType { linear }
 
 	public Hashtable args = new Hashtable();
 	public bool isPaused;

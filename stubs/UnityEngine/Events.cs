@@ -13,32 +13,17 @@ namespace UnityEngine.Events
 		internal readonly List<Delegate> mListeners = new List<Delegate>();
 
 		public void RemoveAllListeners() { mListeners.Clear(); }
-		public int GetPersistentEventCount() { return 0; }
 	}
 
 	[Serializable]
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { mListeners.Add(call); }
-		public void RemoveListener(UnityAction call) { mListeners.Remove(call); }
 
 		public void Invoke()
 		{
 			foreach (Delegate d in mListeners.ToArray())
 				((UnityAction)d)();
-		}
-	}
-
-	[Serializable]
-	public class UnityEvent<T0> : UnityEventBase
-	{
-		public void AddListener(UnityAction<T0> call) { mListeners.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { mListeners.Remove(call); }
-
-		public void Invoke(T0 arg0)
-		{
-			foreach (Delegate d in mListeners.ToArray())
-				((UnityAction<T0>)d)(arg0);
 		}
 	}
 }

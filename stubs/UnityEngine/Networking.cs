@@ -26,8 +26,6 @@ namespace UnityEngine
 			mData.Append(Uri.EscapeDataString(fieldName)).Append('=').Append(Uri.EscapeDataString(value ?? string.Empty));
 		}
 
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-
 		public byte[] data { get { return Encoding.UTF8.GetBytes(mData.ToString()); } }
 	}
 

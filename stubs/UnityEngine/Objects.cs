@@ -8,13 +8,9 @@ using UnityEngine.StandIn;
 namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum HideFlags { None, DontSave = 52 }
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class SerializeField : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public class HideInInspector : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public class RequireComponent : Attribute
@@ -35,10 +31,6 @@ namespace UnityEngine
 			get { return mName; }
 			set { mName = value; }
 		}
-
-		public HideFlags hideFlags { get; set; }
-
-		public int GetInstanceID() { return mId; }
 
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.mDestroyed; }
 
@@ -63,7 +55,6 @@ namespace UnityEngine
 				PlayerLoop.DestroyLater(obj, t);
 		}
 		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
 		public static void DestroyImmediate(Object obj)
 		{
 			if (!IsNull(obj))
@@ -82,7 +73,6 @@ namespace UnityEngine
 		}
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
 
 		public static Object Instantiate(Object original) { return Instantiate(original, null); }
 
@@ -94,15 +84,6 @@ namespace UnityEngine
 			if (comp == null)
 				return copy;
 			return copy.GetComponent(comp.GetType());
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object o = Instantiate(original, null);
-			Transform t = o is GameObject ? ((GameObject)o).transform : ((Component)o).transform;
-			t.position = position;
-			t.rotation = rotation;
-			return o;
 		}
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
@@ -136,7 +117,6 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return mGameObject; } }
 		public virtual Transform transform { get { return mGameObject.transform; } }
-		public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
 
 		public override string name
 		{
@@ -145,18 +125,11 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return mGameObject.GetComponentInChildren<T>(false); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return mGameObject.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return mGameObject.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return mGameObject.GetComponentInParent<T>(); }
-		public bool CompareTag(string tag) { return mGameObject.tag == tag; }
-
-		public void SendMessage(string methodName) { mGameObject.SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { mGameObject.SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { mGameObject.SendMessage(methodName, value, options); }
 
 		internal override void DestroyNow()
 		{
@@ -247,8 +220,6 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout { get; set; }
-
 		public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartCoroutine(this, routine, null); }
 
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -262,16 +233,8 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(string methodName) { PlayerLoop.StopCoroutines(this, methodName); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.mStopped = true; }
-		public void StopCoroutine(IEnumerator routine) { PlayerLoop.StopCoroutine(this, routine); }
-		public void StopAllCoroutines() { PlayerLoop.StopCoroutines(this, null); }
 
 		public void Invoke(string methodName, float time) { PlayerLoop.Invoke(this, methodName, time); }
-		public void CancelInvoke() { PlayerLoop.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { PlayerLoop.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return PlayerLoop.IsInvoking(this, methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public sealed class GameObject : Object
@@ -285,12 +248,7 @@ namespace UnityEngine
 		internal bool mKeepOnLoad;
 		internal string mViewName;
 
-		public string tag = "Untagged";
 		public int layer;
-
-		public GameObject() : this("New Game Object") { }
-
-		public GameObject(string name) : this(name, true) { }
 
 		public GameObject(string name, params Type[] components) : this(name, true)
 		{
@@ -414,14 +372,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in mComponents)
-				if (c.GetType().Name == type)
-					return c;
-			return null;
-		}
-
 		public T[] GetComponents<T>()
 		{
 			List<T> found = new List<T>();
@@ -467,8 +417,6 @@ namespace UnityEngine
 			}
 			return default(T);
 		}
-
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }

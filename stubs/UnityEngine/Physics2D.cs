@@ -4,12 +4,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode2D { Force, Impulse }
+	public enum ForceMode2D { Force }
 
 	public class PhysicsMaterial2D : Object
 	{
 		public float bounciness;
-		public float friction = 0.4f;
 	}
 
 	public class Rigidbody2D : Component
@@ -18,15 +17,14 @@ namespace UnityEngine
 		public bool isKinematic;
 		public float gravityScale = 1f;
 		public float mass = 1f;
-		bool mSleeping;
 
-		public void Sleep() { mSleeping = true; }
-		public void WakeUp() { mSleeping = false; }
-		public bool IsSleeping() { return mSleeping; }
+		// Bodies are not simulated, so there is nothing to put to sleep or wake.
+		public void Sleep() { }
+		public void WakeUp() { }
 
 		public void AddForce(Vector2 force, ForceMode2D mode)
 		{
-			velocity += mode == ForceMode2D.Impulse ? force / mass : force * (Time.fixedDeltaTime / mass);
+			velocity += force * (Time.fixedDeltaTime / mass);
 		}
 	}
 
@@ -35,8 +33,6 @@ namespace UnityEngine
 		public bool isTrigger;
 		public PhysicsMaterial2D sharedMaterial;
 		internal readonly HashSet<Collider2D> mIgnored = new HashSet<Collider2D>();
-
-		public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
 	}
 
 	public class CircleCollider2D : Collider2D
@@ -46,7 +42,6 @@ namespace UnityEngine
 
 	public class BoxCollider2D : Collider2D
 	{
-		public Vector2 size = Vector2.one;
 	}
 
 	public class EdgeCollider2D : Collider2D
@@ -57,7 +52,6 @@ namespace UnityEngine
 	public struct ContactPoint2D
 	{
 		public Vector2 point;
-		public Vector2 normal;
 	}
 
 	public class Collision2D
@@ -68,7 +62,6 @@ namespace UnityEngine
 		public ContactPoint2D[] contacts = new ContactPoint2D[0];
 
 		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public struct RaycastHit2D
@@ -76,8 +69,6 @@ namespace UnityEngine
 		public Collider2D collider;
 		public Vector2 point;
 		public float distance;
-
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public struct Ray2D
@@ -109,8 +100,6 @@ namespace UnityEngine
 				b.mIgnored.Remove(a);
 			}
 		}
-
-		public static bool GetIgnoreCollision(Collider2D a, Collider2D b) { return a.mIgnored.Contains(b); }
 
 		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction)
 		{

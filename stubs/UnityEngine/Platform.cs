@@ -5,20 +5,13 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+	public enum RuntimePlatform { WindowsEditor = 7, Android = 11 }
 
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
-	public enum SystemLanguage
-	{
-		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
-		Faroese, Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean,
-		Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
-		Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown,
-		Hungarian = 18
-	}
+	public enum SystemLanguage { English = 10, Japanese = 22 }
 
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Mouse0 = 323 }
+	public enum KeyCode { Escape = 27 }
 
 	public static class Application
 	{
@@ -36,42 +29,18 @@ namespace UnityEngine
 	{
 		public static int width = 720;
 		public static int height = 1280;
-		public static int sleepTimeout;
-	}
-
-	public struct Touch
-	{
-		public Vector2 position;
-		public int fingerId;
 	}
 
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> sDown = new HashSet<KeyCode>();
-		static readonly HashSet<KeyCode> sPressed = new HashSet<KeyCode>();
 		static bool sTouched;
-		static Vector3 sMouse;
 
 		public static bool GetKeyDown(KeyCode key) { return sDown.Contains(key); }
-		public static bool GetKey(KeyCode key) { return sDown.Contains(key) || sPressed.Contains(key); }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && sTouched; }
-		public static bool GetMouseButton(int button) { return button == 0 && sTouched; }
-		public static Vector3 mousePosition { get { return sMouse; } }
-		public static int touchCount { get { return sTouched ? 1 : 0; } }
-		public static Touch GetTouch(int index)
-		{
-			Touch t = new Touch();
-			t.position = sMouse;
-			return t;
-		}
 
-		// Host hooks: a key or a touch counts for the next frame only.
+		// Host hooks: a key or a touch counts for the next frame only (no script of the game reads touches).
 		public static void PressKey(KeyCode key) { sDown.Add(key); }
-		public static void TouchScreen(Vector2 position)
-		{
-			sTouched = true;
-			sMouse = position;
-		}
+		public static void TouchScreen(Vector2 position) { sTouched = true; }
 
 		public static void ResetInputAxes() { EndFrame(); }
 
@@ -88,12 +57,9 @@ namespace UnityEngine
 		public static Action<string> Sink = delegate(string line) { Console.Error.WriteLine(line); };
 
 		public static void Log(object message) { Sink("[log] " + message); }
-		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 		public static void LogWarning(object message) { Sink("[warning] " + message); }
 		public static void LogError(object message) { Sink("[error] " + message); }
-		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
 		public static void LogException(Exception exception) { Sink("[exception] " + exception); }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
 
 	public static class Gizmos
@@ -111,15 +77,11 @@ namespace UnityEngine
 			{ "Ball_Spear", 11 }, { "Bumper", 12 }
 		};
 
-		public int value;
-
 		public static int NameToLayer(string layerName)
 		{
 			int layer;
 			return sLayers.TryGetValue(layerName, out layer) ? layer : -1;
 		}
-
-		public static implicit operator int(LayerMask mask) { return mask.value; }
 	}
 
 	// Kept in a file on this machine, as a device keeps its preferences across runs.

@@ -18,12 +18,9 @@ namespace UnityEngine
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal bool mDone;
-		internal bool mStopped;
 	}
 
 	public abstract class CustomYieldInstruction : IEnumerator
@@ -222,13 +219,6 @@ namespace UnityEngine.StandIn
 				StopCoroutines(m, name);
 		}
 
-		internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-		{
-			foreach (Routine r in sRoutines.ToArray())
-				if (r.owner == (object)owner && r.stack.Contains(routine))
-					Finish(r);
-		}
-
 		static void Finish(Routine r)
 		{
 			r.handle.mDone = true;
@@ -240,7 +230,7 @@ namespace UnityEngine.StandIn
 		{
 			while (r.stack.Count > 0)
 			{
-				if (r.handle.mStopped || r.owner.mDestroyed)
+				if (r.owner.mDestroyed)
 				{
 					Finish(r);
 					return;
@@ -309,16 +299,6 @@ namespace UnityEngine.StandIn
 			i.name = name;
 			i.at = Time.time + delay;
 			sInvokes.Add(i);
-		}
-
-		internal static void CancelInvoke(MonoBehaviour owner, string name)
-		{
-			sInvokes.RemoveAll(i => i.owner == (object)owner && (name == null || i.name == name));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string name)
-		{
-			return sInvokes.Exists(i => i.owner == (object)owner && i.name == name);
 		}
 
 		static void RunInvokes()

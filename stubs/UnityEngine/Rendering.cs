@@ -30,16 +30,6 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Texture2D texture;
-		public Rect rect;
-
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-		{
-			Sprite s = new Sprite();
-			s.texture = texture;
-			s.rect = rect;
-			s.name = texture != null ? texture.name : string.Empty;
-			return s;
-		}
 	}
 
 	public class TextAsset : Object
@@ -50,7 +40,6 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public float length;
 	}
 
 	// Plays nothing: it keeps the clip it was last given.
@@ -64,8 +53,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
-
 		public Matrix4x4 worldToCameraMatrix
 		{
 			get
@@ -86,9 +73,7 @@ namespace UnityEngine
 	{
 		Material mMaterial;
 		Material[] mMaterials;
-		public bool enabled = true;
 		public string sortingLayerName = "Default";
-		public int sortingOrder;
 
 		public Material material
 		{
@@ -110,7 +95,6 @@ namespace UnityEngine
 	public class SpriteRenderer : Renderer
 	{
 		public Sprite sprite;
-		public Color color = Color.white;
 	}
 
 	public class ParticleSystem : Component { }
@@ -131,11 +115,8 @@ namespace UnityEngine
 		AnimatorStateInfo mState;
 
 		public void SetBool(string name, bool value) { mBools[name] = value; }
-		public bool GetBool(string name) { bool v; return mBools.TryGetValue(name, out v) && v; }
-		public void SetTrigger(string name) { mBools[name] = true; }
 
 		public void Play(string stateName) { Play(stateName, -1, 0f); }
-		public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
 			mState.mName = stateName;
@@ -147,7 +128,7 @@ namespace UnityEngine
 		void IEngineTick.Tick(float dt) { mState.normalizedTime += dt * speed; }
 	}
 
-	public enum AnimationCullingType { AlwaysAnimate, BasedOnRenderers }
+	public enum AnimationCullingType { AlwaysAnimate }
 
 	public class AnimationEvent
 	{
@@ -236,8 +217,6 @@ namespace UnityEngine
 			foreach (AnimationState s in mStates)
 				s.time = 0f;
 		}
-
-		public void Stop() { mPlaying = null; }
 
 		// Play automatically: the first clip starts when the object is enabled.
 		void OnEnable()

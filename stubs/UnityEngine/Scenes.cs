@@ -8,10 +8,7 @@ namespace UnityEngine.SceneManagement
 	{
 		internal string mName;
 		public string name { get { return mName; } }
-		public bool IsValid() { return mName != null; }
 	}
-
-	public enum LoadSceneMode { Single, Additive }
 
 	public static class SceneManager
 	{
@@ -22,7 +19,6 @@ namespace UnityEngine.SceneManagement
 
 		// As in Unity, the load happens at the end of the frame.
 		public static void LoadScene(string sceneName) { sPending = sceneName; }
-		public static void LoadScene(int sceneBuildIndex) { sPending = Views.SceneName(sceneBuildIndex); }
 
 		internal static void RunPendingLoad()
 		{

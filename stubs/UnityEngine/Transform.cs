@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-
 	public class Transform : Component, IEnumerable
 	{
 		internal Transform mParent;
@@ -25,7 +23,6 @@ namespace UnityEngine
 			set { SetParent(value, true); }
 		}
 
-		public void SetParent(Transform p) { SetParent(p, true); }
 
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
@@ -99,7 +96,6 @@ namespace UnityEngine
 		}
 
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
 		public Transform Find(string name)
 		{
@@ -121,14 +117,6 @@ namespace UnityEngine
 		}
 
 		public Transform FindChild(string name) { return Find(name); }
-
-		public bool IsChildOf(Transform p)
-		{
-			for (Transform t = this; t != null; t = t.mParent)
-				if (t == p)
-					return true;
-			return false;
-		}
 
 		public IEnumerator GetEnumerator() { return mChildren.ToArray().GetEnumerator(); }
 
@@ -155,12 +143,6 @@ namespace UnityEngine
 			set { localRotation = Quaternion.Euler(value.x, value.y, value.z); }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
-		}
-
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -170,22 +152,14 @@ namespace UnityEngine
 			return new Vector3(s.x == 0f ? 0f : v.x / s.x, s.y == 0f ? 0f : v.y / s.y, s.z == 0f ? 0f : v.z / s.z);
 		}
 
-		public void Translate(Vector3 v) { localPosition += v; }
-
 		public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
-		public void Rotate(Vector3 euler) { Rotate(euler.x, euler.y, euler.z); }
-
-		public void LookAt(Transform target) { rotation = Quaternion.LookRotation(target.position - position); }
 	}
 
 	public class RectTransform : Transform
 	{
-		public enum Axis { Horizontal, Vertical }
+		public enum Axis { Horizontal }
 
 		public Vector2 sizeDelta = new Vector2(100f, 100f);
-		public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
-		public Vector2 pivot = new Vector2(0.5f, 0.5f);
 
 		internal RectTransform() { }
 
@@ -195,17 +169,9 @@ namespace UnityEngine
 			set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
 		}
 
-		public Rect rect
-		{
-			get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); }
-		}
-
 		public void SetSizeWithCurrentAnchors(Axis axis, float size)
 		{
-			if (axis == Axis.Horizontal)
-				sizeDelta.x = size;
-			else
-				sizeDelta.y = size;
+			sizeDelta.x = size;
 		}
 	}
 }

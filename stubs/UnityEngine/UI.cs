@@ -9,7 +9,6 @@ namespace UnityEngine.UI
 	public class Graphic : UIBehaviour
 	{
 		public Color color = Color.white;
-		public bool raycastTarget = true;
 
 		public RectTransform rectTransform { get { return (RectTransform)transform; } }
 	}
@@ -19,24 +18,18 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		string mText = string.Empty;
-		public int fontSize = 14;
 
 		public virtual string text
 		{
 			get { return mText; }
 			set { mText = value ?? string.Empty; }
 		}
-
-		public float preferredWidth { get { return mText.Length * fontSize * 0.5f; } }
 	}
 
 	public class Image : MaskableGraphic
 	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
-
 		float mFillAmount = 1f;
 		public Sprite sprite;
-		public Type type;
 
 		public float fillAmount
 		{
@@ -51,11 +44,6 @@ namespace UnityEngine.UI
 			if (sprite != null && sprite.texture != null)
 				rectTransform.sizeDelta = new Vector2(sprite.texture.width, sprite.texture.height);
 		}
-	}
-
-	public class RawImage : MaskableGraphic
-	{
-		public Texture texture;
 	}
 
 	public class Selectable : UIBehaviour, IPointerUpHandler, IPointerDownHandler
@@ -89,15 +77,8 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Toggle : Selectable
-	{
-		public bool isOn;
-	}
-
 	public class ScrollRect : UIBehaviour
 	{
-		public RectTransform content;
-		public Vector2 normalizedPosition;
 	}
 
 	public abstract class LayoutGroup : UIBehaviour { }
