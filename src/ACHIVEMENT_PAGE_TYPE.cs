@@ -3,6 +3,4 @@
 /// </summary>
 public enum ACHIVEMENT_PAGE_TYPE
 {
-	BASE,
-	WEEK,
 }

@@ -3,6 +3,5 @@
 /// </summary>
 public enum AccountType
 {
-	Guest,
-	EmailPass,
+	EmailPass = 1,
 }

@@ -4,5 +4,4 @@
 public enum Achievement_Type
 {
 	BASE = 1,
-	WEEK = 3,
 }

@@ -3,7 +3,6 @@
 /// </summary>
 public enum BallSpin
 {
-	None = 0,
 	Spear = 1,
 	Burst = 2,
 	Drift = 3,

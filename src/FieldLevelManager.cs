@@ -8,8 +8,7 @@ public class FieldLevelManager : MonoBehaviour
 {
 	public enum AnimationState
 	{
-		Idle,
-		Combo,
+		Combo = 1,
 	}
 
 	[SerializeField]

@@ -3,7 +3,5 @@
 /// </summary>
 public enum GAME_SCENE
 {
-	AWAKE = 0,
 	LOBBY = 1,
-	INGAME = 2,
 }

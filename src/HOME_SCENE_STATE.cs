@@ -3,6 +3,5 @@
 /// </summary>
 public enum HOME_SCENE_STATE
 {
-	LOBBY,
-	QUEST,
+	QUEST = 1,
 }

@@ -3,6 +3,5 @@
 /// </summary>
 public enum ITEM_CHARACTER_TYPE
 {
-	MY_BALL,
-	FRIEND_BALL,
+	FRIEND_BALL = 1,
 }

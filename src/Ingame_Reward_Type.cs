@@ -3,11 +3,5 @@
 /// </summary>
 public enum Ingame_Reward_Type
 {
-	NONE = 0,
-	GOLDEN_BALL = 1,
-	COIN = 3,
-	MATERIAL = 6,
 	BALL = 8,
-	EQUIP = 9,
-	USE_ITEM = 10,
 }

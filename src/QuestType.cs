@@ -4,6 +4,5 @@
 public enum QuestType
 {
 	Single,
-	Multi_Random,
-	Multi_Friend,
+	Multi_Friend = 2,
 }

@@ -3,8 +3,5 @@
 /// </summary>
 public enum UnitClassType
 {
-	None,
-	Balance,
-	Attack,
-	Defense,
+	Attack = 2,
 }

@@ -3,8 +3,4 @@
 /// </summary>
 public enum UnitTribeType
 {
-	None,
-	Beast,
-	Machine,
-	Spirit,
 }
