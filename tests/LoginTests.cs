@@ -138,7 +138,9 @@ public class LoginTests : IDisposable
 			u.LastChargeTime = GameServer.Game.Now() - 650;
 		});
 		game.WaitFor(() => UserDataManager.Stemina.Value == 7);
-		// The next second's check shows the time to the next point.
-		game.WaitFor(() => UserDataManager.LeftChargeTime.Value == "4:10" || UserDataManager.LeftChargeTime.Value == "4:09");
+		// The next second's check shows the time to the next point, five minutes after the server's last charge.
+		game.WaitFor(() => UserDataManager.LeftChargeTime.Value.StartsWith("4:"));
+		string[] shown = UserDataManager.LeftChargeTime.Value.Split(':');
+		Assert.InRange(int.Parse(shown[0]) * 60 + int.Parse(shown[1]), 298 - (int)(GameServer.Game.Now() - user.LastChargeTime), 301 - (int)(GameServer.Game.Now() - user.LastChargeTime));
 	}
 }
