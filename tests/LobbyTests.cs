@@ -123,6 +123,13 @@ public class LobbyTests : IDisposable
 		Assert.Equal(GAME_UI_STATE.prefab_ui_eventquest, GameSceneController.Instance.CurrentState);
 	}
 
+	void BackCloses(string popup)
+	{
+		game.Run("key escape");
+		game.Frames(1);
+		Assert.False(Game.Exists(popup));
+	}
+
 	[Fact]
 	public void TheMenuOpensTheTipsTheLegalTextsAndThePaymentInfoAndTheBackKeyClosesEach()
 	{
@@ -131,22 +138,16 @@ public class LobbyTests : IDisposable
 		Assert.Equal("Tips", Game.TextOf("prefab_ui_dig_mainmenu(Clone)/lb_tips"));
 		game.Run("call prefab_ui_dig_mainmenu(Clone) OnClickTipsButton");
 		Assert.True(Game.Exists("prefab_ui_dlg_tips(Clone)"));
-		game.Run("key escape");
-		game.Frames(1);
-		Assert.False(Game.Exists("prefab_ui_dlg_tips(Clone)"));
+		BackCloses("prefab_ui_dlg_tips(Clone)");
 		game.Run("call prefab_ui_dig_mainmenu(Clone) OnClickOrdinanceButton");
 		Assert.Equal("Terms of Service", Game.TextOf("prefab_ui_dlg_ordinance(Clone)/title"));
 		Assert.Equal("Privacy Policy", Game.TextOf("prefab_ui_dlg_ordinance(Clone)/Ordinance_3"));
-		game.Run("key escape");
-		game.Frames(1);
-		Assert.False(Game.Exists("prefab_ui_dlg_ordinance(Clone)"));
+		BackCloses("prefab_ui_dlg_ordinance(Clone)");
 
 		game.Run("call prefab_ui_dig_mainmenu(Clone) OnClickPaymentInfoButton");
 		Assert.Equal("Bought : 7 orbs", Game.TextOf("prefab_ui_dlg_payment_info(Clone)/Current_Goldenball"));
 		Assert.Equal("Free : 0 orbs", Game.TextOf("prefab_ui_dlg_payment_info(Clone)/Current_free_Goldenball"));
-		game.Run("key escape");
-		game.Frames(1);
-		Assert.False(Game.Exists("prefab_ui_dlg_payment_info(Clone)"));
+		BackCloses("prefab_ui_dlg_payment_info(Clone)");
 		game.Run("key escape");
 		game.Frames(1);
 		Assert.False(SingletoneMonobehaviour<UIManager>.Instance.IsTharePopupUI());

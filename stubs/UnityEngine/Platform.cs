@@ -34,20 +34,19 @@ namespace UnityEngine
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> sDown = new HashSet<KeyCode>();
-		static bool sTouched;
 
 		public static bool GetKeyDown(KeyCode key) { return sDown.Contains(key); }
 
-		// Host hooks: a key or a touch counts for the next frame only (no script of the game reads touches).
+		// Host hooks: a key counts for the next frame only; a touch reaches nothing, since no script of the game
+		// reads touches.
 		public static void PressKey(KeyCode key) { sDown.Add(key); }
-		public static void TouchScreen(Vector2 position) { sTouched = true; }
+		public static void TouchScreen(Vector2 position) { }
 
 		public static void ResetInputAxes() { EndFrame(); }
 
 		internal static void EndFrame()
 		{
 			sDown.Clear();
-			sTouched = false;
 		}
 	}
 
