@@ -13,6 +13,7 @@ public class Quest_Select_Party : BaseUIFrame
     private const string LOCALE_CLOSE_LABEL = "lb_Close";
 
     private const int LOCALE_NOT_EXISTS_STAGE = -10004;
+    private const int LOCALE_NOT_ENOUGH_STAMINA = -704;
 
     [SerializeField]
     private Drag_Module Position_Drag;
@@ -356,6 +357,14 @@ public class Quest_Select_Party : BaseUIFrame
         gameStartPage gameStartPage = obj[0] as gameStartPage;
         if (gameStartPage == null) {
             JJDebug.LogError("gameStartPage Packet is NULL.");
+            return;
+        }
+        // Retcode -704: too little stamina. The player keeps the stamina the server counts, is shown the error and
+        // sent back to the lobby instead of starting.
+        if (gameStartPage.retcode == LOCALE_NOT_ENOUGH_STAMINA) {
+            UserDataManager.Stemina.Value = gameStartPage.retAction_force;
+            UserDataManager.LastChargeTime.Value = gameStartPage.retLast_charge_time;
+            SingletoneMonobehaviour<UIManager>.Instance.OpenConfirmPopUp(string.Empty, Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.error_locale, LOCALE_NOT_ENOUGH_STAMINA), Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.ui_locale, LOCALE_CLOSE_LABEL), new System.Action<int, object>(this.OnErrorCallBack));
             return;
         }
         UserDataManager.FieldLevelID.Value = gameStartPage.fieldlevel_id;

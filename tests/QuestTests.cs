@@ -99,13 +99,23 @@ public class QuestTests : IDisposable
 	}
 
 	[Fact]
-	public void AStartWithTooLittleStaminaGivesNoneAway()
+	public void AStartWithTooLittleStaminaIsRefusedAndGoesBackToTheLobby()
 	{
 		Login(u => u.Stamina = 2);
-		game.StartQuest();
-		game.Frames(30);
-		Assert.Equal(2, user.Stamina);
+		// The client counts more than the server has; the refusal brings the server's count.
+		UserDataManager.Stemina.Value = 20;
+		game.OpenSingleQuests();
+		game.ToParty(Game.Zone(0));
+		game.Run("call prefab_ui_quest_select_party(Clone) Btn_Start");
+		game.WaitFor(() => Game.Exists("prefab_ui_dlg_confirm(Clone)"));
+		Assert.Equal("Not enough stamina.", Game.TextOf("prefab_ui_dlg_confirm(Clone)/_commentLabel"));
 		Assert.Equal(2, UserDataManager.Stemina.Value);
+		Assert.Equal(DateTimeOffset.FromUnixTimeSeconds(user.LastChargeTime).LocalDateTime, UserDataManager.LastChargeTime.Value);
+		game.Run("call prefab_ui_dlg_confirm(Clone) OnClickConfirmButton");
+		game.Frames(30);
+		Assert.Equal(GAME_UI_STATE.prefab_ui_lobby_middle, GameSceneController.Instance.CurrentState);
+		Assert.Equal("GameScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.Equal(2, user.Stamina);
 	}
 
 	[Fact]
