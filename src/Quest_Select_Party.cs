@@ -359,17 +359,15 @@ public class Quest_Select_Party : BaseUIFrame
             JJDebug.LogError("gameStartPage Packet is NULL.");
             return;
         }
-        // Retcode -704: too little stamina. The player keeps the stamina the server counts, is shown the error and
-        // sent back to the lobby instead of starting.
-        if (gameStartPage.retcode == LOCALE_NOT_ENOUGH_STAMINA) {
-            UserDataManager.Stemina.Value = gameStartPage.retAction_force;
-            UserDataManager.LastChargeTime.Value = gameStartPage.retLast_charge_time;
-            SingletoneMonobehaviour<UIManager>.Instance.OpenConfirmPopUp(string.Empty, Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.error_locale, LOCALE_NOT_ENOUGH_STAMINA), Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.ui_locale, LOCALE_CLOSE_LABEL), new System.Action<int, object>(this.OnErrorCallBack));
-            return;
-        }
         UserDataManager.FieldLevelID.Value = gameStartPage.fieldlevel_id;
         UserDataManager.Stemina.Value = gameStartPage.retAction_force;
         UserDataManager.LastChargeTime.Value = gameStartPage.retLast_charge_time;
+        // Retcode -704: too little stamina. The stamina and charge time above are the server's; the player is shown
+        // the error and sent back to the lobby instead of starting.
+        if (gameStartPage.retcode == LOCALE_NOT_ENOUGH_STAMINA) {
+            SingletoneMonobehaviour<UIManager>.Instance.OpenConfirmPopUp(string.Empty, Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.error_locale, LOCALE_NOT_ENOUGH_STAMINA), Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.ui_locale, LOCALE_CLOSE_LABEL), new System.Action<int, object>(this.OnErrorCallBack));
+            return;
+        }
         UserDataManager.GameKey.Value = gameStartPage.gamekey;
         UserDataManager.IngameBallSlot.Value = this._questInfo.PartyIndex;
         SingletoneMonobehaviour<InGameDataManager>.Instance.isMulti = false;
