@@ -635,7 +635,7 @@ public class Ball : BaseUnit
                 var rb        = collision.rigidbody;
                 if (otherBall != null)
                 {
-                    otherBall.AddVelocity(rb.velocity);
+                    otherBall.AddVelocity(mRigidbody.velocity);
                     SingletoneMonobehaviour<SoundManager>.Instance.PlaySound(SOUND_INDEX.se_ball_attack_ball);
                 }
                 else
@@ -658,10 +658,8 @@ public class Ball : BaseUnit
                         // with a minimum of 3, so it does not stall against the monster.
                         if (velocityForce <= SingletoneMonobehaviour<PhysicsManager>.Instance.LimitBreakForce)
                         {
-                            // The boost is applied after DropSpeed changed the rigidbody;
-                            // velocityForce is only the cached value and is overwritten from the
-                            // rigidbody in the next RunVelocity.
-                            velocityForce = Mathf.Max(velocityForce * 3f, 3f);
+                            // The boost goes to the rigidbody, after DropSpeed changed it.
+                            mRigidbody.velocity = mRigidbody.velocity.normalized * Mathf.Max(velocityForce * 3f, 3f);
                         }
 
                         var damage = CalcurateDamage(monsterController);

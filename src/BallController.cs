@@ -283,9 +283,9 @@ public class BallController : MonoBehaviour
 
 		if (mLifeTimeCounter >= mLimitLifeTime)
 		{
-			// Counter is clamped but mIsPlay stays true, so mFinishAction is invoked again every
-			// frame after the limit.
+			// The counter is clamped and the clock stops, so mFinishAction is invoked once.
 			mLifeTimeCounter = mLimitLifeTime;
+			mIsPlay = false;
 			if (mFinishAction != null)
 				Util.Invoke(mFinishAction);
 		}

@@ -96,6 +96,10 @@ public class BallPath : MonoBehaviour
 		if (_edgeCollider != null)
 		{
 			_pathPoints.Clear();
+			_left = 2000000.0f;
+			_right = -2000000.0f;
+			_high = -1000000.0f;
+			_low = 1000000.0f;
 
 			foreach (Vector2 point in _edgeCollider.points)
 			{
@@ -107,12 +111,12 @@ public class BallPath : MonoBehaviour
 
 				if (_left > point.x)
 					_left = point.x;
-				else if (_right < point.x)
+				if (_right < point.x)
 					_right = point.x;
 
 				if (_high < point.y)
 					_high = point.y;
-				else if (_low > point.y)
+				if (_low > point.y)
 					_low = point.y;
 
 			}

@@ -109,8 +109,17 @@ public class BallPortraitController : Selectable, IBeginDragHandler, IDragHandle
 
         }
 
+        // Only the slots that got a ball are shown.
+        for(int i = 0; i < 3; ++i)
+        {
+            _portraits[i].gameObject.SetActive(i < _ballInfos.Count);
+        }
 
         _originalRot.Clear();
+        if(_ballInfos.Count == 0)
+        {
+            return;
+        }
         // Portraits are spaced evenly, and the snap window is half the spacing. With 3 balls that
         // is 120 degrees apart and a ±60 degree window.
         float tempAngle = 360f / _ballInfos.Count;

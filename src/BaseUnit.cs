@@ -110,10 +110,8 @@ public class BaseUnit : MonoBehaviour
         mAttackCriticalScale = Singletone<DataTableManager>.Instance.damage_factor_Datatable.GetDataValue("ATTACK_CRITICAL_CORRECTION", iType);
         mDefenseCriticalScale = Singletone<DataTableManager>.Instance.damage_factor_Datatable.GetDataValue("DEFENSE_CRITICAL_CORRECTION", iType);
         mCriticalScaleVolume = Singletone<DataTableManager>.Instance.damage_factor_Datatable.GetDataValue("CRITICAL_SCALE_VOLUME", iType);
-        // The recovery correction and initial volume are read from each other's key, so the
-        // getters return the swapped values.
-        mSkillRecoveryCorrection = Singletone<DataTableManager>.Instance.damage_factor_Datatable.GetDataValue("SKILL_RECOVERY_INITIAL_VOLUME", iType);
-        mSkillRecoveryInitialVolume = Singletone<DataTableManager>.Instance.damage_factor_Datatable.GetDataValue("SKILL_RECOVERY_CORRECTION", iType);
+        mSkillRecoveryCorrection = Singletone<DataTableManager>.Instance.damage_factor_Datatable.GetDataValue("SKILL_RECOVERY_CORRECTION", iType);
+        mSkillRecoveryInitialVolume = Singletone<DataTableManager>.Instance.damage_factor_Datatable.GetDataValue("SKILL_RECOVERY_INITIAL_VOLUME", iType);
         mDefenseCriticalScaleVolume = Singletone<DataTableManager>.Instance.damage_factor_Datatable.GetDataValue("DEFENSE_CRITICAL_SCALE_VOLUME", iType);
         mAttackCriticalScaleVolume = Singletone<DataTableManager>.Instance.damage_factor_Datatable.GetDataValue("ATTACK_CRITICAL_SCALE_VOLUME", iType);
         mSkillRecoveryDataVolume = Singletone<DataTableManager>.Instance.damage_factor_Datatable.GetDataValue("SKILL_RECOVERY_DATA", iType);

@@ -65,8 +65,9 @@ public class BossHpBarController : MonoBehaviour
 		var gagueRange = this._hpPerGauge;
 		// Slot i covers HP from i*share to (i+1)*share; slots below the current HP are full, the
 		// slot holding it is partial, and higher ones are hidden.
-		foreach (var img in this._bossHps)
+		for (int i = 0; i < this._activeSlotCount; i++)
 		{
+			var img = this._bossHps[i];
 			img.gameObject.SetActive(this._currentHp > offset);
 			if (this._currentHp <= gagueRange)
 			{

@@ -288,6 +288,7 @@ public class MonsterController : BaseUnit {
         // Seconds of death animation before the fade. The 4-second shake outlasts it and is
         // stopped in OnDestroy.
         _dyingTime = 2f;
+        mIsVanishing = false;
 
         if (mStateEffect != null)
         {
@@ -750,11 +751,11 @@ public class MonsterController : BaseUnit {
     }
 
     /// <summary>
-    /// Negative speeds are ignored. Dying uses 0 and 1 to pause and resume the Dead clip.
+    /// Negative speeds, and types with no mapped clip, are ignored. Dying uses 0 and 1 to pause and resume the Dead clip.
     /// </summary>
     private void SetAnimationSpeed(AnimationType iType, float iSpeed)
     {
-        if (iSpeed < 0.0f)
+        if (iSpeed < 0.0f || _animationName.ContainsKey(iType) == false)
             return;
 
         AnimationState lClip = _animation[_animationName[iType]];

@@ -251,9 +251,15 @@ public class SkillButtonController : Drag_Module
             {
                 _button.fillAmount = 1 - value;
             }
+
+            Util.NullCheckSetActive(_enableChangeEffect, false);
         }
         else
         {
+            if(_button != null)
+            {
+                _button.fillAmount = 1;
+            }
             if(_changeCoolTimeArrow != null)
             {
                 _changeCoolTimeArrow.gameObject.SetActive(false);
@@ -263,7 +269,7 @@ public class SkillButtonController : Drag_Module
                 _changeCoolTimeGauge.gameObject.SetActive(false);
             }
 
-            Util.NullCheckSetActive(_enableChangeEffect, false);
+            Util.NullCheckSetActive(_enableChangeEffect, _hpValue >= Mathf.Epsilon);
         }
     }
 

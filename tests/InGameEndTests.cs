@@ -48,6 +48,17 @@ public class InGameEndTests : IDisposable
 	}
 
 	[Fact]
+	public void AMonsterWithNoDeadClipStillDiesAndVanishes()
+	{
+		UnityEngine.StandIn.Views.Add("prefab_mon_base_2: MonsterController, Animation, CircleCollider2D, EffectList; _animation=@; Animation.clips=mon_idle 1, mon_spawn 0.5");
+		Start(u => Singletone<DataTableManager>.Instance.monster_master_DataTable.GetData(1001).monster_size = 2);
+		MonsterController slime = Manager.Monsters[0];
+		slime.Hp = 0;
+		game.Frames(75);
+		Assert.False(slime.IsLive);
+	}
+
+	[Fact]
 	public void ALostBallLeavesItsPlaceToTheNextAndWithNoneLeftTheContinueIsOffered()
 	{
 		Start(null);

@@ -224,6 +224,15 @@ public class InGameTests : IDisposable
 	}
 
 	[Fact]
+	public void ABallPlayedForALifetimeFinishesOnce()
+	{
+		int finished = 0;
+		Manager.BallControllers[1].Play(Vector3.zero, BallState.BallReady, null, 0.5f, () => finished++);
+		game.Frames(60);
+		Assert.Equal(1, finished);
+	}
+
+	[Fact]
 	public void TheSwapRules()
 	{
 		Assert.False(Manager.ChangeBall(0));

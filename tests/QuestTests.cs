@@ -172,5 +172,12 @@ public class QuestTests : IDisposable
 		List<ulong> party = UserDataManager.PartyData.Get_Party_Slot(1);
 		// 400 pixels at 0.3 degrees each turn the ring 120 degrees, one ball along.
 		Assert.Equal(new List<ulong> { party[1] }, shown);
+
+		// A ball that the user does not have takes no slot; with none found, no portrait shows.
+		Image[] images = UnityEngine.Object.FindObjectOfType<BallPortraitViewer>().GetPortraits();
+		portraits.SetBalls(new List<ulong> { party[0], 999999 });
+		Assert.Equal(new[] { true, false, false }, Array.ConvertAll(images, i => i.gameObject.activeSelf));
+		portraits.SetBalls(new List<ulong> { 999999 });
+		Assert.DoesNotContain(images, i => i.gameObject.activeSelf);
 	}
 }
