@@ -53,8 +53,7 @@ public class Item_Tips : BaseItemFrame
 
     public  override void Set_Data(object[] item_data)
     {
-        // Needs two ints; the one-argument Create_Item passes a single-element array, so
-        // item_data[1] is out of range there.
+        // Needs two ints: the tip group and its page (the page-less Create_Item shows page 0).
         int iGroupNumber = (int)item_data[0];
         int iTipsNumber = (int)item_data[1];
         TipsData tipsData = Singletone<TemporaryLocalizeStrings>.Instance.GetTipsData(iGroupNumber, iTipsNumber);
@@ -88,7 +87,7 @@ public class Item_Tips : BaseItemFrame
     {
         GameObject obj = ResourceManager.Instance.Prefab_Create("prefab_ui_item_tip", false) as GameObject;
         Item_Tips item = obj.GetComponent<Item_Tips>();
-        item.Set_Data(new object[] { tip_index });
+        item.Set_Data(new object[] { tip_index, 0 });
 
         Util.LinkTransform(parent, item.transform);
         obj.transform.localScale = scale;

@@ -143,12 +143,12 @@ public class Item_Upgrade_material : BaseItemFrame
 
         for (int i = 0; i < str_list.Count; ++i)
         {
-            out_string = string.Format("{0}//n{1}", out_string, str_list[i]);
+            out_string = string.Format("{0}\n{1}", out_string, str_list[i]);
         }
 
-        // Drops the first three characters of the joined text; with no upgrade entries the string
-        // is empty and Substring(3) throws.
-        return out_string.Substring(3);
+        // Drops the leading line break of the joined text; with no upgrade entries the string
+        // is empty and Substring(1) throws.
+        return out_string.Substring(1);
     }
 
     public void Open_Material()

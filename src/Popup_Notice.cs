@@ -35,12 +35,19 @@ public class Popup_Notice : BaseTextPopUpFrame
 
 	void OnEnable()
 	{
-		InputManager.OnClickBackButtonEvent += OnClickConfirmButton;
+		InputManager.OnClickBackButtonEvent += OnClickBackButton;
 	}
 
 	void OnDisable()
 	{
-		InputManager.OnClickBackButtonEvent -= OnClickConfirmButton;
+		InputManager.OnClickBackButtonEvent -= OnClickBackButton;
+	}
+
+	// The back key from InputManager takes the same checks as the key read in Update.
+	void OnClickBackButton()
+	{
+		if(Singletone<UserDataManager>.Instance.IsTutorialDone() && !SingletoneMonobehaviour<UIManager>.Instance.IsTharePopupID(_popupId))
+			OnClickConfirmButton();
 	}
 
 	public override void Open(int popupId, object[] param, Action<int, object> onselectEvent)
@@ -179,10 +186,11 @@ public class Popup_Notice : BaseTextPopUpFrame
 	void Update()
 	{
 		// The back key closes this popup only after the tutorial, and only while the notice list
-		// it opened is not showing.
+		// it opened is not showing; the key is used up so that InputManager does not hand it on.
 		if(OnBackButton() && Singletone<UserDataManager>.Instance.IsTutorialDone() && !SingletoneMonobehaviour<UIManager>.Instance.IsTharePopupID(_popupId))
 		{
 			OnClickConfirmButton();
+			Input.ResetInputAxes();
 		}
 	}
 

@@ -37,11 +37,12 @@ public class Popup_PaymentInfo : BaseTextPopUpFrame
    
 	void Update()
 	{
-		// The back key closes this popup after the tutorial. The same key is also routed to
-		// OnClickConfirmButton through InputManager.
+		// The back key closes this popup after the tutorial, and is used up so that InputManager does
+		// not hand the same press to OnClickConfirmButton or the popup beneath.
 		if(OnBackButton() && Singletone<UserDataManager>.Instance.IsTutorialDone())
 		{
-			SingletoneMonobehaviour<UIManager>.Instance.ClosePopUp();
+			SingletoneMonobehaviour<UIManager>.Instance.ClosePopUp(PopupId);
+			Input.ResetInputAxes();
 		}
 	}
 

@@ -132,9 +132,6 @@ public class Shop_Discharge_List : BasePopUpFrame
                 value[1] = array3[4] * groupData[i].rate;
                 dictionary.Add(groupData[i].content_id, value);
                 array[4] += groupData[i].rate;
-                // The loop stops at the first ultimate-tier row, so any later rows of that group,
-                // and any rows after it, are not counted.
-                break;
             }
         }
         // Lists tiers from ultimate down to common. A tier with no rows would divide by zero here

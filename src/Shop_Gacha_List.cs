@@ -180,9 +180,9 @@ public class Shop_Gacha_List : Shop_Base
 		
 		switch(result)
 		{
-		// -702 shows the out-of-term error and returns before the back button is re-enabled;
-		// OnErrorCallBack then leaves for the lobby.
+		// -702 shows the out-of-term error; OnErrorCallBack then leaves for the lobby.
 		case -702:
+			SingletoneMonobehaviour<InputManager>.Instance.SetEnableBackButton(true);
 			SingletoneMonobehaviour<UIManager>.Instance.OpenConfirmPopUp("", Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.error_locale, LOCALE_OUT_OF_TERM_LABEL), 
 			                                                             Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.ui_locale, LOCALE_CLOSE_LABEL), new System.Action<int, object>(OnErrorCallBack));
 			return;
@@ -234,7 +234,7 @@ public class Shop_Gacha_List : Shop_Base
 				if(Gacha.get_count == 1)
 					hero_video = "equip_gacha_start_1.mp4";
 				else
-					hero_video = "equip_gacha_start_1.mp4";
+					hero_video = "equip_gacha_start_11.mp4";
 				
 				GH_Global.LoadMovie(hero_video,null,null);
 			}

@@ -208,8 +208,12 @@ public class UI_GachaResultPanel : MonoBehaviour {
 
 				if (animState.IsName(mMaterialAnimationKey) && animState.normalizedTime >= mGetFontStartTime)
 				{
-					mRarerityText[mRarity - 1].SetActive(true);
-					mRarerityBackEffect[mRarity - 1].SetActive(true);
+					// A material reward has no rarity (0), so it shows no rarity text.
+					if (mRarity > 0)
+					{
+						mRarerityText[mRarity - 1].SetActive(true);
+						mRarerityBackEffect[mRarity - 1].SetActive(true);
+					}
 					IsProductionEnd = true;
 					// With several results the next button stays hidden, since the auto-skip in
 					// the delay branch advances instead.

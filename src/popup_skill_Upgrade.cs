@@ -94,14 +94,15 @@ public class popup_skill_Upgrade : BasePopUpFrame {
     }
 
     /// <summary>
-    /// The escape key is checked here and also comes through the back button event; outside the
-    /// tutorial both can close it in the same frame.
+    /// The escape key is checked here and also comes through the back button event; the key is used
+    /// up here so that only one of them closes it.
     /// </summary>
     void Update()
     {
         if (OnBackButton() && Singletone<UserDataManager>.Instance.IsTutorialDone())
         {
             OnClickConfirmButton();
+            Input.ResetInputAxes();
         }
     }
     private bool OnBackButton()

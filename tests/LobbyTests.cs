@@ -114,6 +114,18 @@ public class LobbyTests : IDisposable
 	}
 
 	[Fact]
+	public void PendingPointsAreAnnouncedOnceWhenTheLobbyOpens()
+	{
+		game.LoginNewUser("Fay", null);
+		UserDataManager.Instance.Set_NewCount(NEWCOUNT_TYPE.MONPINPOINT, 5);
+		game.Run("call GameSceneController SetState prefab_ui_quest");
+		Assert.False(Game.Exists("prefab_ui_dlg_confirm(Clone)"));
+		game.Run("call GameSceneController SetState prefab_ui_lobby_middle");
+		Assert.Equal("You got 5 Monster Pin points!", Game.TextOf("prefab_ui_dlg_confirm(Clone)/_commentLabel"));
+		Assert.Equal(0, UserDataManager.Instance.Get_NewCount(NEWCOUNT_TYPE.MONPINPOINT));
+	}
+
+	[Fact]
 	public void AnEventStageBannerOpensTheEventQuests()
 	{
 		game.LoginNewUser("Dee", null);
