@@ -50,8 +50,7 @@ public class DelayButton : MonoBehaviour
 	{
 		if(_isDelay)
 			return;
-		// Cleared only in RunEvent; if the object is disabled before the Invoke fires, the flag
-		// stays set.
+		// Cleared in RunEvent, or in OnDestroy if the object goes before the Invoke fires.
 		_isDelay = true;
 		if( _delayTime <= 0 )
 		{
@@ -70,5 +69,11 @@ public class DelayButton : MonoBehaviour
 			_onClickEvent.Invoke();
 		}
 		_isDelay = false;
+	}
+
+	void OnDestroy()
+	{
+		if(IsInvoking("RunEvent"))
+			_isDelay = false;
 	}
 }

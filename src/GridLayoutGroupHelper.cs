@@ -31,23 +31,25 @@ public class GridLayoutGroupHelper : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Counts only active items in the height but spacing for every item, e.g. 3 items, 1 active,
-	/// cell 100, spacing 10 gives 120.
+	/// Counts only active items, with the spacing between them, e.g. 3 items, 2 active, cell 100,
+	/// spacing 10 gives 210.
 	/// </summary>
 	public void CalcurateContentSize() {
 		float width = _gridLayoutGroup.cellSize.x;
 		_height = 0f;
+		int activeCount = 0;
 		foreach( BaseListItem item in _items ) {
             if( false == item.gameObject.activeInHierarchy  ) {
                 continue;
             }
             
 			_height += _gridLayoutGroup.cellSize.y;
+			activeCount++;
 		}
 
 		// 간격 계산
-		if( _items.Count > 0 ) {
-			_height += (_items.Count-1) * _gridLayoutGroup.spacing.y;
+		if( activeCount > 0 ) {
+			_height += (activeCount-1) * _gridLayoutGroup.spacing.y;
 		}
 		
 		_content.sizeDelta = new Vector2(width, _height);
@@ -88,7 +90,7 @@ public class GridLayoutGroupHelper : MonoBehaviour {
 	
 	/// <summary>
 	/// Starts from the scroll position that shows the top; e.g. content 1000, view 400 gives -300,
-	/// then focus 2 with cell 100 and spacing 10 adds 210.
+	/// then focus 2 with cell 100 and spacing 10 adds 220.
 	/// </summary>
 	public void SetFocus(int focusIndex) {
 		
@@ -99,7 +101,7 @@ public class GridLayoutGroupHelper : MonoBehaviour {
 		
 		if(focusIndex > 0) {
 			allHeight += _gridLayoutGroup.cellSize.y * (focusIndex);
-            allHeight += (focusIndex - 1) * _gridLayoutGroup.spacing.y;
+            allHeight += focusIndex * _gridLayoutGroup.spacing.y;
 		}
 		
 		_content.transform.localPosition = new Vector3(_content.transform.localPosition.x, allHeight, _content.transform.localPosition.z);

@@ -154,10 +154,10 @@ public class Item_Stage_Clear : BaseItemFrame
         // and id; the two differ when the reward was converted.
         int rarity_type = GetRarityNewType();
         int rarity = GetRarity();
-        if (rarity_type >= 0)
+        if (rarity_type >= 0 && rarity >= 0)
         {
-            // The icon uses the base rarity even though the check uses the new rarity; a rarity
-            // past 5 would run off the end of the name arrays.
+            // The icon uses the base rarity, so both must be known; a rarity past 5 would run off
+            // the end of the name arrays.
             rarity_img.sprite = Util.LoadTextureToSprite(Util.Get_ImgPath(IMG_PATH_TYPE.IMG_FONT, RarityIconFileName[rarity]));
             rarity_img.enabled = true;
             rarity_img.SetNativeSize();

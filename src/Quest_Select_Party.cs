@@ -165,11 +165,12 @@ public class Quest_Select_Party : BaseUIFrame
     }
 
     /// <summary>
-    /// Picks the friend's ball whose key equals the leader key. If none matches, FriendLeader keeps
-    /// its earlier value, which may be null.
+    /// Picks the friend's ball whose key equals the leader key. If none matches, FriendLeader is null
+    /// and the quest goes without a helper.
     /// </summary>
     private void Friend_CallBack(object[] obj) {
         getFriendInfoPage getFriendInfoPage = obj[0] as getFriendInfoPage;
+        this.FriendLeader = null;
         for (int i = 0; i < getFriendInfoPage.ball_list.Count; i++) {
             if (getFriendInfoPage.ball_list[i].ball_key == getFriendInfoPage.leader_ball_key) {
                 this.FriendLeader = getFriendInfoPage.ball_list[i];
@@ -195,8 +196,8 @@ public class Quest_Select_Party : BaseUIFrame
     }
 
     private void Set_CallBack() {
-        // The handler is added on every friend reply and never removed here, so reopening the
-        // screen adds it again.
+        // Removed first, since this runs on every friend reply.
+        this.Position_Drag.End_Scroll -= Deck_Scroll_End;
         this.Position_Drag.End_Scroll += Deck_Scroll_End;
     }
 
@@ -238,7 +239,8 @@ public class Quest_Select_Party : BaseUIFrame
     /// everything else goes straight to setLastUserPage.
     /// </summary>
     public void Btn_Start() {
-        if (this._questInfo == null) {
+        // Party_Deck is empty until the friend reply arrives.
+        if (this._questInfo == null || this.Party_Deck.Count == 0) {
             return;
         }
         // PartyIndex is 1-based, so subtract one to index Party_Deck.
@@ -291,9 +293,8 @@ public class Quest_Select_Party : BaseUIFrame
     private void SetLastUserPage() {
         QPacket qPacket = new QPacket("setLastUserPage", PACKET_TYPE.POST);
         qPacket.Params.Add("friendIdx", this._questInfo.HelperUid.ToString());
-        // Reads FriendLeader.ball_id, so this step relies on Friend_CallBack having found a
-        // leader.
-        qPacket.Params.Add("ball_id", this.FriendLeader.ball_id.ToString());
+        // Without a leader from Friend_CallBack, ball_id is 0.
+        qPacket.Params.Add("ball_id", this.FriendLeader != null ? this.FriendLeader.ball_id.ToString() : "0");
         SingletoneMonobehaviour<TestServer>.Instance.Send(qPacket, SetLastUser_CallBack, true);
     }
 

@@ -83,11 +83,10 @@ public class StageListItem : BaseListItem
         _obj_boss.SetActive(isboss);
 
 
-		// Stars are only switched on, never off, so a reused row keeps stars from an earlier
-		// stage; the count must not exceed the array length.
-		for(int i = 0; i < Util.GetClearMissionCount(stageId); i++)
+		// Stars below the clear count are on and the rest off, so a reused row shows this stage's.
+		for(int i = 0; i < _miisionClearStars.Length; i++)
 		{
-			_miisionClearStars[i].enabled = true;
+			_miisionClearStars[i].enabled = i < Util.GetClearMissionCount(stageId);
 		}
 
 		// A score of zero means not cleared.

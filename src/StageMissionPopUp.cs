@@ -60,14 +60,15 @@ public class StageMissionPopUp : BasePopUpFrame
 
 
             // The star state does not depend on the mission, so it is rewritten the same way on
-            // every pass of the outer loop. Stars below the cleared count light up; the rest, and
-            // the reward at the same slot, are greyed.
+            // every pass of the outer loop. Stars below the cleared count light up with their reward;
+            // the rest, and the reward at the same slot, are greyed.
             for (int iStar_Ind = 0; iStar_Ind < 3; ++iStar_Ind)
             {
                 if (iStar_Ind < Util.GetClearMissionCount(stageId))
                 {
                     ClearStars[iStar_Ind].SetActive(true);
                     ClearIcon[iStar_Ind].enabled = true;
+                    Mission_Rewards[iStar_Ind].color = Color.white;
                 }
                 else
                 {

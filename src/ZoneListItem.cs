@@ -210,6 +210,7 @@ public class ZoneListItem : BaseListItem
         _zoneId = zoneId;
         _difficulty = difficultyId;
         _isShowStages = false;
+        _heightWithSubItems = RectTransform.sizeDelta.y;
 
         UpdateClearMissionCount(difficultyId);
 
@@ -230,8 +231,8 @@ public class ZoneListItem : BaseListItem
     }
 
     /// <summary>
-    /// Counts cleared missions over all missions at this difficulty. Any entry of another
-    /// difficulty or type also marks the group not all-cleared.
+    /// Counts cleared missions over all missions at this difficulty. The clear icon shows when every
+    /// normal stage at this difficulty has a score; entries of another difficulty or type are skipped.
     /// </summary>
     void UpdateClearMissionCount(int difficultyId)
     {
@@ -240,6 +241,7 @@ public class ZoneListItem : BaseListItem
 
         Dictionary<int, Dictionary<int, static_stage_item>> iStages = Singletone<DataTableManager>.Instance.stage_master_DataTable.GetStages(_zoneId);
         bool iAll_Clear;
+        _ClearIcon.enabled = true;
         foreach (var stage in iStages)
         {
             iAll_Clear = true;
@@ -247,7 +249,6 @@ public class ZoneListItem : BaseListItem
             {
                 if (it == null || it.stage_type != (int)StageType.Normal || it.difficulty_id != difficultyId)
                 {
-                    iAll_Clear = false;
                     continue;
                 }
                     missionCount += it.stage_mission.Count;
@@ -256,9 +257,7 @@ public class ZoneListItem : BaseListItem
                     if (iAll_Clear)
                           iAll_Clear = (Util.GetStageHighScore(it.stage_id) != 0);
             }
-            // This is set on every group, so only the last group iterated decides whether the
-            // clear icon shows.
-            _ClearIcon.enabled = iAll_Clear;
+            _ClearIcon.enabled = _ClearIcon.enabled && iAll_Clear;
         }
 
         _clearCountLabel.text =  string.Format("{0}/{1}", clearMissionCount, missionCount);

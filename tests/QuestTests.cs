@@ -40,11 +40,17 @@ public class QuestTests : IDisposable
 		Assert.Equal("Green Field", Game.Zone(0).Find("_zoneNameLabel").GetComponent<Text>().text);
 		Assert.Equal("Zone 2", Game.Zone(1).Find("_zoneIdLabel").GetComponent<Text>().text);
 		Assert.Equal("3/9", Game.Zone(0).Find("_clearCountLabel").GetComponent<Text>().text);
+		// Every normal stage of zone 1 has a score (its harder stages do not count); zone 2's do not.
+		Assert.True(Game.Zone(0).Find("_ClearIcon").GetComponent<Image>().enabled);
+		Assert.False(Game.Zone(1).Find("_ClearIcon").GetComponent<Image>().enabled);
 		game.Run("call " + Game.Path(Game.Zone(1)) + " OnClickZoneItem");
 		// Stage 201 is cleared, so 202 can be played; no stage comes after it.
 		Transform stages = Game.Zone(1).Find("_substage");
 		Assert.Equal(2, stages.childCount);
 		Assert.Equal("Score:12345", stages.GetChild(0).Find("HighScore").GetComponent<Text>().text);
+		// One mission of 201 is cleared: one star.
+		Image[] stars = stages.GetChild(0).GetComponentsInChildren<Image>(true);
+		Assert.Equal(new[] { true, false, false }, Array.ConvertAll(Array.FindAll(stars, s => s.name == "_miisionClearStars"), s => s.enabled));
 		Assert.Equal("-5", stages.GetChild(1).Find("_useSteminaLabel").GetComponent<Text>().text);
 
 		// The difficulty of zone 1 goes round: normal, hard, very hard, normal.

@@ -235,6 +235,8 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName) { PlayerLoop.StopCoroutines(this, methodName); }
 
 		public void Invoke(string methodName, float time) { PlayerLoop.Invoke(this, methodName, time); }
+
+		public bool IsInvoking(string methodName) { return PlayerLoop.IsInvoking(this, methodName); }
 	}
 
 	public sealed class GameObject : Object

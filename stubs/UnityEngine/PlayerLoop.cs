@@ -301,6 +301,11 @@ namespace UnityEngine.StandIn
 			sInvokes.Add(i);
 		}
 
+		internal static bool IsInvoking(MonoBehaviour owner, string name)
+		{
+			return sInvokes.Exists(i => i.owner == owner && i.name == name);
+		}
+
 		static void RunInvokes()
 		{
 			foreach (Invocation i in sInvokes.ToArray())
