@@ -168,6 +168,13 @@ public class Pnl_Bundle : MonoBehaviour
                 TipsData[] TipsArray = null;
                 TipsData TempTipData = null;
 
+                // With no tips there is nothing to show.
+                if (TipList == null || TipList.Count == 0)
+                {
+                    mIsPaging = false;
+                    return;
+                }
+
                 // Once the last page of a multi-page tip has been shown, paging stops and a new
                 // random tip is picked.
                 if (mCurrentPage + 1 >= mMaxPage)
@@ -177,8 +184,7 @@ public class Pnl_Bundle : MonoBehaviour
 
                 if (!mIsPaging)
                 {
-                    // Random.Range with ints excludes the maximum, so the index is 0 to Count-1;
-                    // an empty list leaves no valid index for the read below.
+                    // Random.Range with ints excludes the maximum, so the index is 0 to Count-1.
                     mToolTipIndex = UnityEngine.Random.Range(0, TipList.Count);
                     mCurrentPage = 0;
                 }
@@ -187,8 +193,6 @@ public class Pnl_Bundle : MonoBehaviour
                     ++mCurrentPage;
                 }
 
-                // TipList is read here before its null check, so that check does not guard this
-                // line.
                 TipsArray = TipList[mToolTipIndex];
 
                 if (TipList != null)

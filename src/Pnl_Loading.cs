@@ -67,6 +67,7 @@ public class Pnl_Loading : MonoBehaviour
     {
         // Both coroutines start together; the locale loader waits on Datatable_Load_Check, so data
         // tables always finish first.
+        Datatable_Load_Check = false;
         StartCoroutine("Start_LoadDataTable", (Dictionary<string, List<JSONNode>>)obj[0]);
         StartCoroutine("Start_LoadLocaleTable", (Dictionary<string, List<JSONNode>>)obj[1]);
     }
@@ -180,6 +181,13 @@ public class Pnl_Loading : MonoBehaviour
             TipsData[] TipsArray = null;
             TipsData TempTipData = null;
 
+            // With no tips there is nothing to show.
+            if (TipList == null || TipList.Count == 0)
+            {
+                mIsPaging = false;
+                return;
+            }
+
             if (mCurrentPage + 1 >= mMaxPage)
             {
                 mIsPaging = false;
@@ -197,7 +205,6 @@ public class Pnl_Loading : MonoBehaviour
 
             TipsArray = TipList[mToolTipIndex];
 
-            // TipList is already indexed above, so this null check comes too late to guard it.
             if (TipList != null)
             {
                 TempTipData = Singletone<TemporaryLocalizeStrings>.Instance.GetTipsData(mToolTipIndex, mCurrentPage);

@@ -150,6 +150,8 @@ public class Pnl_ProfileBG : BaseUIFrame
 			// e.g. 12/35.
 			_stemina_Label.text = string.Format("{0}/{1}", UserDataManager.Stemina.Value, maxstemina);
 		}
+		// The timer and the swap animation follow the new maximum too.
+		OnChangeStemina(UserDataManager.Stemina.Value);
 	}
 
 	void OnChangeLeftChargeTime(string leftChargeTime)

@@ -145,14 +145,13 @@ public class Pnl_Title: BasePopUpFrame
             return;
         }
 
-        // mDelayTimeCount is never reset, so after the first confirmation any later one passes the
-        // 0.8 s wait on the next frame.
         mDelayTimeCount += Time.deltaTime;
 
         if (mDelayTimeCount > 0.8f)
         {
             onCallbackPopupTutorialConfirm(mConfirmPopupId, null);
             mIsTutorialConfirm = false;
+            mDelayTimeCount = 0;
         }
     }
 }

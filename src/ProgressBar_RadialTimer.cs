@@ -24,7 +24,7 @@ public class ProgressBar_RadialTimer : MonoBehaviour
 
     public OnCompleteEvent OnCompleteMethods;
 
-    private void Start()
+    private void Awake()
     {
         // Falls back to an Image on the same object when none is assigned in the inspector.
         if (m_ImageFill == null)
@@ -100,7 +100,7 @@ public class ProgressBar_RadialTimer : MonoBehaviour
         if (m_ImageFill)
         {
             float TimeValue = 0;
-            // Guards the zero MaxTime set in Start against division by zero.
+            // Guards the zero MaxTime set in Awake against division by zero.
             if (m_MaxTime > 0)
             {
                 TimeValue = m_ValueTime / m_MaxTime;

@@ -78,8 +78,8 @@ public class StaminaTimer : SingletoneMonobehaviour<StaminaTimer>
                 UserDataManager.LastChargeTime.Value = UserDataManager.LastChargeTime.Value.AddSeconds(iGetCount * config_chargeTime);
             }
         }
-        // The remaining time comes from the offset measured before the charge, so once a charge is
-        // applied the offset can exceed one period and the result goes negative.
+        // The remaining time counts from the charge clock as it stands after any charge.
+        iTimeOffSet = SingletoneMonobehaviour<TimeManager>.Instance.Now() - UserDataManager.LastChargeTime.Value;
         TimeSpan iChargeTime = new TimeSpan(0, 0, config_chargeTime);
         iChargeTime = iChargeTime - iTimeOffSet;
 

@@ -269,7 +269,7 @@ public class TestServer : SingletoneMonobehaviour<TestServer>
         {
             ST.DebugLog.Debug("Connection timeout. KillConnection");
             this.KillConnection();
-            yield return null;
+            yield break;
         }
         STS.WWW www = null;
         switch (sendpacket.Type)
@@ -309,8 +309,8 @@ public class TestServer : SingletoneMonobehaviour<TestServer>
 					string param = sendpacket.String_Params();
                     byte[] data = Encoding.UTF8.GetBytes(param);
                     Dictionary<string, string> headers = sendpacket.Headers;
-                    headers.Add("Content-Type", "application/json; charset=utf-8");
-                    headers.Add("Content-Length", data.Length.ToString());
+                    headers["Content-Type"] = "application/json; charset=utf-8";
+                    headers["Content-Length"] = data.Length.ToString();
                     www = new STS.WWW(new UnityEngine.WWW(sendpacket.url, data, headers));
                 }
                 break;

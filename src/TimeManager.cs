@@ -16,9 +16,7 @@ public class TimeManager: SingletoneMonobehaviour<TimeManager> {
 
 	public bool Check_Delay(long  endtime)
 	{
-		// Compares with the stored server time, not Now(), so it does not advance after
-		// Set_ServerTime.
-		long sec = endtime - Convert_To_Ticks(ServerTime);
+		long sec = endtime - Convert_To_Ticks(Now());
 		if(sec <= 0)
 			return true;
 		else
@@ -40,22 +38,23 @@ public class TimeManager: SingletoneMonobehaviour<TimeManager> {
 
 	public string Str_Delay_Time(long endtime)
 	{
-		long sec = endtime - Convert_To_Ticks(ServerTime);
+		long sec = endtime - Convert_To_Ticks(Now());
 		
 		if(sec <= 0)
 			return "00:00:00";
 		
 		TimeSpan ts = TimeSpan.FromSeconds(sec);
-		// Shows only hours, minutes and seconds, so days are dropped, e.g. 90000 seconds shows
-		// 01:00:00.
-		return string.Format("{0:00}:{1:00}:{2:00}", ts.Hours, ts.Minutes, ts.Seconds);		
+		// Days count in the hours, e.g. 90000 seconds shows 25:00:00.
+		return string.Format("{0:00}:{1:00}:{2:00}", (int)ts.TotalHours, ts.Minutes, ts.Seconds);		
 	}
 	
 	public string Str_Delay_Time(DateTime endtime)
 	{
 		TimeSpan remaindTime = endtime - Now();
+		if(remaindTime <= TimeSpan.Zero)
+			return "00:00:00";
 
-		return string.Format("{0:00}:{1:00}:{2:00}", remaindTime.Hours, remaindTime.Minutes, remaindTime.Seconds);		
+		return string.Format("{0:00}:{1:00}:{2:00}", (int)remaindTime.TotalHours, remaindTime.Minutes, remaindTime.Seconds);		
 	}
 
 	public long Convert_To_Ticks(DateTime time)

@@ -39,6 +39,12 @@ public sealed class Tuple<T1, T2>
 	{
 		return this == other;
 	}
+
+	// Equal tuples hash alike, so that they can be keys of a dictionary or a set.
+	public override int GetHashCode ()
+	{
+		return (First == null ? 0 : First.GetHashCode ()) * 31 + (Second == null ? 0 : Second.GetHashCode ());
+	}
 	
 	public void Unpack (Action<T1, T2> unpackerDelegate)
 	{

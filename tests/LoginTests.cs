@@ -142,5 +142,9 @@ public class LoginTests : IDisposable
 		game.WaitFor(() => UserDataManager.LeftChargeTime.Value.StartsWith("4:"));
 		string[] shown = UserDataManager.LeftChargeTime.Value.Split(':');
 		Assert.InRange(int.Parse(shown[0]) * 60 + int.Parse(shown[1]), 298 - (int)(GameServer.Game.Now() - user.LastChargeTime), 301 - (int)(GameServer.Game.Now() - user.LastChargeTime));
+		// A charge of the client's own timer shows at once the time left after it.
+		UserDataManager.LastChargeTime.Value = SingletoneMonobehaviour<TimeManager>.Instance.Now().AddSeconds(-650);
+		game.WaitFor(() => UserDataManager.Stemina.Value == 9);
+		Assert.StartsWith("4:", UserDataManager.LeftChargeTime.Value);
 	}
 }
