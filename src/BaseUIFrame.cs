@@ -38,7 +38,8 @@ public class BaseUIFrame : BaseFrame {
 			tween_player.Play_Tween(TweenPlayer.direction.Forward);	// 여는 트윈			
 		}
 
-		// Skipped in the loading state; elsewhere the point popup check runs (it shows in the lobby middle).
+		// Skipped in the loading state; elsewhere the point popup check runs (it shows in the lobby
+		// middle).
 		if( GameSceneController.Instance != null && 
 			   GameSceneController.Instance.CurrentState != GAME_UI_STATE.prefab_ui_lobby_Loading ) {
 			Open_Achivement_Popup();

@@ -751,7 +751,8 @@ public class MonsterController : BaseUnit {
     }
 
     /// <summary>
-    /// Negative speeds, and types with no mapped clip, are ignored. Dying uses 0 and 1 to pause and resume the Dead clip.
+    /// Negative speeds, and types with no mapped clip, are ignored. Dying uses 0 and 1 to pause and
+    /// resume the Dead clip.
     /// </summary>
     private void SetAnimationSpeed(AnimationType iType, float iSpeed)
     {
