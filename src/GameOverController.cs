@@ -7,7 +7,7 @@ using GAME_PACKET_DATA;
 /// </summary>
 public class GameOverController : MonoBehaviour
 {
-	private	static float	mWaiteTime			= 2f;			// 터치 대기 시간
+	private	static float	mWaitTime			= 2f;			// 터치 대기 시간
 
 	private bool			mIsBoot;							// 부팅 완료 여부
 	private	bool			mActiveTouch;						// 터치 활성화
@@ -62,7 +62,7 @@ public class GameOverController : MonoBehaviour
 		}
 
 		this.mAnimationCounter += Time.deltaTime;
-		if (this.mAnimationCounter >= GameOverController.mWaiteTime)
+		if (this.mAnimationCounter >= GameOverController.mWaitTime)
 		{
 			this.mActiveTouch = true;
 		}

@@ -15,10 +15,10 @@ public class InGameMultiStageUi : MonoBehaviour
 
 
 
-	public void SetActive(bool isAvtive)
+	public void SetActive(bool isActive)
 	{
-		this.gameObject.SetActive(isAvtive);
-		if (!isAvtive)
+		this.gameObject.SetActive(isActive);
+		if (!isActive)
 		{
 			return;
 		}

@@ -203,9 +203,9 @@ public class InGameUi : BaseUIFrame
 	private void Awake()
 	{
 		this._memberSkillButtonPos.Clear();
-		foreach (var i in this._skillButtonControllers)
+		foreach (var button in this._skillButtonControllers)
 		{
-			this._memberSkillButtonPos.Add(i.GetButtonTransform());
+			this._memberSkillButtonPos.Add(button.GetButtonTransform());
 		}
 
 		this._partyMemberPos.Clear();

@@ -24,9 +24,9 @@ public class Item_Using_Item : BaseItemFrame
         Cost_Info = (TypeIdCount)item_data[0];
 
         Img_Thumbnail.sprite = Util.LoadTextureToSprite(Util.TypeIdCountToThumbnail(Cost_Info));
-        static_item_item tmpinfo = Singletone<DataTableManager>.Instance.useitem_table_DataTable.GetData(Cost_Info.Id);
+        static_item_item itemInfo = Singletone<DataTableManager>.Instance.useitem_table_DataTable.GetData(Cost_Info.Id);
 
-        string[] str_out = Util.UseItem_Desc_Locale(tmpinfo);
+        string[] str_out = Util.UseItem_Desc_Locale(itemInfo);
         int maxcount = Singletone<DataTableManager>.Instance.game_config_DataTable.GetData(CONFIG_TYPE.CONFIG_ITEM)["max_item_amount"].AsInt;
         // Counts at or above the configured cap show in red as "cap+", e.g. cap 999 shows "999+".
         Lb_Item_Count.text = (Cost_Info.Count >= maxcount) ?

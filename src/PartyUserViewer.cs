@@ -11,7 +11,7 @@ public class PartyUserViewer : MonoBehaviour
     [SerializeField]
     private GameObject _deadImage;
 
-    private bool _isLIve = true;
+    private bool _isLive = true;
 
     public void SetActive(bool isActive)
     {
@@ -20,15 +20,15 @@ public class PartyUserViewer : MonoBehaviour
 
     public bool IsLive
     {
-        get { return _isLIve; }
+        get { return _isLive; }
         set 
         { 
             // The dead overlay is optional. When it is present it stays in sync with IsLive.
-            _isLIve = value;
+            _isLive = value;
             
             if(_deadImage != null)
             {
-                _deadImage.SetActive(!_isLIve);
+                _deadImage.SetActive(!_isLive);
             }
         }
     }

@@ -10,17 +10,17 @@ public class RewardDialog : MonoBehaviour
     public GameObject[] StarList;
     public Text[] AchivementTextList;
 
-    public void Open(string[] iRewoedNames, bool[] iRewordFlgs, bool[] iNewClearRewordFlgs)
+    public void Open(string[] iRewardNames, bool[] iRewardFlags, bool[] iNewClearRewardFlags)
     {
         // All arrays are indexed by the names' length, so each must be at least that long.
-        for(int i = 0; i < iRewoedNames.Length; ++i)
+        for(int i = 0; i < iRewardNames.Length; ++i)
         {
-            if (iRewoedNames.Length <= i)
+            if (iRewardNames.Length <= i)
                 continue;
 
-            string rewordName = iRewoedNames[i];
-            AchivementTextList[i].text = rewordName;
-            StarList[i].SetActive(iRewordFlgs[i] == true || iNewClearRewordFlgs[i] == true);
+            string rewardName = iRewardNames[i];
+            AchivementTextList[i].text = rewardName;
+            StarList[i].SetActive(iRewardFlags[i] == true || iNewClearRewardFlags[i] == true);
         }
     }
 

@@ -33,12 +33,12 @@ public class SkillButtonController : Drag_Module
 
     [SerializeField]
     private int _index;
-    public float RemailChangeCoolTime { get { return _remailChangeTime; } }
+    public float RemainChangeCoolTime { get { return _remainChangeTime; } }
     private float _hpValue = 1.0f;
     /// <summary>
     /// Starts at 20, but Set resets it to 0, so a freshly assigned ball can be swapped at once.
     /// </summary>
-    private float _remailChangeTime = 20.0f;
+    private float _remainChangeTime = 20.0f;
     private float _hpEffectTime;
     private bool _isToggle;
     private float _skillValue;
@@ -52,7 +52,7 @@ public class SkillButtonController : Drag_Module
     }
     public void SetChangeCoolTime()
     {
-        _remailChangeTime = 20.0f;
+        _remainChangeTime = 20.0f;
     }
 
     public void Set(int ballId)
@@ -123,7 +123,7 @@ public class SkillButtonController : Drag_Module
         }
 
 
-        _remailChangeTime = 0;
+        _remainChangeTime = 0;
 
 
         _ballName = Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.ball_name_locale, ballId);
@@ -209,7 +209,7 @@ public class SkillButtonController : Drag_Module
         else if(InGameManager.Instance.DeltaTime > 0)
         {
             _hpEffectTime += Time.deltaTime;
-            _remailChangeTime -= Time.deltaTime;
+            _remainChangeTime -= Time.deltaTime;
             // Flips every 0.5 seconds. With HP at or below 25%, the gauge alpha then alternates
             // between 1 and 0.6.
             if(_hpEffectTime > 0.5f)
@@ -229,11 +229,11 @@ public class SkillButtonController : Drag_Module
             _hpGauge.color = new Color(_hpGauge.color.r, _hpGauge.color.g, _hpGauge.color.b, 1.0f);
         }
 
-        if(_remailChangeTime > 0)
+        if(_remainChangeTime > 0)
         {
             // value is the fraction of cooldown remaining. At 5 seconds left, value is 0.25, the
             // arrow sits at 270 degrees and the button fill is 0.75.
-            float value = _remailChangeTime / 20.0f;
+            float value = _remainChangeTime / 20.0f;
 
             if(_changeCoolTimeArrow != null)
             {
@@ -320,7 +320,7 @@ public class SkillButtonController : Drag_Module
 
         // A swap needs an upward drag of more than 100 screen pixels from the press point and an
         // expired cooldown. The cooldown restarts only if ChangeBall succeeds.
-        if(Pos.y - prevPos.y > 100 && _remailChangeTime <= 0)
+        if(Pos.y - prevPos.y > 100 && _remainChangeTime <= 0)
         {
             if(InGameManager.Instance.ChangeBall(_index))
             {
