@@ -117,13 +117,8 @@ public class Ball : BaseUnit
     {
         get 
         {
-            float originVelocityForce = _velocityForce;
-
             // 여기에 스킬 스탯 체크
-            originVelocityForce = (float)Skill.updateStat(StatType.SPEED, this, originVelocityForce);
-
-            return originVelocityForce;
-            
+            return (float)Skill.updateStat(StatType.SPEED, this, _velocityForce);
         }
         set
         {
@@ -135,9 +130,7 @@ public class Ball : BaseUnit
     {
         get
         {
-            Vector2 velocity    = _normalizedVelocity * velocityForce;
-
-            return velocity;
+            return _normalizedVelocity * velocityForce;
         }
         set
         {
@@ -380,7 +373,7 @@ public class Ball : BaseUnit
 
         // If the saved state was itself BallPause, the ball resumes in BallAction instead of
         // staying paused.
-        _state                  = (BallState)((_prevState == BallState.BallPause ) ? BallState.BallAction : _prevState);
+        _state                  = (_prevState == BallState.BallPause ) ? BallState.BallAction : _prevState;
 
         _prevState              = BallState.None;
 
@@ -452,10 +445,7 @@ public class Ball : BaseUnit
 
     public override int Heal(int heal)
     {
-        if (!(gameObject.activeSelf && gameObject.activeInHierarchy))
-        {
-        }
-        else
+        if (gameObject.activeSelf && gameObject.activeInHierarchy)
         {
             SingletoneMonobehaviour<EffectManager>.Instance.PushDamageNum(transform.position - transform.root.position, heal, false, true, true);
         }
@@ -488,7 +478,7 @@ public class Ball : BaseUnit
 
         if (collision.contacts.Length > 0)
         {
-            var b = collision.gameObject.GetComponent<BumperCollision>();
+            var bumper = collision.gameObject.GetComponent<BumperCollision>();
             if (IsActiveSpin)
             {
                 switch(BallSpin)
@@ -516,7 +506,7 @@ public class Ball : BaseUnit
                         {
                             // While drifting, touching a ground wall is ignored so the ball keeps
                             // following the drift path; any other contact ends the drift.
-                            if ((b != null) && (b.BumperType == enumBumperType.WallGround))
+                            if ((bumper != null) && (bumper.BumperType == enumBumperType.WallGround))
                             {
                                 return;
                             }
@@ -526,9 +516,9 @@ public class Ball : BaseUnit
                     }
                 }
             }
-            if (b != null)
+            if (bumper != null)
             {
-                switch (b.BumperType)
+                switch (bumper.BumperType)
                 {
                     case enumBumperType.WallOutside:
                     {
@@ -595,7 +585,7 @@ public class Ball : BaseUnit
                         {
                             InGameManager.Instance.AddFieldGuage(20);
                         }
-                        var gimmick = b as GimmickController;
+                        var gimmick = bumper as GimmickController;
                         if (gimmick != null)
                         {
                             if (gimmick.Element != null)
@@ -632,7 +622,6 @@ public class Ball : BaseUnit
             else
             {
                 var otherBall = collision.gameObject.GetComponent<Ball>();
-                var rb        = collision.rigidbody;
                 if (otherBall != null)
                 {
                     otherBall.AddVelocity(mRigidbody.velocity);
@@ -748,8 +737,7 @@ public class Ball : BaseUnit
         if (IsActiveSpin)
         {
             // An active spin raises attack by 20 percent, truncated; for example 57 becomes 68.
-            float newAttack = Attack * 1.2f;
-            Attack  = (int)newAttack;
+            Attack  = (int)(Attack * 1.2f);
         }
         
         SingletoneMonobehaviour<SoundManager>.Instance.PlaySound(SOUND_INDEX.se_monster_attack_ball_03);
@@ -858,18 +846,8 @@ public class Ball : BaseUnit
 
         if (isActiveSpin && (BallSpin == BallSpin.Drift))
         {
-            var dragMag = drag.magnitude;
-            var curveVelocityMin = SingletoneMonobehaviour<PhysicsManager>.Instance.CurveVelocity/2;
-            var stepCurveVelocity = (SingletoneMonobehaviour<PhysicsManager>.Instance.CurveVelocity - curveVelocityMin) / 3;
-
-            var curValue = curveVelocityMin;
-            // This loop result is never used; the drift curve comes straight from the drag below.
-            for (var i = 1; i < 4; i++)
-            {
-                curValue += stepCurveVelocity;
-            }
-
-            CurveVelocity = drag.normalized * dragMag;
+            // The drift curve comes straight from the drag.
+            CurveVelocity = drag.normalized * drag.magnitude;
 
             JJDebug.Log("Drag : " + drag.magnitude);
         }
@@ -961,7 +939,6 @@ public class Ball : BaseUnit
         // from the current shot.
         _hitHistory.Clear();
 
-        _ballController.BallPath.Stop();
         _ballController.BallPath.Stop();
         State = BallState.BallAction;
         mRigidbody.isKinematic  = false;
@@ -1329,8 +1306,6 @@ public class Ball : BaseUnit
             // The non-fixed damage branch casts the attacker to MonsterController, so only
             // monsters may deal non-fixed damage to a ball; any other attacker would throw here.
             var monster                  = (MonsterController)attacker;
-            var monsterMasterInfo        = Singletone<DataTableManager>.Instance.monster_master_DataTable.GetData(monster.MonsterId);
-            var damage                   = iTotalAttack * (monsterMasterInfo.monster_level * 0.05f);           
             float rnd                    = UnityEngine.Random.Range(100 - mDamageRandMin, 100 + mDamageRandMax);
             float finalAttack            = attacker.CurrentAttack * iAttackScale; // 스킬 공격력 최종 수정
             float Defense                = Defence; 
@@ -1338,11 +1313,11 @@ public class Ball : BaseUnit
             float realAttackTypeFunction = 1.0f;                        // 공격 타입에 대한 공식 특별한 경우가 아니면 원공식 그대로 사용
             float elementFightEffect     = GetElementFightEffect(elementFightResult);
 
-            int iCheck = attacker.IsCritical((BaseUnit)this);
+            int iCheck = attacker.IsCritical(this);
             if(iCheck > 0)
             {
                 isCritical = true;
-                realAttackTypeFunction = attacker.GetCriticalVolume((BaseUnit)this, iCheck);
+                realAttackTypeFunction = attacker.GetCriticalVolume(this, iCheck);
             }
             
             // Core damage formula: (attack + level term)^attackCorrection / (defence + userLevel *

@@ -295,8 +295,7 @@ public class BaseUnit : MonoBehaviour
     {
         get
         {
-            int currentAttack = (int)(Skill.updateStat(StatType.ATTACK, this, _attack, null));
-            return currentAttack;
+            return (int)(Skill.updateStat(StatType.ATTACK, this, _attack, null));
         }
         set { _attack = value; }
     }
@@ -304,8 +303,7 @@ public class BaseUnit : MonoBehaviour
     {
         get
         {
-            int currentDefense = (int)(Skill.updateStat(StatType.DEFFENCE, this, _defence, null));
-            return currentDefense;
+            return (int)(Skill.updateStat(StatType.DEFFENCE, this, _defence, null));
         }
         set { _defence = value; }
     }
@@ -316,9 +314,7 @@ public class BaseUnit : MonoBehaviour
     {
         get
         {
-            int luck = _luck;
-            luck = (int)(Skill.updateStat(StatType.LUCK, this, luck, null));
-            return luck;
+            return (int)(Skill.updateStat(StatType.LUCK, this, _luck, null));
         }
         set { _luck = value; }
     }
@@ -326,8 +322,7 @@ public class BaseUnit : MonoBehaviour
     {
         get
         {
-            int sp = (int)(Skill.updateStat(StatType.SKILL_POINT, this, mSp, null));
-            return sp;
+            return (int)(Skill.updateStat(StatType.SKILL_POINT, this, mSp, null));
         }
         set { mSp = value; }
     }
@@ -337,7 +332,7 @@ public class BaseUnit : MonoBehaviour
         get
         {
             bool bWeakness = false;
-            if ((UnitType)unitType == UnitType.BALL)
+            if (unitType == UnitType.BALL)
             {
                 bWeakness = (null != ((Ball)this).WeakPointTarget);
             }

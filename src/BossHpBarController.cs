@@ -62,24 +62,24 @@ public class BossHpBarController : MonoBehaviour
 		}
 
 		var offset = 0;
-		var gagueRange = this._hpPerGauge;
+		var gaugeRange = this._hpPerGauge;
 		// Slot i covers HP from i*share to (i+1)*share; slots below the current HP are full, the
 		// slot holding it is partial, and higher ones are hidden.
 		for (int i = 0; i < this._activeSlotCount; i++)
 		{
 			var img = this._bossHps[i];
 			img.gameObject.SetActive(this._currentHp > offset);
-			if (this._currentHp <= gagueRange)
+			if (this._currentHp <= gaugeRange)
 			{
 				var fillAmount = this._currentHp - offset;
-				img.fillAmount = (float)fillAmount / (float)this._hpPerGauge;
+				img.fillAmount = (float)fillAmount / this._hpPerGauge;
 			}
 			else
 			{
 				img.fillAmount = 1f;
 			}
 			offset += this._hpPerGauge;
-			gagueRange += this._hpPerGauge;
+			gaugeRange += this._hpPerGauge;
 		}
 	}
 }

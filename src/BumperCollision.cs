@@ -80,7 +80,7 @@ public class BumperCollision : MonoBehaviour
         if (collision == null || collision.contacts.Length == 0)
             return;
 
-        SingletoneMonobehaviour<EffectManager>.Instance.ActiveEffectByWorldPosition("prefab_bumper_hit", (Vector3)collision.contacts[0].point);
+        SingletoneMonobehaviour<EffectManager>.Instance.ActiveEffectByWorldPosition("prefab_bumper_hit", collision.contacts[0].point);
 
 		switch (BumperType)
 		{

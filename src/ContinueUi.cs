@@ -51,8 +51,7 @@ public class ContinueUi : BaseUIFrame
         SingletoneMonobehaviour<UIManager>.Instance.ClosePopUp(popupId);
         if((bool)value)
         {
-            // Scene state 8 is opened when the player accepts going to the shop.
-            SingletoneMonobehaviour<SceneControl>.Instance.SceneState(8);
+            SingletoneMonobehaviour<SceneControl>.Instance.SceneState(SceneControl.eSCENE.SHOP);
         }
     }
 

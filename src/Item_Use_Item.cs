@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// An item icon with its count; type 3 shows no count.
+/// An item icon with its count; coins show no count.
 /// </summary>
 public class Item_Use_Item : BaseItemFrame
 {
@@ -29,7 +29,7 @@ public class Item_Use_Item : BaseItemFrame
         thumbnail_path = Util.TypeIdCountToThumbnail(Cost_Info);
         Img_Thumbnail.sprite = Util.LoadTextureToSprite(thumbnail_path);
 
-        if (Cost_Info.Type != 3)
+        if (Cost_Info.Type != (int)COST_TYPE.COIN)
         {
             Lb_Count.text = string.Format("X{0}", Cost_Info.Count);
         }

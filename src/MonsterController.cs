@@ -169,7 +169,7 @@ public class MonsterController : BaseUnit {
             return;
 
         // The gauge clip is scrubbed by the fraction of HP lost, e.g. 300 of 1000 HP gives 0.7.
-        float hp = 1f - (float)Hp / (float)MaxHp;
+        float hp = 1f - (float)Hp / MaxHp;
         _hpGauge.Play("hp", 0, Mathf.Max(hp, 0));
     }
 
@@ -1081,7 +1081,7 @@ public class MonsterController : BaseUnit {
         // Fixed damage skips element, critical, sniping, the random roll and both clamps.
         if (iIsFixDamage)
         {
-            damageResult = (float)iTotalAttack;
+            damageResult = iTotalAttack;
         }
         else
         {
@@ -1092,11 +1092,11 @@ public class MonsterController : BaseUnit {
             int level = UserDataManager.Level.Value;
 
             // The attacker must be a Ball, otherwise this cast throws InvalidCastException.
-            Ball attackerball = (Ball)(System.Object)lAttacker;
+            Ball attackerball = (Ball)lAttacker;
 
             // The roll is a percentage around 100. For example, mDamageRandMin and mDamageRandMax
             // of 5 give a factor between 0.95 and 1.05.
-            float RandomNumber = UnityEngine.Random.Range(100 - (float)mDamageRandMin, 100 + (float)mDamageRandMax);
+            float RandomNumber = UnityEngine.Random.Range(100 - mDamageRandMin, 100 + mDamageRandMax);
 
             float attack = iTotalAttack;
             float def = Defence;

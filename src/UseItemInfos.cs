@@ -17,23 +17,23 @@ public class UseItemInfos
     {
         get
         {
-            int num = 0;
+            int count = 0;
             foreach (Dictionary<int, int> dictionary in this._dictionary.Values)
             {
-                num += dictionary.Count;
+                count += dictionary.Count;
             }
-            return num;
+            return count;
         }
     }
 
     public List<TypeIdCount> GetItemList()
     {
         List<TypeIdCount> list = new List<TypeIdCount>();
-        foreach (KeyValuePair<int, Dictionary<int, int>> pair in this._dictionary)
+        foreach (KeyValuePair<int, Dictionary<int, int>> typePair in this._dictionary)
         {
-            foreach (KeyValuePair<int, int> pair2 in pair.Value)
+            foreach (KeyValuePair<int, int> idPair in typePair.Value)
             {
-                list.Add(new TypeIdCount(pair.Key, pair2.Key, pair2.Value));
+                list.Add(new TypeIdCount(typePair.Key, idPair.Key, idPair.Value));
             }
         }
         return list;
@@ -50,8 +50,7 @@ public class UseItemInfos
     {
         for (int i = 0; i < useiteminfos.Count; i++)
         {
-            // All items from this list are filed under type 10.
-            Add(new TypeIdCount(10, useiteminfos[i].item_id, useiteminfos[i].amount));
+            Add(new TypeIdCount((int)COST_TYPE.USE_ITEM, useiteminfos[i].item_id, useiteminfos[i].amount));
         }
     }
 
