@@ -77,8 +77,8 @@ public class Achivement_Main : BaseUIFrame
 
     void getEndAchievementPage_CallBack(object[] obj)
     {
-        QPacket p = new QPacket("getDataAchievementPage", PACKET_TYPE.POST);
-        SingletoneMonobehaviour<TestServer>.Instance.Send(p, Achievement_CallBack);
+        QPacket packet = new QPacket("getDataAchievementPage", PACKET_TYPE.POST);
+        SingletoneMonobehaviour<TestServer>.Instance.Send(packet, Achievement_CallBack);
     }
 
     /// <summary>
@@ -103,30 +103,30 @@ public class Achivement_Main : BaseUIFrame
         }
         mIsInOnReward = true;
         static_achievement_master_item iAchivement = mTargetItem.GetAchivement();
-        QPacket _packet = new QPacket("getRewardAchievementPage", PACKET_TYPE.POST);
+        QPacket packet = new QPacket("getRewardAchievementPage", PACKET_TYPE.POST);
 
-        _packet.Params.Add("type", iAchivement.achievement_type.ToString());
-        _packet.Params.Add("id", iAchivement.achievement_id.ToString());
+        packet.Params.Add("type", iAchivement.achievement_type.ToString());
+        packet.Params.Add("id", iAchivement.achievement_id.ToString());
         // Type 3 is weekly and sends its week id; every other type sends "0".
         if (iAchivement.achievement_type == 3)
         {
-            _packet.Params.Add("week_id", mTargetItem.GetWeekID().ToString());
+            packet.Params.Add("week_id", mTargetItem.GetWeekID().ToString());
         }
         else
         {
-            _packet.Params.Add("week_id", "0");
+            packet.Params.Add("week_id", "0");
         }
 
-        SingletoneMonobehaviour<TestServer>.Instance.Send(_packet, GetReward_CallBack);
+        SingletoneMonobehaviour<TestServer>.Instance.Send(packet, GetReward_CallBack);
     }
 
     void GetReward_CallBack(object[] obj)
     {
-        getRewardAchievementPage get = obj[0] as getRewardAchievementPage;
+        getRewardAchievementPage rewardPage = obj[0] as getRewardAchievementPage;
 
-        for (int i = 0; i < get.reward_list.Count; i++)
+        for (int i = 0; i < rewardPage.reward_list.Count; i++)
         {
-            Singletone<UserDataManager>.Instance.Get_Reward(get.reward_list[i]);
+            Singletone<UserDataManager>.Instance.Get_Reward(rewardPage.reward_list[i]);
         }
         // The item is told the claim is done before the list is requested again, which rebuilds
         // it.
@@ -203,27 +203,27 @@ public class Achivement_Main : BaseUIFrame
     void Set_Base_Achievement()
     {
         //// 일단 가져오고
-        List<static_achievement_master_item> iA = Singletone<DataTableManager>.Instance.achivement_master_DataTable.GetAchievements(Achievement_Play_Type.BASE, Achievement_Type.BASE);
+        List<static_achievement_master_item> achievements = Singletone<DataTableManager>.Instance.achivement_master_DataTable.GetAchievements(Achievement_Play_Type.BASE, Achievement_Type.BASE);
 
         // 딕셔너리로 다시 새로 만들고
         Dictionary<int, List<static_achievement_master_item>> Achivement_Dic = new Dictionary<int, List<static_achievement_master_item>>();
 
         // 업적만 가져오기
-        for (int i = 0; i < iA.Count; i++)
+        for (int i = 0; i < achievements.Count; i++)
         {
             // 업적1번이면
-            if (iA[i].pre_clear[0] == 0)
+            if (achievements[i].pre_clear[0] == 0)
             {
                 // An entry whose chain has not been started yet is not a key, so the Add below it
                 // throws.
-                if (!Achivement_Dic.ContainsKey(iA[i].achievement_list_id))
+                if (!Achivement_Dic.ContainsKey(achievements[i].achievement_list_id))
                 {
-                    Achivement_Dic.Add(iA[i].achievement_list_id, new List<static_achievement_master_item>());
+                    Achivement_Dic.Add(achievements[i].achievement_list_id, new List<static_achievement_master_item>());
                 }
             }
 
             // 리스트에 섞어준다
-            Achivement_Dic[iA[i].achievement_list_id].Add(iA[i]);
+            Achivement_Dic[achievements[i].achievement_list_id].Add(achievements[i]);
         }
         // 이제 넣어줍니다
         foreach (KeyValuePair<int, List<static_achievement_master_item>> kvp in Achivement_Dic)

@@ -197,7 +197,7 @@ public class Pnl_ProfileBG : BaseUIFrame
 	{
 		_userNameFieldLabel.text = name;
 	}
-	void OnChangLevel(int level)
+	void OnChangeLevel(int level)
 	{
 		if (_level_Label != null)
 		{
@@ -218,7 +218,7 @@ public class Pnl_ProfileBG : BaseUIFrame
 		UserDataManager.GiftGoldenBall.OnChangeEvent += OnChangeGoldenBall;
 		UserDataManager.Exp.OnChangeEvent += OnChangeExp;
 		UserDataManager.Name.OnChangeEvent += OnChangeName;
-		UserDataManager.Level.OnChangeEvent += OnChangLevel;
+		UserDataManager.Level.OnChangeEvent += OnChangeLevel;
 
 		// Refresh runs after subscribing so the handlers fill the labels with current values.
 		Singletone<UserDataManager>.Instance.Refresh();
@@ -237,15 +237,15 @@ public class Pnl_ProfileBG : BaseUIFrame
 		UserDataManager.GiftGoldenBall.OnChangeEvent -= OnChangeGoldenBall;
 		UserDataManager.Exp.OnChangeEvent -= OnChangeExp;
 		UserDataManager.Name.OnChangeEvent -= OnChangeName;
-		UserDataManager.Level.OnChangeEvent -= OnChangLevel;
+		UserDataManager.Level.OnChangeEvent -= OnChangeLevel;
 	}
 
 	public void Refresh_NewCount()
 	{
 		// The menu badge counts both regular and weekly achievements.
-		int _achivenment_newcount = Singletone<UserDataManager>.Instance.Get_NewCount(NEWCOUNT_TYPE.ACHIEVEMENT);
-		_achivenment_newcount += Singletone<UserDataManager>.Instance.Get_NewCount(NEWCOUNT_TYPE.WEEKACHIEVEMENT);
+		int achievementNewCount = Singletone<UserDataManager>.Instance.Get_NewCount(NEWCOUNT_TYPE.ACHIEVEMENT);
+		achievementNewCount += Singletone<UserDataManager>.Instance.Get_NewCount(NEWCOUNT_TYPE.WEEKACHIEVEMENT);
 
-		Util.Set_NewCount(menu_newcount, _achivenment_newcount);
+		Util.Set_NewCount(menu_newcount, achievementNewCount);
 	}
 }

@@ -11,7 +11,7 @@ public class Popup_Notice : BaseTextPopUpFrame
 	[SerializeField]
 	Transform Grid_parent;
 
-	informationData infomatioin = null;
+	informationData information = null;
 	List<banner> banner_list = new List<banner>();
 	List<GameObject> Item_List = new List<GameObject>();
 	int current_banner_idx = 0;
@@ -53,18 +53,18 @@ public class Popup_Notice : BaseTextPopUpFrame
 	public override void Open(int popupId, object[] param, Action<int, object> onselectEvent)
 	{
 		base.Open(popupId, param, onselectEvent);
-        infomatioin = param[0] as informationData;        
+        information = param[0] as informationData;        
 		// Entries are sorted by createAt ascending and then reversed, so the list shows the newest
 		// first.
-		infomatioin.entry.Sort(delegate(entry x, entry y)
+		information.entry.Sort(delegate(entry x, entry y)
 		{
             return x.createAt.CompareTo(y.createAt);
 		});
-		infomatioin.entry.Reverse();
-		for (int i = 0; i < infomatioin.entry.Count; ++i)
+		information.entry.Reverse();
+		for (int i = 0; i < information.entry.Count; ++i)
 		{
-			Item_Notice item_ = Item_Notice.Create_Item(infomatioin.entry[i], Grid_parent, Vector3.zero, Vector3.one);
-			Item_List.Add(item_.gameObject);
+			Item_Notice item = Item_Notice.Create_Item(information.entry[i], Grid_parent, Vector3.zero, Vector3.one);
+			Item_List.Add(item.gameObject);
 		}
             
         // Started by name so that it can be stopped by name.

@@ -54,17 +54,17 @@ internal static class Shop_DisChargeData
     /// </summary>
     private static void InitDataList()
     {
-        int num = 1;
+        int id = 1;
         for (int i = 0; i < Shop_DisChargeData.aGachaIDList.Length; i++)
         {
-            static_gacha_group_item static_gacha_group_item = new static_gacha_group_item();
-            static_gacha_group_item.id = num;
-            static_gacha_group_item.gacha_id = Shop_DisChargeData.aGachaIDList[i];
-            static_gacha_group_item.rate = Shop_DisChargeData.aRateList[i];
-            static_gacha_group_item.content_id = Shop_DisChargeData.aContentIDList[i];
-            static_gacha_group_item.type = "ball";
-            Shop_DisChargeData.mGroupDataList.Add(static_gacha_group_item);
-            num++;
+            static_gacha_group_item row = new static_gacha_group_item();
+            row.id = id;
+            row.gacha_id = Shop_DisChargeData.aGachaIDList[i];
+            row.rate = Shop_DisChargeData.aRateList[i];
+            row.content_id = Shop_DisChargeData.aContentIDList[i];
+            row.type = "ball";
+            Shop_DisChargeData.mGroupDataList.Add(row);
+            id++;
         }
     }
 }

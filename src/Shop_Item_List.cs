@@ -13,7 +13,7 @@ public class Shop_Item_List : Shop_Base
 	private Transform list_parent;
 	
 	
-	private int Select_GachaID;
+	private int Select_ItemID;
 	#endregion
 	
 	#region FirstBannerData
@@ -50,18 +50,18 @@ public class Shop_Item_List : Shop_Base
 	public void Btn_BuyEvent(BaseItemFrame item_obj)
 	{
 		SingletoneMonobehaviour<SoundManager>.Instance.PlaySound( SOUND_INDEX.se_icon_common_touch );
-		Select_GachaID = System.Convert.ToInt32(((Item_Shop_Item)item_obj).Get_ID());
+		Select_ItemID = System.Convert.ToInt32(((Item_Shop_Item)item_obj).Get_ID());
 		
-		static_shop_item_item item_data  = Singletone<DataTableManager>.Instance.shop_item_DataTable.GetData(Select_GachaID);
+		static_shop_item_item item_data  = Singletone<DataTableManager>.Instance.shop_item_DataTable.GetData(Select_ItemID);
 		
-		// Only the first buy entry is checked: 3 is coins, 1 is orbs, and any other type ends the
+		// Only the first buy entry is checked: coins or orbs, and any other type ends the
 		// purchase with no popup.
-		if(item_data.buy_type[0] == 3)
+		if(item_data.buy_type[0] == (int)COST_TYPE.COIN)
 		{
 			// coin
 			if(!Util.Cost_Check(COST_TYPE.COIN, item_data.buy_count[0])) return;
 		}
-		else if(item_data.buy_type[0] == 1)
+		else if(item_data.buy_type[0] == (int)COST_TYPE.GOLDEN_BALL)
 		{
 			//golden ball
 			if(!Util.Cost_Check(COST_TYPE.GOLDEN_BALL, item_data.buy_count[0])) return;
@@ -88,7 +88,7 @@ public class Shop_Item_List : Shop_Base
 		
 		
 		QPacket Packet = new QPacket("buyStorePage", PACKET_TYPE.POST);
-		Packet.Params.Add("buy_item_id", Select_GachaID.ToString());
+		Packet.Params.Add("buy_item_id", Select_ItemID.ToString());
 		
 		SingletoneMonobehaviour<TestServer>.Instance.Send(Packet,
 		                                                  (obj2) =>	Buy_Shopitem(obj2));
