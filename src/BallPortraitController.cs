@@ -61,7 +61,7 @@ public class BallPortraitController : Selectable, IBeginDragHandler, IDragHandle
         // hidden.
         for(int i = 0; i < 3; ++i)
         {
-            _portraits[i].gameObject.SetActive(i < monsterIndexes.Count ? true : false);
+            _portraits[i].gameObject.SetActive(i < monsterIndexes.Count);
         }
 
         if(monsterIndexes.Count == 0)
@@ -122,8 +122,8 @@ public class BallPortraitController : Selectable, IBeginDragHandler, IDragHandle
         }
         // Portraits are spaced evenly, and the snap window is half the spacing. With 3 balls that
         // is 120 degrees apart and a ±60 degree window.
-        float tempAngle = 360f / _ballInfos.Count;
-        _angleRange = tempAngle / 2;
+        float angleStep = 360f / _ballInfos.Count;
+        _angleRange = angleStep / 2;
         float rot = 0;
         // Every image gets an angle, including hidden ones, so _originalRot may hold more entries
         // than _ballInfos.
@@ -132,7 +132,7 @@ public class BallPortraitController : Selectable, IBeginDragHandler, IDragHandle
             _originalRot.Add(rot);
             // Each portrait sits 500 units from the root's centre, rotated by -rot around Y.
             image.transform.localPosition = Quaternion.Euler(0, -rot, 0) * new Vector3(0, 0, -500f);
-            rot += tempAngle;
+            rot += angleStep;
         }
 
         _portraitRoot.transform.localEulerAngles = Vector3.zero;
@@ -243,8 +243,8 @@ public class BallPortraitController : Selectable, IBeginDragHandler, IDragHandle
         Vector2 ancPos = trm.sizeDelta;
         // Height is derived from the width margin, scaled to a 720-wide reference and then by the
         // screen's aspect relative to 9:16.
-        ancPos.y = (Screen.width - ancPos.x) * (720f / (float)Screen.width);
-        ancPos.y = ancPos.y * ((float)Screen.width / (float)Screen.height / (9f / 16f));
+        ancPos.y = (Screen.width - ancPos.x) * (720f / Screen.width);
+        ancPos.y = ancPos.y * ((float)Screen.width / Screen.height / (9f / 16f));
         trm.sizeDelta = ancPos;
     }
 

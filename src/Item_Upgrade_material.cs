@@ -47,7 +47,6 @@ public class Item_Upgrade_material : BaseItemFrame
         OpenLevel = (int)item_data[4];
 
         Is_Active_Effect(((int)item_data[3] == 1));
-        Lb_Material_info.text = material_index.ToString();
         Lb_Material_info.text = Get_Material_String();
 
         Click_Event = Default_ClickEvent;
@@ -124,7 +123,7 @@ public class Item_Upgrade_material : BaseItemFrame
                     break;
                 case MATERIAL_UPGRADE_INDEX.ACTIVE_SKILL:
                     // Skill values are stored in thousandths: 1500 shows as 1.5.
-                    float upfloat = (float)material_upInfo.upgrade_value[i] / 1000.0f;
+                    float upfloat = material_upInfo.upgrade_value[i] / 1000.0f;
                     str_out = string.Format("{0} {1}", Util.Dial_Locale(LOCALE_INDEX.skill_upgrade), upfloat);
                     if (result)
                     {

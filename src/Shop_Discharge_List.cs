@@ -36,9 +36,9 @@ public class Shop_Discharge_List : BasePopUpFrame
     public void Discharge(int iGachaId)
     {
         SingletoneMonobehaviour<SoundManager>.Instance.PlaySound(SOUND_INDEX.se_icon_common_touch);
-        QPacket g = new QPacket("getGachaInfoList", PACKET_TYPE.POST);
-        g.Params.Add("get_id", iGachaId.ToString());
-        SingletoneMonobehaviour<TestServer>.Instance.Send(g, Discharge_CallBack, false);
+        QPacket packet = new QPacket("getGachaInfoList", PACKET_TYPE.POST);
+        packet.Params.Add("get_id", iGachaId.ToString());
+        SingletoneMonobehaviour<TestServer>.Instance.Send(packet, Discharge_CallBack, false);
     }
 
     private void Discharge_CallBack(object[] iObject)
@@ -63,8 +63,7 @@ public class Shop_Discharge_List : BasePopUpFrame
             static_ball_item data = Singletone<DataTableManager>.Instance.ball_master_DataTable.GetData(current.content_id);
             // The server already sends each row's percentage, so no rate is worked out here.
             float rate = current.percentage;
-            Item_Shop_Discharge item_Shop_Discharge2 = null;
-            item_Shop_Discharge2 = Item_Shop_Discharge.Create_Item(data, rate, this.list_parent, Vector3.zero, Vector3.one);
+            Item_Shop_Discharge.Create_Item(data, rate, this.list_parent, Vector3.zero, Vector3.one);
         }
         string text = Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.ui_locale, LOCALE_DISCHARGE_RATE_LABEL);
         float legend = gachaRarityRate.legend;
@@ -80,15 +79,15 @@ public class Shop_Discharge_List : BasePopUpFrame
     {
         Dictionary<int, int[]> dictionary = new Dictionary<int, int[]>();
         static_gacha_item data = Singletone<DataTableManager>.Instance.get_gacha_DataTable.GetData(iGachaId);
-        int[] array = new int[]
+        int[] tierTotals = new int[]
         {
             0,0,0,0,0
         };
-        int[] array2 = new int[]
+        int[] tierGroupIds = new int[]
         {
              data.common_gid,data.uncommon_gid,data.rare_gid,data.legend_gid,data.ultimate_gid
         };
-        int[] array3 = new int[]
+        int[] tierWeights = new int[]
         {
             data.common,data.uncommon,data.rare,data.legend,data.ultimate_legend
         };
@@ -96,42 +95,42 @@ public class Shop_Discharge_List : BasePopUpFrame
         for (int i = 0; i < groupData.Count; i++)
         {
             int[] value = new int[2];
-            if (groupData[i].gacha_id == array2[0])
+            if (groupData[i].gacha_id == tierGroupIds[0])
             {
                 value[0] = 0;
-                value[1] = array3[0] * groupData[i].rate;
+                value[1] = tierWeights[0] * groupData[i].rate;
                 // A content id seen twice in the matched groups makes Dictionary.Add throw. The
                 // table holds repeated ids, such as 7504 in group 3.
                 dictionary.Add(groupData[i].content_id, value);
-                array[0] += groupData[i].rate;
+                tierTotals[0] += groupData[i].rate;
             }
-            if (groupData[i].gacha_id == array2[1])
+            if (groupData[i].gacha_id == tierGroupIds[1])
             {
                 value[0] = 1;
-                value[1] = array3[1] * groupData[i].rate;
+                value[1] = tierWeights[1] * groupData[i].rate;
                 dictionary.Add(groupData[i].content_id, value);
-                array[1] += groupData[i].rate;
+                tierTotals[1] += groupData[i].rate;
             }
-            if (groupData[i].gacha_id == array2[2])
+            if (groupData[i].gacha_id == tierGroupIds[2])
             {
                 value[0] = 2;
-                value[1] = array3[2] * groupData[i].rate;
+                value[1] = tierWeights[2] * groupData[i].rate;
                 dictionary.Add(groupData[i].content_id, value);
-                array[2] += groupData[i].rate;
+                tierTotals[2] += groupData[i].rate;
             }
-            if (groupData[i].gacha_id == array2[3])
+            if (groupData[i].gacha_id == tierGroupIds[3])
             {
                 value[0] = 3;
-                value[1] = array3[3] * groupData[i].rate;
+                value[1] = tierWeights[3] * groupData[i].rate;
                 dictionary.Add(groupData[i].content_id, value);
-                array[3] += groupData[i].rate;
+                tierTotals[3] += groupData[i].rate;
             }
-            if (groupData[i].gacha_id == array2[4])
+            if (groupData[i].gacha_id == tierGroupIds[4])
             {
                 value[0] = 4;
-                value[1] = array3[4] * groupData[i].rate;
+                value[1] = tierWeights[4] * groupData[i].rate;
                 dictionary.Add(groupData[i].content_id, value);
-                array[4] += groupData[i].rate;
+                tierTotals[4] += groupData[i].rate;
             }
         }
         // Lists tiers from ultimate down to common. A tier with no rows would divide by zero here
@@ -142,22 +141,21 @@ public class Shop_Discharge_List : BasePopUpFrame
             {
                 if (dictionary[current][0] == j)
                 {
-                    static_ball_item data2 = Singletone<DataTableManager>.Instance.ball_master_DataTable.GetData(current);
-                    int rate = dictionary[current][1] / array[j];
-                    Item_Shop_Discharge item_Shop_Discharge = null;
-                    item_Shop_Discharge = Item_Shop_Discharge.Create_Item(data2, rate, this.list_parent, Vector3.zero, Vector3.one);
+                    static_ball_item ballData = Singletone<DataTableManager>.Instance.ball_master_DataTable.GetData(current);
+                    int rate = dictionary[current][1] / tierTotals[j];
+                    Item_Shop_Discharge.Create_Item(ballData, rate, this.list_parent, Vector3.zero, Vector3.one);
                 }
             }
         }
         string text = Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.ui_locale, LOCALE_DISCHARGE_RATE_LABEL);
         // The legend weight is scaled by 0.001 for display. For example, 50 shows as 0.05.
-        float num2 = 0.001f * data.legend;
+        float legendRate = 0.001f * data.legend;
         // Falls back to a built-in format when the locale key has no text.
         if (text == string.Empty)
         {
             text = "SUPPER RARE {0}%";
         }
-        this.SupperRare_Rate.text = string.Format(text, num2);
+        this.SupperRare_Rate.text = string.Format(text, legendRate);
     }
 
     public override void Open(int popupId, object[] param, System.Action<int, object> onselectEvent)

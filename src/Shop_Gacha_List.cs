@@ -37,23 +37,23 @@ public class Shop_Gacha_List : Shop_Base
 		initialize = true;
 		//열린 가챠를 만든다.
 		List<static_gacha_item> Gachas = Singletone<DataTableManager>.Instance.get_gacha_DataTable.List;
-		// Groups table rows into entries: a row with get_count 1 opens a new group under key ddd,
+		// Groups table rows into entries: a row with get_count 1 opens a new group under the current key,
 		// and the next row with get_count 11 joins it and advances the key. Table order must
 		// therefore be 1 then 11 for each pair; an 11 without a preceding 1 throws on the missing
 		// key.
 		Dictionary<int, List<int>> OpenList = new Dictionary<int, List<int>>();
-		int ddd =0;
+		int groupIndex =0;
 		foreach(static_gacha_item data in Gachas)
 		{
 			if(data.get_count == 1)
 			{
-				OpenList.Add(ddd, new List<int>());
-				OpenList[ddd].Add(data.get_id);
+				OpenList.Add(groupIndex, new List<int>());
+				OpenList[groupIndex].Add(data.get_id);
 			}
 			if(data.get_count == 11)
 			{
-				OpenList[ddd].Add(data.get_id);
-				ddd++;
+				OpenList[groupIndex].Add(data.get_id);
+				groupIndex++;
 			}
 		}
 		
@@ -113,17 +113,17 @@ public class Shop_Gacha_List : Shop_Base
 		
 		static_gacha_item Gacha = Singletone<DataTableManager>.Instance.get_gacha_DataTable.GetData(Select_GachaID);
 
-		// For cost_type 9 the inventory check uses get_count, so a draw of 11 needs room for 11
+		// For an equip draw the inventory check uses get_count, so a draw of 11 needs room for 11
 		// results before the popup opens.
-		if(Gacha.cost_type == 9)
+		if(Gacha.cost_type == (int)COST_TYPE.EQUIP)
 		{
 			if(!Util.Check_Inven(Gacha.get_count)) return;
 		}
 		
 		string msg;
-		// price_type 1 uses the orb wording; every other price type falls back to the coin
+		// An orb price uses the orb wording; every other price type falls back to the coin
 		// wording.
-		if(Gacha.price_type == 1)
+		if(Gacha.price_type == (int)COST_TYPE.GOLDEN_BALL)
 			msg = string.Format(Util.Dial_Locale(LOCALE_INDEX.buy_golden_gacha_msg),Gacha.buy_price, Gacha.get_count);
 		else
 			msg = string.Format(Util.Dial_Locale(LOCALE_INDEX.buy_coin_gacha_msg), Gacha.buy_price, Gacha.get_count);
@@ -143,8 +143,8 @@ public class Shop_Gacha_List : Shop_Base
         SingletoneMonobehaviour<InputManager>.Instance.SetEnableBackButton(false);
 		
 		static_gacha_item Gacha = Singletone<DataTableManager>.Instance.get_gacha_DataTable.GetData(Select_GachaID);
-		// price_type 1 is charged in orbs, any other value in coins.
-		if(!Util.Cost_Check(Gacha.price_type == 1? COST_TYPE.GOLDEN_BALL: COST_TYPE.COIN ,Gacha.buy_price))
+		// An orb price is charged in orbs, any other value in coins.
+		if(!Util.Cost_Check(Gacha.price_type == (int)COST_TYPE.GOLDEN_BALL? COST_TYPE.GOLDEN_BALL: COST_TYPE.COIN ,Gacha.buy_price))
 		{
 			SingletoneMonobehaviour<InputManager>.Instance.SetEnableBackButton(true);
 			return;
@@ -190,38 +190,38 @@ public class Shop_Gacha_List : Shop_Base
 		
 		string hero_video = string.Empty;
 		string result_video = string.Empty;
-		if(Gacha.price_type == 1 || Gacha.price_type == 3)//1,3
+		if(Gacha.price_type == (int)COST_TYPE.GOLDEN_BALL || Gacha.price_type == (int)COST_TYPE.COIN)
 		{
-			if(Gacha.cost_type == 8)//몬스터
+			if(Gacha.cost_type == (int)COST_TYPE.BALL)//몬스터
 			{
 				if(Gacha.get_count == 1)
 					hero_video = "ball_gacha_start_1.mp4";
 				else
 					hero_video = "ball_gacha_start_11.mp4";
 				
-				// Tracks the highest rarity among monster (8) and equip (9) rewards to pick the
+				// Tracks the highest rarity among ball and equip rewards to pick the
 				// reveal movie: at most 2 gives 01, 3 gives 02, 4 gives 03, and 5 or more gives
 				// 04.
-				int count = 0;
+				int maxRarity = 0;
 				for(int ii = 0; ii < rewardList.Count; ii++)
 				{
 					int rare = 0;
-					if(rewardList[ii].base_type == 8)
+					if(rewardList[ii].base_type == (int)IMG_BASE_TYPE.BALL)
 					{
 						rare = Singletone<DataTableManager>.Instance.ball_master_DataTable.GetData(rewardList[ii].base_id).rarity_id;
-						count = rare >= count ? rare : count; 
+						maxRarity = rare >= maxRarity ? rare : maxRarity; 
 					}
-					else if(rewardList[ii].base_type == 9)
+					else if(rewardList[ii].base_type == (int)IMG_BASE_TYPE.EQUIP)
 					{
 						rare = Singletone<DataTableManager>.Instance.equip_master_DataTable.GetData(rewardList[ii].base_id).rarity_id;
-						count = rare >= count ? rare : count; 
+						maxRarity = rare >= maxRarity ? rare : maxRarity; 
 					}
 				}
-				if(count <= 2)
+				if(maxRarity <= 2)
 					result_video = "ball_gacha_01.mp4";
-				else if(count == 3)
+				else if(maxRarity == 3)
 					result_video = "ball_gacha_02.mp4";
-				else if(count == 4)
+				else if(maxRarity == 4)
 					result_video = "ball_gacha_03.mp4";
 				else
 					result_video = "ball_gacha_04.mp4";

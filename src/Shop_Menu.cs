@@ -125,13 +125,13 @@ public class Shop_Menu : BaseUIFrame
 	public void Btn_Menu(int index)
 	{
 		SingletoneMonobehaviour<SoundManager>.Instance.PlaySound( SOUND_INDEX.se_icon_common_touch );
-		Shop_Base[(int)(index)].Create_List();
+		Shop_Base[index].Create_List();
 		// Assumes Scroll_Parent and Shop_Button are the same length; the current tab's button is
 		// disabled.
 		for(int i = 0; i < Scroll_Parent.Length; i++)
 		{
 			Scroll_Parent[i].gameObject.SetActive(i == index);
-			Shop_Button[i].interactable = i == index ? false : true;
+			Shop_Button[i].interactable = i != index;
 		}
 		
 		UserDataManager.Shop_Index = index;

@@ -74,7 +74,6 @@ public class UI_GachaResultPanel : MonoBehaviour {
 		}
 
 		mLightEffect.SetActive( false );
-		mLightEffect.SetActive( false );
 
 		
 		// Falls back to the user's draw info when no shared list exists; the first entry is always
@@ -89,7 +88,6 @@ public class UI_GachaResultPanel : MonoBehaviour {
 
 		// Material rewards keep rarity 0, so they use the placeholder entry of both file tables.
 		mRarity = 0;
-		uint GachaID = (uint)mReward.key;
 
 		switch (mReward.base_type)
 		{
@@ -111,12 +109,12 @@ public class UI_GachaResultPanel : MonoBehaviour {
 
 		fileName = RarityIconFileName[mRarity];
 		// The image path is used as a format string with the file name filling its slot.
-		fileName = string.Format(string.Format(Util.Get_ImgPath(IMG_PATH_TYPE.IMG_FONT), fileName));
+		fileName = string.Format(Util.Get_ImgPath(IMG_PATH_TYPE.IMG_FONT), fileName);
 		mRarityIcon.GetComponent<Image>().sprite = Util.LoadTextureToSprite(fileName);
 		mRarityIcon.GetComponent<Image>().SetNativeSize();
 
 		fileName = RarityOrihalconFileName[mRarity];
-		fileName = string.Format(string.Format(Util.Get_ImgPath(IMG_PATH_TYPE.MATERIAL), fileName));
+		fileName = string.Format(Util.Get_ImgPath(IMG_PATH_TYPE.MATERIAL), fileName);
 		// The material sprite is replaced only when the load succeeds; otherwise the scene's own
 		// sprite stays.
 		if (Util.LoadTextureToSprite(fileName) != null)
