@@ -54,10 +54,10 @@ public class Explore_List : BaseUIFrame
     
     void Create_Explore_List(object[] obj)
     {
-        requestAdventureList resresquest = obj[0] as requestAdventureList;
-        for (int i = 0; i < resresquest.adventure_list.Count; ++i)
+        requestAdventureList adventureList = obj[0] as requestAdventureList;
+        for (int i = 0; i < adventureList.adventure_list.Count; ++i)
         {
-            Item_ExploreList.Create_Item(resresquest.adventure_list[i], ExploreList_Parent, Vector3.zero, Vector3.one);
+            Item_ExploreList.Create_Item(adventureList.adventure_list[i], ExploreList_Parent, Vector3.zero, Vector3.one);
         }
     }
 }

@@ -34,7 +34,7 @@ public class ScrollViewHelper : MonoBehaviour
 	{
 		//정렬 및 높이계산
 		var maxwidth = 0f;
-		var maxheight = 0f;
+		var totalHeight = 0f;
 		foreach( var item in _items )
 		{
 			// activeInHierarchy is also false when an ancestor is inactive. Laying out while
@@ -44,9 +44,9 @@ public class ScrollViewHelper : MonoBehaviour
 
 			if( item.GetItemWidthWithSubItems() > maxwidth )
 				maxwidth = item.GetItemWidthWithSubItems();
-			maxheight += item.GetItemHeightWithSubItems() * 1.75f;
+			totalHeight += item.GetItemHeightWithSubItems() * 1.75f;
 		}
-		_content.sizeDelta = new Vector2( maxwidth, maxheight );
+		_content.sizeDelta = new Vector2( maxwidth, totalHeight );
 
 		var xPos = maxwidth / 2;
 		var yPos = 5f;
@@ -55,12 +55,12 @@ public class ScrollViewHelper : MonoBehaviour
 			if( !item.gameObject.activeInHierarchy )
 				continue;
 
-			var halfSize = item.RectTransform.sizeDelta.y / 1f;
-			yPos -= halfSize;
+			var itemHeight = item.RectTransform.sizeDelta.y;
+			yPos -= itemHeight;
 			item.RectTransform.localPosition = new Vector3( xPos, yPos, item.RectTransform.localPosition.z );
 			// Example: sizeDelta.y 40 and height 40, starting at 5, places the item at -35, and
 			// the next one starts from -65.
-			yPos -= item.GetItemHeightWithSubItems() - halfSize * 0.25f;
+			yPos -= item.GetItemHeightWithSubItems() - itemHeight * 0.25f;
 		}
 	}
 
