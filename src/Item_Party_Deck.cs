@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -43,10 +42,5 @@ public class Item_Party_Deck : MonoBehaviour
 	public bool Check_Regist_Deck()
 	{
 		return _uids[0] != 0;
-	}
-
-	public List<ulong> Get_Regist_Uids()
-	{
-		return new List<ulong>(_uids);
 	}
 }

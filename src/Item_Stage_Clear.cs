@@ -181,8 +181,8 @@ public class Item_Stage_Clear : BaseItemFrame
         {
             if (reward_count != null)
             {
-                // Reward types 8 and 9 never show a count.
-                reward_count.gameObject.SetActive((rewardinfo.type != 9 && rewardinfo.type != 8));
+                // Ball and equipment rewards never show a count.
+                reward_count.gameObject.SetActive((rewardinfo.type != GameCommon.REWARD_TYPE_EQUIP_ID && rewardinfo.type != GameCommon.REWARD_TYPE_BALL_ID));
             }
         }
         if (frame_img != null && rarity >= 0)
@@ -193,9 +193,9 @@ public class Item_Stage_Clear : BaseItemFrame
 
         reward_img.sprite = Util.LoadTextureToSprite(reward_img_path);
 
-        // A base item that turned into type 6 is drawn greyed out with the orihalcon badge for its
-        // base rarity.
-        if (rewardinfo.base_type != 6 && rewardinfo.type == 6 && rarity >= 0)
+        // A base item that turned into a material is drawn greyed out with the orihalcon badge for
+        // its base rarity.
+        if (rewardinfo.base_type != (int)COST_TYPE.MATERIAL && rewardinfo.type == (int)COST_TYPE.MATERIAL && rarity >= 0)
         {
             reward_img.color = Color.gray;
             frame_img.color = Color.gray;
@@ -309,17 +309,16 @@ public class Item_Stage_Clear : BaseItemFrame
 
         // Sound tiers: rarity 3 and up is high, 2 is middle, and everything else, including -1, is
         // low.
-        SOUND_INDEX idx = (SOUND_INDEX)((rarity >= 3) ?
-              (int)SOUND_INDEX.se_common_gacha_crystal_high : (rarity == 2) ?
-              (int)SOUND_INDEX.se_common_gacha_crystal_middle : (int)SOUND_INDEX.se_common_gacha_crystal_low);
+        SOUND_INDEX idx = (rarity >= 3) ?
+              SOUND_INDEX.se_common_gacha_crystal_high : (rarity == 2) ?
+              SOUND_INDEX.se_common_gacha_crystal_middle : SOUND_INDEX.se_common_gacha_crystal_low;
 
         SingletoneMonobehaviour<SoundManager>.Instance.PlaySound(idx);
 
         box_img.gameObject.SetActive(false);
         reward_img.gameObject.SetActive(true);
 
-        GameObject effect =
-            SingletoneMonobehaviour<EffectManager>.Instance.ActiveEffectByObject(effectname,
+        SingletoneMonobehaviour<EffectManager>.Instance.ActiveEffectByObject(effectname,
                                                                                    transform,
                                                                                     delegate
                                                                                     {
@@ -341,7 +340,7 @@ public class Item_Stage_Clear : BaseItemFrame
 
         if (reward_count != null)
         {
-            reward_count.gameObject.SetActive((rewardinfo.type != 9 && rewardinfo.type != 8));
+            reward_count.gameObject.SetActive((rewardinfo.type != GameCommon.REWARD_TYPE_EQUIP_ID && rewardinfo.type != GameCommon.REWARD_TYPE_BALL_ID));
         }
 
         if (change)

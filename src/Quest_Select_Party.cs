@@ -50,9 +50,6 @@ public class Quest_Select_Party : BaseUIFrame
 
     public Button BackButtton;
 
-    public Quest_Select_Party() {
-    }
-
     public void SetBackButton(bool iIs) {
         this.BackButtton.interactable = iIs;
     }
@@ -88,7 +85,7 @@ public class Quest_Select_Party : BaseUIFrame
     /// Hands the current quest info on, including the party index the player scrolled to.
     /// </summary>
     public override object Push() {
-        return (object) this._questInfo;
+        return this._questInfo;
     }
 
     private void Reset_Data() {
@@ -110,24 +107,24 @@ public class Quest_Select_Party : BaseUIFrame
             if (!Singletone<UserDataManager>.Instance.IsTutorialDone())
             {
                 SetBackButton(false);
-                List<ulong>[] array = SingletoneMonobehaviour<TutorialManager>.Instance.CreateDummyPartySlots();
+                List<ulong>[] dummyParties = SingletoneMonobehaviour<TutorialManager>.Instance.CreateDummyPartySlots();
                 Party_Deck.Clear();
                 // Builds one slot per saved party. Slots 0 to 2 take the first three uids of the
                 // party list and slot 3 takes the helper. Each list from the dummy set must hold
                 // at least three entries.
                 for (int i = 0; i < Max_Slot_Index; i++)
                 {
-                    List<ulong> list = array[i];
-                    RBallInfo rb = this._questInfo.HelperBallInfo;
+                    List<ulong> party = dummyParties[i];
+                    RBallInfo helper = this._questInfo.HelperBallInfo;
                     Item_Party_Deck item_Party_Deck = Item_Party_Deck.Create_Quest_Item(4, this.Position_Drag.transform, Vector3.zero, Vector3.one);
-                    item_Party_Deck.In_Regist(0, list[0], false);
-                    item_Party_Deck.In_Regist(1, list[1], false);
-                    item_Party_Deck.In_Regist(2, list[2], false);
-                    item_Party_Deck.In_Regist(3, rb);
+                    item_Party_Deck.In_Regist(0, party[0], false);
+                    item_Party_Deck.In_Regist(1, party[1], false);
+                    item_Party_Deck.In_Regist(2, party[2], false);
+                    item_Party_Deck.In_Regist(3, helper);
                     this.Party_Deck.Add(item_Party_Deck);
-                    Item_QuestParty component = item_Party_Deck.transform.GetComponent<Item_QuestParty>();
-                    component.SetLeaderSkill(list[0]);
-                    component.SetHelperSkill(rb);
+                    Item_QuestParty questParty = item_Party_Deck.transform.GetComponent<Item_QuestParty>();
+                    questParty.SetLeaderSkill(party[0]);
+                    questParty.SetHelperSkill(helper);
                 }
                 this.Position_Drag.Initialize();
             }
@@ -169,11 +166,11 @@ public class Quest_Select_Party : BaseUIFrame
     /// and the quest goes without a helper.
     /// </summary>
     private void Friend_CallBack(object[] obj) {
-        getFriendInfoPage getFriendInfoPage = obj[0] as getFriendInfoPage;
+        getFriendInfoPage friendInfo = obj[0] as getFriendInfoPage;
         this.FriendLeader = null;
-        for (int i = 0; i < getFriendInfoPage.ball_list.Count; i++) {
-            if (getFriendInfoPage.ball_list[i].ball_key == getFriendInfoPage.leader_ball_key) {
-                this.FriendLeader = getFriendInfoPage.ball_list[i];
+        for (int i = 0; i < friendInfo.ball_list.Count; i++) {
+            if (friendInfo.ball_list[i].ball_key == friendInfo.leader_ball_key) {
+                this.FriendLeader = friendInfo.ball_list[i];
                 break;
             }
         }
@@ -219,9 +216,9 @@ public class Quest_Select_Party : BaseUIFrame
             item_Party_Deck.In_Regist(2, pModels[2], false);
             item_Party_Deck.In_Regist(3, this.FriendLeader);
             this.Party_Deck.Add(item_Party_Deck);
-            Item_QuestParty component = item_Party_Deck.transform.GetComponent<Item_QuestParty>();
-            component.SetLeaderSkill(pModels[0]);
-            component.SetHelperSkill(this.FriendLeader);
+            Item_QuestParty questParty = item_Party_Deck.transform.GetComponent<Item_QuestParty>();
+            questParty.SetLeaderSkill(pModels[0]);
+            questParty.SetHelperSkill(this.FriendLeader);
         }
         this.Position_Drag.Initialize();
     }
@@ -235,7 +232,7 @@ public class Quest_Select_Party : BaseUIFrame
 
     /// <summary>
     /// Start flow. The chosen slot must be registered first. After that, the tutorial hands off to
-    /// the tutorial manager, event stages (stageType 2) are date-checked on the server, and
+    /// the tutorial manager, event stages are date-checked on the server, and
     /// everything else goes straight to setLastUserPage.
     /// </summary>
     public void Btn_Start() {
@@ -255,7 +252,7 @@ public class Quest_Select_Party : BaseUIFrame
                 SingletoneMonobehaviour<TutorialManager>.Instance.FeedbackFromMenu();
             }
         }
-        else if (this._questInfo.stageType == 2) {
+        else if (this._questInfo.stageType == (int)StageType.Event) {
             GetEventStageDateCheck();
         }
         else {
@@ -270,10 +267,10 @@ public class Quest_Select_Party : BaseUIFrame
     }
     private void GetEventStageDateCheck_CallBack(object[] obj)
     {
-        getEventStageDateCheck geteventstagedatecheck = obj[0] as getEventStageDateCheck;
+        getEventStageDateCheck dateCheck = obj[0] as getEventStageDateCheck;
         // Retcode -702 means the event stage no longer exists. The player is shown the error and
         // sent back to the lobby instead of starting.
-        if (geteventstagedatecheck.retcode == -702)
+        if (dateCheck.retcode == -702)
         {
             SingletoneMonobehaviour<UIManager>.Instance.OpenConfirmPopUp(string.Empty, Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.error_locale, LOCALE_NOT_EXISTS_STAGE), Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.ui_locale, LOCALE_CLOSE_LABEL), new System.Action<int, object>(this.OnErrorCallBack));
             return;
@@ -307,16 +304,6 @@ public class Quest_Select_Party : BaseUIFrame
             qPacket.Params.Add("friend_idx", this._questInfo.HelperUid.ToString());
             qPacket.Params.Add("select_deck_idx", this._questInfo.PartyIndex.ToString());
 
-            List<ulong> list = this.Party_Deck[this._questInfo.PartyIndex - 1].Get_Regist_Uids();
-            int num = 0;
-            // The loop stops at Count - 1, so the last registered uid, the helper slot, is left
-            // out of the luck sum. A uid of 0 means an empty position and is skipped.
-            for (int i = 0; i < list.Count - 1; i++) {
-                if (list[i] != 0UL) {
-                    num += UserDataManager.MonsterInfos.GetData(list[i]).luck.Value;
-                }
-            }
-
             SingletoneMonobehaviour<TestServer>.Instance.Send(qPacket, Start_CallBack, true);
         }
         else {
@@ -329,14 +316,6 @@ public class Quest_Select_Party : BaseUIFrame
                     return;
                 }
                 this._isRequestRoomInfo = true;
-                List<ulong> list2 = UserDataManager.PartyData.Get_Party_Slot(this._questInfo.PartyIndex);
-                int num2 = 0;
-                foreach (ulong current in list2) {
-                    MonsterInfo data = UserDataManager.MonsterInfos.GetData(current);
-                    if (data != null) {
-                        num2 += data.att.Value + data.hp.Value;
-                    }
-                }
                 SingletoneMonobehaviour<InGameDataManager>.Instance.QuestType = this._questInfo.Type;
             }
         }
@@ -355,24 +334,24 @@ public class Quest_Select_Party : BaseUIFrame
     /// switch happens only after the loading popup opens.
     /// </summary>
     public void Start_CallBack(object[] obj) {
-        gameStartPage gameStartPage = obj[0] as gameStartPage;
-        if (gameStartPage == null) {
+        gameStartPage startPage = obj[0] as gameStartPage;
+        if (startPage == null) {
             JJDebug.LogError("gameStartPage Packet is NULL.");
             return;
         }
-        UserDataManager.FieldLevelID.Value = gameStartPage.fieldlevel_id;
-        UserDataManager.Stemina.Value = gameStartPage.retAction_force;
-        UserDataManager.LastChargeTime.Value = gameStartPage.retLast_charge_time;
+        UserDataManager.FieldLevelID.Value = startPage.fieldlevel_id;
+        UserDataManager.Stemina.Value = startPage.retAction_force;
+        UserDataManager.LastChargeTime.Value = startPage.retLast_charge_time;
         // Retcode -704: too little stamina. The stamina and charge time above are the server's; the player is shown
         // the error and sent back to the lobby instead of starting.
-        if (gameStartPage.retcode == LOCALE_NOT_ENOUGH_STAMINA) {
+        if (startPage.retcode == LOCALE_NOT_ENOUGH_STAMINA) {
             SingletoneMonobehaviour<UIManager>.Instance.OpenConfirmPopUp(string.Empty, Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.error_locale, LOCALE_NOT_ENOUGH_STAMINA), Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.ui_locale, LOCALE_CLOSE_LABEL), new System.Action<int, object>(this.OnErrorCallBack));
             return;
         }
-        UserDataManager.GameKey.Value = gameStartPage.gamekey;
+        UserDataManager.GameKey.Value = startPage.gamekey;
         UserDataManager.IngameBallSlot.Value = this._questInfo.PartyIndex;
         SingletoneMonobehaviour<InGameDataManager>.Instance.isMulti = false;
-        SingletoneMonobehaviour<InGameDataManager>.Instance.InitGameData(this._questInfo.Type, this._questInfo.StageId, this._questInfo.PartyIndex, this.FriendLeader, gameStartPage.drop_item_list);
+        SingletoneMonobehaviour<InGameDataManager>.Instance.InitGameData(this._questInfo.Type, this._questInfo.StageId, this._questInfo.PartyIndex, this.FriendLeader, startPage.drop_item_list);
         IndicatorManager.Instance.OpenLoadingPopUp(delegate {
             SingletoneMonobehaviour<SceneControl>.Instance.SceneState(SceneControl.eSCENE.INGAME);
         });

@@ -23,7 +23,7 @@ public class SelectHelper : BaseUIFrame
 	public void OnClickRefreshButton()
 	{
 		JJDebug.Log("Click Refresah");
-		UIManager.Instance.OpenYesNoPopUp(string.Format("Refresh Friend's Info"), string.Format("Use 2000 Coin"), OnRefreshFriendInfo);
+		UIManager.Instance.OpenYesNoPopUp("Refresh Friend's Info", "Use 2000 Coin", OnRefreshFriendInfo);
 
 	}
 
@@ -55,7 +55,7 @@ public class SelectHelper : BaseUIFrame
 			}
 			else
 			{
-				UIManager.Instance.OpenYesNoPopUp(string.Format("Not enough Coin"), string.Format("Do you want to buy coin ?"), OnBuyCoin);
+				UIManager.Instance.OpenYesNoPopUp("Not enough Coin", "Do you want to buy coin ?", OnBuyCoin);
 			}
 		}
 		else

@@ -186,7 +186,7 @@ public class SingleQuest : BaseUIFrame
 		for (int i = 0; i < levelbuttons.Count; i++)
 		{
 			// The button of the chosen level is disabled; buttons are 1-based against level.
-			levelbuttons[i].interactable = i == level - 1 ? false : true;
+			levelbuttons[i].interactable = i != level - 1;
 		}	
 
 		_selectedlevel = level;
@@ -238,7 +238,7 @@ public class SingleQuest : BaseUIFrame
 		{
 			if (zonelist.Contains(item.zone_id) == true)
 				continue;
-			if (item.stage_type != 0)
+			if (item.stage_type != (int)StageType.Normal)
 				continue;
 			if (item.difficulty_id != _selectedlevel)
 				continue;
@@ -261,7 +261,7 @@ public class SingleQuest : BaseUIFrame
 		{
 			if (zonelist.Contains(item.zone_id) == true)
 				continue;
-			if (item.stage_type != 0)
+			if (item.stage_type != (int)StageType.Normal)
 				continue;
 
 			// New zones start at difficulty 1; this runs before the filters so every zone gets an
