@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 
 public abstract class Drag_Module : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDragHandler
 {
-	public enum Distrect
+	public enum Direction
 	{
 		NONE,
 		UP_N_DOWN,
@@ -32,7 +32,7 @@ public abstract class Drag_Module : MonoBehaviour, IBeginDragHandler, IEndDragHa
 	protected float aspect = 720.0f / Screen.width;	// 비율
 	protected Vector2 Drag_Move = Vector2.zero;		// 드래그 누를때 값
 
-	protected Distrect Drag_Distrect;
+	protected Direction Drag_Direction;
 	
 	protected int Offset;				// 넘어가는 간격
 	protected int Child_Count;			// 페이지 수
@@ -59,28 +59,28 @@ public abstract class Drag_Module : MonoBehaviour, IBeginDragHandler, IEndDragHa
 	public DragCallBack EndDrag_CallBack;
 
 	// 드래그 열리는 거리 계산
-	protected Distrect Get_Drag_Distrect(PointerEventData eventdata) 
+	protected Direction Get_Drag_Direction(PointerEventData eventdata) 
 	{
 		Vector2 Drag_Compare = Drag_Move - eventdata.position;
 		// Squared distance, so the drag must exceed about 8.4 pixels before a direction is chosen.
 		if(Drag_Compare.sqrMagnitude > 70)
 		{
 			if( Mathf.Abs(Drag_Compare.y) > Mathf.Abs(Drag_Compare.x) )
-				return Distrect.UP_N_DOWN;
+				return Direction.UP_N_DOWN;
 			else
-				return Distrect.LEFT_N_RIGHT;
+				return Direction.LEFT_N_RIGHT;
 		}
 		
-		return Distrect.NONE;
+		return Direction.NONE;
 	}
 	
 	void Button_Onoff()
 	{
 		if(Obj_Left != null)
-			Obj_Left.SetActive(PageIndex == 0 ? false : true);
+			Obj_Left.SetActive(PageIndex != 0);
 			
 		if(Obj_Right != null)
-			Obj_Right.SetActive(PageIndex == Child_Count-1 ? false : true);
+			Obj_Right.SetActive(PageIndex != Child_Count-1);
 	}
 	// 페이지 딜레이 계산
 	protected IEnumerator LerpToBttn() 

@@ -8,18 +8,18 @@ public class List_ScrollNDrag : Drag_Module
 	public override void OnBeginDrag(PointerEventData eventdata)
 	{
 		Drag_Move = eventdata.position;
-		Drag_Distrect = Distrect.NONE;
+		Drag_Direction = Direction.NONE;
 	}
 
 	public override void OnDrag(PointerEventData eventdata)
 	{
-		if (Drag_Distrect == Distrect.NONE)
-			Drag_Distrect = Get_Drag_Distrect(eventdata);
+		if (Drag_Direction == Direction.NONE)
+			Drag_Direction = Get_Drag_Direction(eventdata);
 	}
 
 	public override void OnEndDrag(PointerEventData eventdata)
 	{
-		if (Drag_Distrect == Distrect.LEFT_N_RIGHT)
+		if (Drag_Direction == Direction.LEFT_N_RIGHT)
 			Move_Scroll(eventdata);
 	}
 }

@@ -39,7 +39,7 @@ public class Pnl_Bundle : MonoBehaviour
     public GameObject LastCut;
     public ImageFade Fade;
 
-    private bool isLoadComplte = false;
+    private bool isLoadComplete = false;
     private float _remainChangeTipsCoolTime = 0.0f;
     Action<int> callback;
     private int mFrameCount = 0;
@@ -97,7 +97,7 @@ public class Pnl_Bundle : MonoBehaviour
 
     private void Start()
     {
-        isLoadComplte = false;
+        isLoadComplete = false;
         mFrameCount = 0;
 
         // Start runs after Open has stored the callback, so both exception hooks receive the
@@ -113,7 +113,7 @@ public class Pnl_Bundle : MonoBehaviour
     {
         // Handlers are removed before the finish event fires, so a second completion notice cannot
         // fire it again; the panel then hides itself.
-        isLoadComplte = true;
+        isLoadComplete = true;
 
         mAssetBundleManager.OnAssetBundleLoaded -= OnAssetBundleLoaded;
         mAssetBundleManager.OnAssetBundleLoadComplete -= assetbundleLoadCompleteHandler;
@@ -166,7 +166,7 @@ public class Pnl_Bundle : MonoBehaviour
             {
                 List<TipsData[]> TipList = Singletone<TemporaryLocalizeStrings>.Instance.GetTips();
                 TipsData[] TipsArray = null;
-                TipsData TempTipData = null;
+                TipsData tipData = null;
 
                 // With no tips there is nothing to show.
                 if (TipList == null || TipList.Count == 0)
@@ -197,10 +197,10 @@ public class Pnl_Bundle : MonoBehaviour
 
                 if (TipList != null)
                 {
-                    TempTipData = Singletone<TemporaryLocalizeStrings>.Instance.GetTipsData(mToolTipIndex, mCurrentPage);
+                    tipData = Singletone<TemporaryLocalizeStrings>.Instance.GetTipsData(mToolTipIndex, mCurrentPage);
 
 
-                    string TempIndexKey = Singletone<TemporaryLocalizeStrings>.Instance.GetString(TempTipData.GetLabelLeft());
+                    string indexKey = Singletone<TemporaryLocalizeStrings>.Instance.GetString(tipData.GetLabelLeft());
 
                     mMaxPage = TipsArray.Length;
                     if (mMaxPage > 1)
@@ -210,7 +210,7 @@ public class Pnl_Bundle : MonoBehaviour
 
                     // A tip whose left label localizes to empty is skipped without resetting the
                     // cooldown, so a new tip is tried on the next frame.
-                    if (TempIndexKey == string.Empty)
+                    if (indexKey == string.Empty)
                     {
                         mIsPaging = false;
                         return;
@@ -222,18 +222,18 @@ public class Pnl_Bundle : MonoBehaviour
                     return;
                 }
 
-                TipsTextTop.text = Singletone<TemporaryLocalizeStrings>.Instance.GetString(TempTipData.GetLabelTop());
-                TipsTextLeft.text = Singletone<TemporaryLocalizeStrings>.Instance.GetString(TempTipData.GetLabelLeft());
-                TipsTextRight.text = Singletone<TemporaryLocalizeStrings>.Instance.GetString(TempTipData.GetLabelRight());
+                TipsTextTop.text = Singletone<TemporaryLocalizeStrings>.Instance.GetString(tipData.GetLabelTop());
+                TipsTextLeft.text = Singletone<TemporaryLocalizeStrings>.Instance.GetString(tipData.GetLabelLeft());
+                TipsTextRight.text = Singletone<TemporaryLocalizeStrings>.Instance.GetString(tipData.GetLabelRight());
 
                 // Resource를 불러오는 로직 수행.
                 float Height = 0.0f;
-                string TempImageName = TempTipData.GetImageName();
-                if (TempImageName != string.Empty)
+                string imageName = tipData.GetImageName();
+                if (imageName != string.Empty)
                 {
-                    Sprite TempSprite = Resources.Load<Sprite>(TempImageName);
+                    Sprite sprite = Resources.Load<Sprite>(imageName);
 
-                    Tips_Image.sprite = TempSprite;
+                    Tips_Image.sprite = sprite;
                     Height = mDefaultTipsFieldHeight;
                 }
 
@@ -248,13 +248,13 @@ public class Pnl_Bundle : MonoBehaviour
 
         if (mAssetBundleManager != null)
         {
-            float Cout = mAssetBundleManager.LoadCount;
+            float loadCount = mAssetBundleManager.LoadCount;
             float Percent = 0;
 
             // With nothing loaded yet the bar stays at 0; the ratio is clamped to 0..1, e.g. 3 of
             // 12 bundles gives 0.25 and "25％".
-            if (Cout != 0)
-                Percent = Mathf.Clamp((Cout / mAssetBundleManager.TotalCount), 0, 1);
+            if (loadCount != 0)
+                Percent = Mathf.Clamp((loadCount / mAssetBundleManager.TotalCount), 0, 1);
 
             NarrationProgressBar.fillAmount = Percent;
             NarrationProgressPercentage.text = ((int)Mathf.Clamp(Percent * 100, 0, 100)).ToString() + "％";
@@ -267,7 +267,7 @@ public class Pnl_Bundle : MonoBehaviour
     /// </summary>
     private IEnumerator NarrationCoroutine()
     {
-        var TempString = Singletone<TemporaryLocalizeStrings>.Instance;
+        var strings = Singletone<TemporaryLocalizeStrings>.Instance;
 
         Fade.SetColor(Color.black);
         Fade.SetFade(true, 0.1f);
@@ -282,14 +282,14 @@ public class Pnl_Bundle : MonoBehaviour
         while (Fade.IsFading())
             yield return null;
 
-        NarrationText.SetDescription(TempString.GetString("FIRST_DOWNLOAD_NARRATION_1"));
+        NarrationText.SetDescription(strings.GetString("FIRST_DOWNLOAD_NARRATION_1"));
 
         while (NarrationText.GetIsCompleteTyping() == false)
             yield return null;
 
         yield return new WaitForSeconds(3);
 
-        NarrationText.SetDescription(TempString.GetString("FIRST_DOWNLOAD_NARRATION_2"));
+        NarrationText.SetDescription(strings.GetString("FIRST_DOWNLOAD_NARRATION_2"));
         FleetBahamut.gameObject.SetActive(true);
         FleetBahamut.SetFade(true, 2, Color.white);
         while (FleetBahamut.IsFading())
@@ -310,34 +310,34 @@ public class Pnl_Bundle : MonoBehaviour
         while (Fade.IsFading())
             yield return null;
 
-        NarrationText.SetDescription(TempString.GetString("FIRST_DOWNLOAD_NARRATION_3"));
+        NarrationText.SetDescription(strings.GetString("FIRST_DOWNLOAD_NARRATION_3"));
         // Heroes and Lights need at least four entries, as indices 3 down to 0 are used.
-        Lights[3].gameObject.SetActive(true);
-        Heroes[3].gameObject.SetActive(true);
-        Lights[3].SetFade(true, 4, Color.white);
-        Heroes[3].SetFade(true, 2);
+        Lights[CoeurlAce].gameObject.SetActive(true);
+        Heroes[CoeurlAce].gameObject.SetActive(true);
+        Lights[CoeurlAce].SetFade(true, 4, Color.white);
+        Heroes[CoeurlAce].SetFade(true, 2);
 
-        Lights[2].gameObject.SetActive(true);
-        Heroes[2].gameObject.SetActive(true);
-        Lights[2].SetFade(true, 6, Color.white);
-        Heroes[2].SetFade(true, 6);
+        Lights[PureLamia].gameObject.SetActive(true);
+        Heroes[PureLamia].gameObject.SetActive(true);
+        Lights[PureLamia].SetFade(true, 6, Color.white);
+        Heroes[PureLamia].SetFade(true, 6);
 
-        Lights[1].gameObject.SetActive(true);
-        Heroes[1].gameObject.SetActive(true);
-        Lights[1].SetFade(true, 8, Color.white);
-        Heroes[1].SetFade(true, 7);
+        Lights[CoolPurine].gameObject.SetActive(true);
+        Heroes[CoolPurine].gameObject.SetActive(true);
+        Lights[CoolPurine].SetFade(true, 8, Color.white);
+        Heroes[CoolPurine].SetFade(true, 7);
 
-        Lights[0].gameObject.SetActive(true);
-        Heroes[0].gameObject.SetActive(true);
-        Lights[0].SetFade(true, 10, Color.white);
-        Heroes[0].SetFade(true, 6);
+        Lights[HappyBomb].gameObject.SetActive(true);
+        Heroes[HappyBomb].gameObject.SetActive(true);
+        Lights[HappyBomb].SetFade(true, 10, Color.white);
+        Heroes[HappyBomb].SetFade(true, 6);
 
         while (NarrationText.GetIsCompleteTyping() == false)
             yield return null;
 
         yield return new WaitForSeconds(1);
 
-        NarrationText.SetDescription(TempString.GetString("FIRST_DOWNLOAD_NARRATION_4"));
+        NarrationText.SetDescription(strings.GetString("FIRST_DOWNLOAD_NARRATION_4"));
 
         while (NarrationText.GetIsCompleteTyping() == false)
             yield return null;
@@ -346,7 +346,7 @@ public class Pnl_Bundle : MonoBehaviour
         // further down finishes it before the heroes are hidden.
         Fade.SetFade(true, 6, Color.white);
         yield return new WaitForSeconds(3);
-        NarrationText.SetDescription(TempString.GetString("FIRST_DOWNLOAD_NARRATION_5"));
+        NarrationText.SetDescription(strings.GetString("FIRST_DOWNLOAD_NARRATION_5"));
 
         while (NarrationText.GetIsCompleteTyping() == false)
             yield return null;
@@ -365,7 +365,7 @@ public class Pnl_Bundle : MonoBehaviour
         LastCut.SetActive(true);
         Fade.SetFade(false, 1);
 
-        NarrationText.SetDescription(TempString.GetString("FIRST_DOWNLOAD_NARRATION_6"));
+        NarrationText.SetDescription(strings.GetString("FIRST_DOWNLOAD_NARRATION_6"));
 
         while (NarrationText.GetIsCompleteTyping() == false)
             yield return null;

@@ -90,7 +90,7 @@ public class Pnl_Loading : MonoBehaviour
                 Singletone<DataTableManager>.Instance.Set_DataTable(pair.Key, pair.Value[i]);
                 cur_count++;
 
-                float aDownloadProgress = (float)cur_count / (float)max_count;
+                float aDownloadProgress = (float)cur_count / max_count;
                 progress_bar.fillAmount = aDownloadProgress;
 
                 progress_text.text = string.Format("{0} / {1}", cur_count, max_count);
@@ -132,7 +132,7 @@ public class Pnl_Loading : MonoBehaviour
 
                 cur_count++;
 
-                float aDownloadProgress = (float)cur_count / (float)max_count;
+                float aDownloadProgress = (float)cur_count / max_count;
                 progress_bar.fillAmount = aDownloadProgress;
 
                 progress_text.text = string.Format("{0} / {1}", cur_count, max_count);
@@ -179,7 +179,7 @@ public class Pnl_Loading : MonoBehaviour
         {
             List<TipsData[]> TipList = Singletone<TemporaryLocalizeStrings>.Instance.GetTips();
             TipsData[] TipsArray = null;
-            TipsData TempTipData = null;
+            TipsData tipData = null;
 
             // With no tips there is nothing to show.
             if (TipList == null || TipList.Count == 0)
@@ -207,10 +207,10 @@ public class Pnl_Loading : MonoBehaviour
 
             if (TipList != null)
             {
-                TempTipData = Singletone<TemporaryLocalizeStrings>.Instance.GetTipsData(mToolTipIndex, mCurrentPage);
+                tipData = Singletone<TemporaryLocalizeStrings>.Instance.GetTipsData(mToolTipIndex, mCurrentPage);
 
 
-                string TempIndexKey = Singletone<TemporaryLocalizeStrings>.Instance.GetString(TempTipData.GetLabelLeft());
+                string indexKey = Singletone<TemporaryLocalizeStrings>.Instance.GetString(tipData.GetLabelLeft());
 
                 mMaxPage = TipsArray.Length;
                 if (mMaxPage > 1)
@@ -218,7 +218,7 @@ public class Pnl_Loading : MonoBehaviour
                     mIsPaging = true;
                 }
 
-                if (TempIndexKey == string.Empty)
+                if (indexKey == string.Empty)
                 {
                     mIsPaging = false;
                     return;
@@ -230,18 +230,18 @@ public class Pnl_Loading : MonoBehaviour
                 return;
             }
 
-            TipsTextTop.text = Singletone<TemporaryLocalizeStrings>.Instance.GetString(TempTipData.GetLabelTop());
-            TipsTextLeft.text = Singletone<TemporaryLocalizeStrings>.Instance.GetString(TempTipData.GetLabelLeft());
-            TipsTextRight.text = Singletone<TemporaryLocalizeStrings>.Instance.GetString(TempTipData.GetLabelRight());
+            TipsTextTop.text = Singletone<TemporaryLocalizeStrings>.Instance.GetString(tipData.GetLabelTop());
+            TipsTextLeft.text = Singletone<TemporaryLocalizeStrings>.Instance.GetString(tipData.GetLabelLeft());
+            TipsTextRight.text = Singletone<TemporaryLocalizeStrings>.Instance.GetString(tipData.GetLabelRight());
 
             // Resource를 불러오는 로직 수행.
             float Height = 0.0f;
-            string TempImageName = TempTipData.GetImageName();
-            if (TempImageName != string.Empty)
+            string imageName = tipData.GetImageName();
+            if (imageName != string.Empty)
             {
-                Sprite TempSprite = Resources.Load<Sprite>(TempImageName);
+                Sprite sprite = Resources.Load<Sprite>(imageName);
 
-                Tips_Image.sprite = TempSprite;
+                Tips_Image.sprite = sprite;
                 Height = mDefaultTipsFieldHeight;
             }
 

@@ -73,18 +73,18 @@ public class Pnl_Title: BasePopUpFrame
 
         SingletoneMonobehaviour<SoundManager>.Instance.PlaySound(SOUND_INDEX.se_icon_common_touch);
 
-        var itemPacket = new QPacket("requestInformationPage", PACKET_TYPE.POST);
-        itemPacket.InsertParam("country_code", BumperSettings.GetInstance().CountryCode);
-        SingletoneMonobehaviour<TestServer>.Instance.Send(itemPacket, RequestInfomation_CallBack, false);
+        var packet = new QPacket("requestInformationPage", PACKET_TYPE.POST);
+        packet.InsertParam("country_code", BumperSettings.GetInstance().CountryCode);
+        SingletoneMonobehaviour<TestServer>.Instance.Send(packet, RequestInfomation_CallBack, false);
     }
 
     private void RequestInfomation_CallBack(object[] obj)
     {
-        informationData TempData = obj[0] as informationData;
+        informationData information = obj[0] as informationData;
 
         // The notice list opens only when the server returns at least one entry.
-        if (TempData.entry.Count != 0)
-            SingletoneMonobehaviour<UIManager>.Instance.OpenPopUp("prefab_ui_dlg_notice_list", new object[] { TempData }, OnClick_Webview);
+        if (information.entry.Count != 0)
+            SingletoneMonobehaviour<UIManager>.Instance.OpenPopUp("prefab_ui_dlg_notice_list", new object[] { information }, OnClick_Webview);
     }
 
     void OnClick_Webview(int popupid, object obj)

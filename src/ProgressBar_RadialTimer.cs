@@ -53,8 +53,8 @@ public class ProgressBar_RadialTimer : MonoBehaviour
     {
         m_IsCheckTime = true;
         m_MaxTime = MaxTime;
-        TimeSpan tiemDiff = DateTime.Now - startTime;        
-        m_ValueTime = (float)tiemDiff.TotalSeconds;
+        TimeSpan timeDiff = DateTime.Now - startTime;        
+        m_ValueTime = (float)timeDiff.TotalSeconds;
     }
 
     void Update()

@@ -16,7 +16,7 @@ public class TimeManager: SingletoneMonobehaviour<TimeManager> {
 
 	public bool Check_Delay(long  endtime)
 	{
-		long sec = endtime - Convert_To_Ticks(Now());
+		long sec = endtime - Convert_To_Seconds(Now());
 		if(sec <= 0)
 			return true;
 		else
@@ -38,7 +38,7 @@ public class TimeManager: SingletoneMonobehaviour<TimeManager> {
 
 	public string Str_Delay_Time(long endtime)
 	{
-		long sec = endtime - Convert_To_Ticks(Now());
+		long sec = endtime - Convert_To_Seconds(Now());
 		
 		if(sec <= 0)
 			return "00:00:00";
@@ -50,16 +50,16 @@ public class TimeManager: SingletoneMonobehaviour<TimeManager> {
 	
 	public string Str_Delay_Time(DateTime endtime)
 	{
-		TimeSpan remaindTime = endtime - Now();
-		if(remaindTime <= TimeSpan.Zero)
+		TimeSpan remainTime = endtime - Now();
+		if(remainTime <= TimeSpan.Zero)
 			return "00:00:00";
 
-		return string.Format("{0:00}:{1:00}:{2:00}", (int)remaindTime.TotalHours, remaindTime.Minutes, remaindTime.Seconds);		
+		return string.Format("{0:00}:{1:00}:{2:00}", (int)remainTime.TotalHours, remainTime.Minutes, remainTime.Seconds);		
 	}
 
-	public long Convert_To_Ticks(DateTime time)
+	public long Convert_To_Seconds(DateTime time)
 	{
-		// Whole seconds since 1970-01-01, despite the method name.
+		// Whole seconds since 1970-01-01.
 		return (long)time.Subtract(new DateTime(1970,1,1)).TotalSeconds;
 	}
 
@@ -70,10 +70,7 @@ public class TimeManager: SingletoneMonobehaviour<TimeManager> {
 	
 	public static float deltaTime{
 		get {
-			float fDeltaTime = 0.0f;
-			fDeltaTime = Time.deltaTime;
-			
-			return fDeltaTime;
+			return Time.deltaTime;
 		}
 	}	
 }

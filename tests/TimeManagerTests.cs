@@ -10,7 +10,7 @@ public class TimeManagerTests
 		TimeManager time = SingletoneMonobehaviour<TimeManager>.Instance;
 		DateTime server = new DateTime(2026, 1, 1, 10, 0, 0);
 		time.Set_ServerTime(server);
-		long serverSeconds = time.Convert_To_Ticks(server);
+		long serverSeconds = time.Convert_To_Seconds(server);
 		Assert.Equal(1767261600L, serverSeconds);
 		Assert.True(time.Check_Delay(serverSeconds));
 		Assert.False(time.Check_Delay(serverSeconds + 1));
