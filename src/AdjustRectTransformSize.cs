@@ -21,8 +21,7 @@ public class AdjustRectTransformSize : MonoBehaviour
         float totalw = Mathf.Abs(iTotalWidth);
         float valw = iWidth + iSpace;
 
-        float width = 0.0f;
-        width = totalw - valw;
+        float width = totalw - valw;
 
         mRectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, width);
 

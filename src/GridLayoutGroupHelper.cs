@@ -97,7 +97,7 @@ public class GridLayoutGroupHelper : MonoBehaviour {
 		
 		float minHeight = (_content.sizeDelta.y - _scrollRect.sizeDelta.y) * -0.5f;
 
-		float allHeight = (minHeight+0);
+		float allHeight = minHeight;
 		
 		if(focusIndex > 0) {
 			allHeight += _gridLayoutGroup.cellSize.y * (focusIndex);

@@ -49,7 +49,7 @@ public class Popup_Sort : BasePopUpFrame
 			{
 				Sort_Icon[i].transform.parent.gameObject.SetActive(true);
 				Sort_Icon[i].text = Sort_List[(SORT_INDEX)i];
-				Sort_Select[i].SetActive((int)i == current_sort);
+				Sort_Select[i].SetActive(i == current_sort);
 			}
 			else
 			{

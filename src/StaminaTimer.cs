@@ -54,10 +54,7 @@ public class StaminaTimer : SingletoneMonobehaviour<StaminaTimer>
         // Whole charge periods since the last charge times the amount per period. With chargeTime
         // 300, amount 1 and 650 s elapsed: 650/300 = 2, so 2 stamina.
         iGetCount = (int)iTimeOffSet.TotalSeconds / config_chargeTime * config_chargeAmount;
-        if (iGetCount == 0)
-        {
-        }
-        else
+        if (iGetCount != 0)
         {
             // On overflow stamina is capped at the maximum and the charge clock restarts from now,
             // dropping any partial period.

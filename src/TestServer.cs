@@ -466,11 +466,11 @@ public class TestServer : SingletoneMonobehaviour<TestServer>
         }
         else
         {
-            SingletoneMonobehaviour<UIManager>.Instance.OpenConfirmPopUp(string.Empty, Util.Dial_Locale(LOCALE_INDEX.error_network_2), Util.Dial_Locale(LOCALE_INDEX.retry), OnComfirmNetworkError);
+            SingletoneMonobehaviour<UIManager>.Instance.OpenConfirmPopUp(string.Empty, Util.Dial_Locale(LOCALE_INDEX.error_network_2), Util.Dial_Locale(LOCALE_INDEX.retry), OnConfirmNetworkError);
         }
     }
 
-    private void OnComfirmNetworkError(int popupid, object obj)
+    private void OnConfirmNetworkError(int popupid, object obj)
     {
         SingletoneMonobehaviour<UIManager>.Instance.ClosePopUp(popupid);
 
@@ -504,7 +504,7 @@ public class TestServer : SingletoneMonobehaviour<TestServer>
             {
                 //インゲームは、災害復旧
                 req_packet = null;
-				IndicatorManager.Instance.OpenLoadingPopUp(()=>{SingletoneMonobehaviour<SceneControl>.Instance.SceneState(1);});
+				IndicatorManager.Instance.OpenLoadingPopUp(()=>{SingletoneMonobehaviour<SceneControl>.Instance.SceneState(SceneControl.eSCENE.LOBBY);});
             }
             else if (string.Compare(lScene.name, "GameScene", StringComparison.OrdinalIgnoreCase) == 0)
 			{
@@ -637,13 +637,13 @@ public class TestServer : SingletoneMonobehaviour<TestServer>
 	private void BridgePacketCallBack(object[] obj)
 	{
 		//nativeSessionId を取得する
-		Bridge_Native br = (Bridge_Native)obj[0];
+		Bridge_Native bridge = (Bridge_Native)obj[0];
 		//OK Response 記録
-		UserDataManager.nativeSessionId = br.nativeSessionId;
-		UserDataManager.sharedSecurityKey = br.sharedSecurityKey;
+		UserDataManager.nativeSessionId = bridge.nativeSessionId;
+		UserDataManager.sharedSecurityKey = bridge.sharedSecurityKey;
 
         QPacket packet = new QPacket("getLoginPage",PACKET_TYPE.POST);
-        packet.Headers.Add("nativesessionid",br.nativeSessionId);
+        packet.Headers.Add("nativesessionid",bridge.nativeSessionId);
         packet.InsertParam("appVersion", BumperSettings.GetInstance().Version);
         packet.InsertParam("pushID", NotificationManager.RegistrationId);
         packet.InsertParam("country_code", BumperSettings.GetInstance().CountryCode);
@@ -654,10 +654,10 @@ public class TestServer : SingletoneMonobehaviour<TestServer>
 
     private void getLoginPageCallBack(object[] obj)
     {
-        getLoginPage lgp = obj[0] as getLoginPage;
+        getLoginPage loginPage = obj[0] as getLoginPage;
             
         //유저베이스 정보
-        Singletone<UserDataManager>.Instance.Set_User_Data(lgp.userbase);
+        Singletone<UserDataManager>.Instance.Set_User_Data(loginPage.userbase);
         
         //ここから下を全て設定しないといけないので、get_peoplePageを取得する
         QPacket packet = new QPacket("getPeoplePage",PACKET_TYPE.POST);
@@ -667,10 +667,10 @@ public class TestServer : SingletoneMonobehaviour<TestServer>
     
     private void getPeoplePageCallBack(object[] obj)
     {
-        getPeoplePage gppginfo = obj[0] as getPeoplePage;
+        getPeoplePage peoplePage = obj[0] as getPeoplePage;
         
         //타그네임 정보
-        Singletone<UserDataManager>.Instance.Set_NativeTagName(gppginfo.nativeTagName);
+        Singletone<UserDataManager>.Instance.Set_NativeTagName(peoplePage.nativeTagName);
         
         //인생 첫 로그인시에는 UUID를 로컬에서 생성하여 사용을 하지만, 최초 로그인 후에는 서버의 UUID를 사용한다.
         //결제 정보, 로컬 푸시에 UUID가 사용되기 때문에, UUID 정보를 최신화 할 필요가 있다.
@@ -756,9 +756,5 @@ public class TestServer : SingletoneMonobehaviour<TestServer>
     #endregion
 
 
-#region DLL-4283 Reachability Added
-
 	public bool IsModelChangeLogin = false;
-
-	#endregion
 }
