@@ -89,13 +89,13 @@ public class SkillButtonController : Drag_Module
         }
 
         string filename = string.Empty;
-        // spin_type 1 to 3 picks the type icon. Any other value leaves the filename empty and that
+        // The spin type picks the type icon. Any other value leaves the filename empty and that
         // icon is usually hidden.
         switch(data.spin_type)
         {
-            case 1: filename = "IngameUi_BallType_p"; break;
-            case 2: filename = "IngameUi_BallType_b"; break;
-            case 3: filename = "IngameUi_BallType_d"; break;
+            case (int)BallSpin.Spear: filename = "IngameUi_BallType_p"; break;
+            case (int)BallSpin.Burst: filename = "IngameUi_BallType_b"; break;
+            case (int)BallSpin.Drift: filename = "IngameUi_BallType_d"; break;
         }
      
         sprite = Util.LoadTextureToSprite(string.Format(Util.Get_ImgPath(IMG_PATH_TYPE.ELEMENTAL), data.elemental_id));
